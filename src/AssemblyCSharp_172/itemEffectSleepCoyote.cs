@@ -1,0 +1,10 @@
+using UnityEngine;
+using TouchScript.Gestures;
+
+
+public class itemEffectSleepCoyote : itemEffectController {
+
+	protected override void runItemEffect() {
+		roundController.forceCoyoteToSleep = true;
+	}
+}

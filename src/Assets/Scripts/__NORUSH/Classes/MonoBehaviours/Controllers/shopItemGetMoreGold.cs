@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class shopItemGetMoreGold  : itemListInfoButton
+{
+	public override void SetDetails ()
+	{
+		return;
+
+	}
+
+	public override void UpdateButton()
+	{
+	}
+}

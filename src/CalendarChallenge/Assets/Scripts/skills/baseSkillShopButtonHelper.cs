@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class baseSkillShopButtonHelper : MonoBehaviour {
+	
+	
+	public skillShopButton controller;
+	
+	public void EventPressSkill () {
+	}
+	
+	
+}

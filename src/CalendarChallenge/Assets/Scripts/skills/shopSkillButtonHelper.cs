@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class shopSkillButtonHelper : MonoBehaviour {
+	
+	
+	public skillShopButton controller;
+	
+		
+	public void EventPressButton () {
+	}
+	
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class sectionController : MonoBehaviour
+{
+	public float width;
+	public ObjectRecycler recylerControl;
+    public bool disableStaticHazards;
+
+}

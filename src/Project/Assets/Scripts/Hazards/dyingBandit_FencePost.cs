@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class dyingBandit_FencePost : displayPropController 
+{
+
+		
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+}
