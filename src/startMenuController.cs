@@ -300,7 +300,7 @@ public class startMenuController : MonoBehaviour
 	
 	void updateActiveItemsDisplay(bool positionToDestination)
 	{
-		if(runnerController.activeCharmItem != itemStashClass.collectableItemDef.emptyItem)                
+		if(runnerController.activeCharmItem != itemStashClass.itemStashType.none)                
 		{
             UIButton stashItem = itemStashPrefab.collectItemIcon(runnerController.activeCharmItem);
             if(this.activeCharmIconInst != null && activeCharmIconInst.name != stashItem.name)
@@ -323,7 +323,7 @@ public class startMenuController : MonoBehaviour
 	        this.activeCharmIcon.gameObject.SetActive (true);
 		}
 		
-		if(runnerController.activeHatItem != itemStashClass.collectableItemDef.emptyItem)                
+		if(runnerController.activeHatItem != itemStashClass.itemStashType.none)                
 		{
             UIButton stashItem = itemStashPrefab.collectItemIcon(runnerController.activeHatItem);
             if(this.activeHatIconInst != null && activeHatIconInst.name != stashItem.name)
@@ -346,7 +346,7 @@ public class startMenuController : MonoBehaviour
 	        this.activeHatIcon.gameObject.SetActive (true);
 		}
 		
-		if(runnerController.activeParchmentItem != itemStashClass.collectableItemDef.emptyItem)                
+		if(runnerController.activeParchmentItem != itemStashClass.itemStashType.none)                
 		{
             UIButton stashItem = itemStashPrefab.collectItemIcon(runnerController.activeParchmentItem);
             if(this.activeParchmentIconInst != null && activeParchmentIconInst.name != stashItem.name)
@@ -415,7 +415,7 @@ public class startMenuController : MonoBehaviour
 
     public void showActiveCharm()
     {
-        if(runnerController.activeCharmItem != itemStashClass.collectableItemDef.emptyItem)
+        if(runnerController.activeCharmItem != itemStashClass.itemStashType.none)
         {
             gameController.preselectedStashItem = runnerController.activeCharmItem;
             gameController.instance.changeActiveMenu( gameController.menuTypes.playerStashMenu );
@@ -424,7 +424,7 @@ public class startMenuController : MonoBehaviour
     
     public void showActiveHat()
     {
-        if(runnerController.activeHatItem != itemStashClass.collectableItemDef.emptyItem)
+        if(runnerController.activeHatItem != itemStashClass.itemStashType.none)
         {
             gameController.preselectedStashItem = runnerController.activeHatItem;
             gameController.instance.changeActiveMenu( gameController.menuTypes.playerStashMenu );
@@ -433,7 +433,7 @@ public class startMenuController : MonoBehaviour
     
     public void showActiveParchment()
     {
-        if(runnerController.activeParchmentItem != itemStashClass.collectableItemDef.emptyItem)
+        if(runnerController.activeParchmentItem != itemStashClass.itemStashType.none)
         {
             gameController.preselectedStashItem = runnerController.activeParchmentItem;
             gameController.instance.changeActiveMenu( gameController.menuTypes.playerStashMenu );

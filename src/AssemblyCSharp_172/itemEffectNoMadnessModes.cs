@@ -18,7 +18,7 @@ public class itemEffectNoMadnessModes : itemEffectController {
 
 	IEnumerator activateSKillByDelay() {
 		yield return new WaitForSeconds(0.1f);
-		if (skillController.currentActiveSkill == skillTypes.none) {
+		if (skillController.currentActiveSkill == skillBaseClass.skillTypes.none) {
 			skillController.instance.activateRandomSkill();
 		}
 	}

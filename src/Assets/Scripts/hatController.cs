@@ -38,7 +38,7 @@ public class hatController : MonoBehaviour {
 		addItemEffectIcon();
 		
 		// if we are starting with "run" as 
-		if(runnerController.instance.currentBehaviour != runnerController.behaviourTypes.idle){
+		if(runnerController.instance.currentBehaviour != runnerController.behaviourTypes.intro){
 			introModeComplete = true;
 			hatEffectStart();
 		}

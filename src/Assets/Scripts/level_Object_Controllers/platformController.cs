@@ -445,7 +445,7 @@ public class platformController : MonoBehaviour
 
 	public void AddVulture()
 	{
-		if ( skillController.currentActiveSkill != skillController.skills.none && 
+		if ( skillController.currentActiveSkill != skillBaseClass.skillTypes.none && 
 		    platformWidth >= roundController.minPlatformWidthForVulture && 
 		    platformOrigin.x >= roundController.minRunDistanceToShowVulture && 
 		    activeVulture == null && 

@@ -619,7 +619,7 @@ public class itemShopController : MonoBehaviour
 				//loop through each item listed in the stash enum in the item stash controller, collect the itemData, and compile lists sorting by the priority of locked and unlocked items
 
 				foreach (itemStashClass.itemStashType itemTyp in System.Enum.GetValues(typeof(itemStashClass.itemStashType))) {
-						if (itemTyp != itemStashClass.itemStashType.blank) {
+						if (itemTyp != itemStashClass.itemStashType.none) {
 								string itemTypeStr = System.Enum.GetName (typeof(itemStashClass.itemStashType), itemTyp);
 				 
 								itemStashClass.itemData data = itemStashController.collectItemData (itemTyp);
@@ -1132,7 +1132,7 @@ public class itemShopController : MonoBehaviour
 		{
 				//One Layer Dependancy check
 				int dependancyCost = 0;
-				if (item.itemDependancy != itemStashClass.itemStashType.blank) {
+				if (item.itemDependancy != itemStashClass.itemStashType.none) {
 						string itemTypeStr = System.Enum.GetName (typeof(itemStashClass.itemStashType), item.itemDependancy);
 						if (!gameController.retreiveItemHasBeenPurchased (itemTypeStr)) {
 				
@@ -1511,10 +1511,10 @@ public class itemShopController : MonoBehaviour
 						prevItemAmount = itemData.goldCost;
 			
 			
-						if (itemData.itemCondition.conditionType == itemStashClass.unlockConditionTypes.GoldItemAquired) {
+						if (itemData.itemCondition.conditionType == itemStashClass.unlockConditionTypes.itemDependancy) {
 			
 								itemStashClass.itemData dependancyItemData = itemStashController.collectItemData (itemData.itemCondition.itemDependancy);
-								if (dependancyItemData.groupType == itemStashClass.itemGroup.none) {
+								if (dependancyItemData.groupType == itemStashClass.itemGroup.normal) {
 										BuyPrompt_progressTowardsGoalTxt.Text = "Requires the " + dependancyItemData.itemName.ToUpper () + " investment";
 								} else {
 										BuyPrompt_progressTowardsGoalTxt.Text = "Requires the gear item " + dependancyItemData.itemName.ToUpper ();
@@ -1700,7 +1700,7 @@ public class itemShopController : MonoBehaviour
 								prevItmAmt = itemData.goldCost; //previous cost
 					
 								// rapid purchase handling removing dependancy
-								if (itemData.itemDependancy != itemStashClass.itemStashType.blank) {
+								if (itemData.itemDependancy != itemStashClass.itemStashType.none) {
 						
 										string itemTypeStr2 = System.Enum.GetName (typeof(itemStashClass.itemStashType), itemData.itemDependancy);
 										if (!gameController.retreiveItemHasBeenPurchased (itemTypeStr2)) {
@@ -1877,7 +1877,7 @@ public class itemShopController : MonoBehaviour
 								}
 						}
 
-						if (gameController.activeShopItemDetails.itemType == itemListInfoButton.itemShopTypes.stash && gameController.activeShopItemDetails.itemGroups != itemStashClass.itemGroup.none) {
+						if (gameController.activeShopItemDetails.itemType == itemListInfoButton.itemShopTypes.stash && gameController.activeShopItemDetails.itemGroups != itemStashClass.itemGroup.normal) {
 								updateGearComboGraph ();
 						}
 				}

@@ -279,7 +279,7 @@ public class gameHUDController : MonoBehaviour {
 		float disappearDelay = 2f;
 		float waitlabelTxtAfterDelay = 0.4f;
 		
-		if( runnerController.activeHatItem != itemStashClass.itemStashType.NONE && !activeHatIconDisabled ){
+		if( runnerController.activeHatItem != itemStashClass.itemStashType.none && !activeHatIconDisabled ){
 			HatStatusText.Text = "Hat Equipped";
 			
 			// hat
@@ -294,7 +294,7 @@ public class gameHUDController : MonoBehaviour {
 			hatDelay = 0.3f;
 		}
 
-		if( runnerController.activeParchmentItem != itemStashClass.itemStashType.NONE && !activeParchmentIconDisabled ){
+		if( runnerController.activeParchmentItem != itemStashClass.itemStashType.none && !activeParchmentIconDisabled ){
 			Vector3 end = new Vector3( activeItemsParchStartPos.x, activeParchmentIndicator.transform.localPosition.y, activeItemsParchStartPos.z );
 			Vector3 start = end + Vector3.right*arrowOffScreen;
 			AnimatePosition.Do( activeParchmentIndicator.gameObject, EZAnimation.ANIM_MODE.FromTo, start, end, EZAnimation.spring, 0.5f, 0.3f + hatDelay );
@@ -306,7 +306,7 @@ public class gameHUDController : MonoBehaviour {
 			FadeTextAlpha.Do( activeParchmentIndicator.spriteText, EZAnimation.ANIM_MODE.FromTo, new Color(1,1,1, 1), new Color(1,1,1, 0), EZAnimation.linear, 0.2f, enterDelay + labelTxtDelay + hatDelay + disappearDelay);
 		}
 		
-		if( runnerController.activeCharmItem != itemStashClass.itemStashType.NONE && !activeCharmIconDisabled ){
+		if( runnerController.activeCharmItem != itemStashClass.itemStashType.none && !activeCharmIconDisabled ){
 			// charm
 			float charmDelay = labelTxtDelay + hatDelay + parchmentDelay;
 			Vector3 end = new Vector3( activeItemsCharmStartPos.x, activeCharmIndicator.transform.localPosition.y, activeItemsCharmStartPos.z );
@@ -414,7 +414,7 @@ public class gameHUDController : MonoBehaviour {
 		activeHatIndicator.transform.localScale = Vector3.one;
 
 
-		if( runnerController.activeHatItem != itemStashClass.itemStashType.NONE && !activeHatIconDisabled){
+		if( runnerController.activeHatItem != itemStashClass.itemStashType.none && !activeHatIconDisabled){
 			bool isEvdanorHat = false;
 			// see if the hat is floating away as a evdanor, if so create a dummy slot
 			if( runnerController.instance != null && runnerController.instance.pazzosHatInst == null ){  // nopt always updating?
@@ -464,7 +464,7 @@ public class gameHUDController : MonoBehaviour {
 			}
 		}
 		
-		if( runnerController.activeParchmentItem != itemStashClass.itemStashType.NONE && !activeParchmentIconDisabled ){
+		if( runnerController.activeParchmentItem != itemStashClass.itemStashType.none && !activeParchmentIconDisabled ){
 			bool isDefaultParchment = false;
 			// see if the hat is floating away as a evdanor, if so create a dummy slot
 			if( runnerController.instance != null && runnerController.instance.activeParchmentInst == null ){  // nopt always updating?
@@ -518,7 +518,7 @@ public class gameHUDController : MonoBehaviour {
 			}
 		}
 		
-		if( runnerController.activeCharmItem != itemStashClass.itemStashType.NONE && !activeCharmIconDisabled){
+		if( runnerController.activeCharmItem != itemStashClass.itemStashType.none && !activeCharmIconDisabled){
 			bool isDefaultCharm = false;
 			// see if the hat is floating away as a evdanor, if so create a dummy slot
 			if( runnerController.instance != null && runnerController.instance.activeCharmInst == null ){  // nopt always updating?

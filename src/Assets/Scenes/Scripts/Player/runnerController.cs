@@ -232,7 +232,7 @@ public class runnerController : MonoBehaviour {
 		hatController hatToUse = null;
 		itemStashClass.activeItemEffectTypes itemEffectType = itemStashClass.activeItemEffectTypes.none;
 		
-		if (activeHatItem != itemStashClass.itemStashType.NULL) {
+		if (activeHatItem != itemStashClass.itemStashType.none) {
 			itemStashClass.itemData data = itemStashController.collectItemData(activeHatItem);
 			itemEffectType = data.itemEffect;
 			switch (activeHatItem) {  //set up each hat to differing potential hats in the world depending on item type
@@ -299,7 +299,7 @@ public class runnerController : MonoBehaviour {
 			activeCharmInst = null;
 		}
 		
-		if (activeCharmItem != itemStashClass.itemStashType.NULL) {
+		if (activeCharmItem != itemStashClass.itemStashType.none) {
 			itemEffectController itemToUse = null;
 			itemStashClass.itemData data = itemStashController.collectItemData(activeCharmItem);
 			itemToUse = getItemEffectClass(data.itemEffect);  //grab item from mapping function
@@ -326,7 +326,7 @@ public class runnerController : MonoBehaviour {
 			activeParchmentInst = null;
 		}
 		
-		if (activeParchmentItem != itemStashClass.itemStashType.NULL) {
+		if (activeParchmentItem != itemStashClass.itemStashType.none) {
 			itemEffectController itemToUse = null;
 			itemStashClass.itemData data = itemStashController.collectItemData(activeParchmentItem);
 			itemToUse = getItemEffectClass(data.itemEffect);  //grab item from mapping function
@@ -1157,13 +1157,13 @@ public class runnerController : MonoBehaviour {
 	
 	public bool checkIsLifeContinueHatEquipped () {
 		bool output = false;
-		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.NULL) {
+		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.none) {
 			if (pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.lifeContinue || pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable) {
 				output = true;
 			}
 		}
 			
-		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.NULL && pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.potionToLife && pazzosHatInst.isHatRunningEffect()) {
+		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.none && pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.potionToLife && pazzosHatInst.isHatRunningEffect()) {
 			output = true;
 		}
 
@@ -1172,7 +1172,7 @@ public class runnerController : MonoBehaviour {
 	
 	public bool checkIsLifeContinueCharmItemEquipped () {
 		bool output = false;
-		if (activeCharmInst != null && activeCharmItem != itemStashClass.itemStashType.NULL) {
+		if (activeCharmInst != null && activeCharmItem != itemStashClass.itemStashType.none) {
 			if (activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinue || activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable || activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueChance) {
 				output = true;
 			}
@@ -1182,11 +1182,11 @@ public class runnerController : MonoBehaviour {
 	
 	public bool checkIsLifeContinueParchmentItemEquipped () {
 		bool output = false;
-		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.NULL && activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.vultureLifeRessurrect && activeParchmentInst.isItemRunningEffect()) {
+		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.none && activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.vultureLifeRessurrect && activeParchmentInst.isItemRunningEffect()) {
 			output = true;
 		}
 		
-		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.NULL) {
+		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.none) {
 			if (activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinue || activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable) {
 				output = true;
 			}
@@ -1197,17 +1197,17 @@ public class runnerController : MonoBehaviour {
 	public bool checkIsLifeContinueItemEquipped () {
 		bool output = false;
 		
-		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.NULL && activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.vultureLifeRessurrect && activeParchmentInst.isItemRunningEffect()) {
+		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.none && activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.vultureLifeRessurrect && activeParchmentInst.isItemRunningEffect()) {
 			output = true;
 		}
 		
-		if (activeCharmInst != null && activeCharmItem != itemStashClass.itemStashType.NULL) {
+		if (activeCharmInst != null && activeCharmItem != itemStashClass.itemStashType.none) {
 			if (activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinue || activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable || activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueChance) {
 				output = true;
 			}
 		}
 		
-		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.NULL) {
+		if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.none) {
 			if (activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinue || activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable) {
 				output = true;
 			}
@@ -1217,7 +1217,7 @@ public class runnerController : MonoBehaviour {
 	}
 	
 	public void ExpendCharmParchmentItem () {
-		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.NULL) {
+		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.none) {
 			if (pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.lifeContinue || pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable) {
 				itemStashClass.itemData data = itemStashController.collectItemData(activeHatItem);
 				ItemContinuePhraseTxt = data.inGameEffectPhrase;
@@ -1230,7 +1230,7 @@ public class runnerController : MonoBehaviour {
 			}
 		}
 		
-		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.NULL && pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.potionToLife && pazzosHatInst.isHatRunningEffect()) {
+		if (pazzosHatInst != null && activeHatItem != itemStashClass.itemStashType.none && pazzosHatInst.hatEffect == itemStashClass.activeItemEffectTypes.potionToLife && pazzosHatInst.isHatRunningEffect()) {
 			itemStashClass.itemData data = itemStashController.collectItemData(activeHatItem);
 			ItemContinuePhraseTxt = data.inGameEffectPhrase;
 			
@@ -1238,7 +1238,7 @@ public class runnerController : MonoBehaviour {
 				roundController.deathResponse = roundController.deathResponseType.normal;
 			}
 		} else {
-			if (activeCharmInst != null && activeCharmItem != itemStashClass.itemStashType.NULL) {
+			if (activeCharmInst != null && activeCharmItem != itemStashClass.itemStashType.none) {
 				if (activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinue || activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable || activeCharmInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueChance) {
 					itemStashClass.itemData data = itemStashController.collectItemData(activeCharmItem);
 					ItemContinuePhraseTxt = data.inGameEffectPhrase;
@@ -1257,7 +1257,7 @@ public class runnerController : MonoBehaviour {
 				}
 			}
 			
-			if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.NULL) {
+			if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.none) {
 				if (activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinue || activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.lifeContinueConsumable) {
 					itemStashClass.itemData data = itemStashController.collectItemData(activeParchmentInst.itemType);
 					ItemContinuePhraseTxt = data.inGameEffectPhrase;
@@ -1268,7 +1268,7 @@ public class runnerController : MonoBehaviour {
 				}
 			}
 			
-			if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.NULL && activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.vultureLifeRessurrect && activeParchmentInst.isItemRunningEffect()) {
+			if (activeParchmentInst != null && activeParchmentItem != itemStashClass.itemStashType.none && activeParchmentInst.itemEffect == itemStashClass.activeItemEffectTypes.vultureLifeRessurrect && activeParchmentInst.isItemRunningEffect()) {
 				itemStashClass.itemData data = itemStashController.collectItemData(activeParchmentItem);
 				ItemContinuePhraseTxt = data.inGameEffectPhrase;
 				

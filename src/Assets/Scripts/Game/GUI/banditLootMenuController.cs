@@ -315,7 +315,7 @@ public class banditLootMenuController : MonoBehaviour
             currentRewardsList.Add(new rewardData(rewardTypes.consumable_FiestaChecklist, banditLootMenuController.rewardsTable[rewardTypes.consumable_FiestaChecklist], banditLootMenuController.rewardsDescriptionsTable[rewardTypes.consumable_FiestaChecklist]));
         }
 
-        if (runnerController.activeHatItem != itemStashClass.itemStashType.Empty && runnerController.instance.pazzosHatInst == null && !roundController.isTutorial && roundController.roundRunCount > 0)
+        if (runnerController.activeHatItem != itemStashClass.itemStashType.none && runnerController.instance.pazzosHatInst == null && !roundController.isTutorial && roundController.roundRunCount > 0)
         {
             currentRewardsList.Add(new rewardData(rewardTypes.pazzos_hat, banditLootMenuController.rewardsTable[rewardTypes.pazzos_hat], banditLootMenuController.rewardsDescriptionsTable[rewardTypes.pazzos_hat]));
         }
@@ -569,7 +569,7 @@ public class banditLootMenuController : MonoBehaviour
 
         string buyAction = System.Enum.GetName(typeof(itemStashClass.itemStashType), type);
 
-        if (runnerController.activeParchmentItem != itemStashClass.itemStashType.Empty)
+        if (runnerController.activeParchmentItem != itemStashClass.itemStashType.none)
         {
             itemStashClass.buyItemStash(buyAction, 1, false);
         }

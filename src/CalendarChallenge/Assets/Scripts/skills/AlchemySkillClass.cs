@@ -166,7 +166,7 @@ public class AlchemySkillClass : skillBaseClass {
 	
 	public override void useSkill () {	// run on press down
 		
-		itemController.itemTypes searchType = toggleCreateBrains?itemController.itemTypes.brainBlue:itemController.itemTypes.potion;
+		itemController.itemTypes searchType = toggleCreateBrains?itemController.itemTypes.brain:itemController.itemTypes.potion;
 
 		// find closest item in the game that is either type brain or potion & transmute it
 

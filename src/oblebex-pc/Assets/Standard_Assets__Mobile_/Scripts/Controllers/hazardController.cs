@@ -9,7 +9,7 @@ public class hazardController : MonoBehaviour {
 	
 	
 	
-	public enum hazardTypes {cactus=0, cliffFace, rock, holeDeath, bull, boulder, vulture, coyote, dyingBandit, poison};
+	public enum hazardTypes {cactus=0, cliffFace, rock, holeDeath, bull, boulder, vulture, coyote, dyingBandit, poison, brainBag};
 	public hazardTypes hazardType;	
 	
 	protected bool activated = false;

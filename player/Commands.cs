@@ -1,0 +1,119 @@
+// The device's input as typed lines (see README): wait, press, tap, panel, pick, back, screen, quit.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Player
+{
+	static readonly Assembly game = typeof(gameController).Assembly;
+
+	// Starts the engine with the "init" scene, as Unity loads the first scene of the build.
+	public static void Start()
+	{
+		EngineHost.SceneBuilder = Scenes.Build;
+		EngineHost.LoadScene("init");
+	}
+
+	public static void Quit()
+	{
+		Application.Quit();
+		PlayerPrefs.Save();
+	}
+
+	public static void Execute(string line)
+	{
+		string[] w = line.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return;
+		try
+		{
+			switch (w[0])
+			{
+				case "wait": EngineHost.RunFrames(w.Length > 1 ? int.Parse(w[1]) : 1); break;
+				case "press": Press(w[1]); break;
+				case "tap": Tap(w[1], w.Length > 2 ? w[2..] : new string[] { "PRESS", "TAP" }); break;
+				case "panel": PanelManager().BringIn(int.Parse(w[1])); break;
+				case "pick": Pick(w[1], int.Parse(w[2])); break;
+				case "back": Input.PressKeyForNextFrame(KeyCode.Escape); EngineHost.RunFrames(1); break;
+				case "screen": Screen(); break;
+				case "quit": Quit(); break;
+				default: EngineHost.Output.WriteLine("unknown command: " + w[0]); break;
+			}
+		}
+		catch (Exception e)
+		{
+			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+			EngineHost.Output.WriteLine("error: " + line + ": " + e.Message);
+			if (EngineHost.ThrowOnException) throw;
+		}
+	}
+
+	// "Script.member" or "Script[i].member": the first (or i-th) active instance of Script.
+	static object Target(string spec, out string member)
+	{
+		int dot = spec.LastIndexOf('.');
+		string script = spec.Substring(0, dot);
+		member = spec.Substring(dot + 1);
+		int index = 0;
+		int br = script.IndexOf('[');
+		if (br >= 0) { index = int.Parse(script.Substring(br + 1, script.IndexOf(']') - br - 1)); script = script.Substring(0, br); }
+		Type t = game.GetType(script) ?? typeof(UIButton).Assembly.GetType(script);
+		if (t == null) throw new Exception("no script " + script);
+		UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(t);
+		List<UnityEngine.Object> live = new List<UnityEngine.Object>();
+		foreach (UnityEngine.Object o in found) if (((Behaviour)o).enabled) live.Add(o);
+		if (index >= live.Count) throw new Exception("no active " + script + "[" + index + "]");
+		return live[index];
+	}
+
+	static void Press(string spec)
+	{
+		string method;
+		object target = Target(spec, out method);
+		MethodInfo mi = null;
+		for (Type t = target.GetType(); t != null && mi == null; t = t.BaseType)
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (m.Name == method) { mi = m; break; }
+		if (mi == null) throw new Exception("no method " + spec);
+		object[] args = new object[mi.GetParameters().Length];
+		object r = mi.Invoke(target, args);
+		if (r is System.Collections.IEnumerator) ((MonoBehaviour)target).StartCoroutine((System.Collections.IEnumerator)r);
+	}
+
+	static object Field(string spec)
+	{
+		string name;
+		object target = Target(spec, out name);
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target);
+		}
+		throw new Exception("no field " + spec);
+	}
+
+	static void Tap(string spec, string[] events)
+	{
+		object control = Field(spec);
+		foreach (string e in events)
+			EZInput.Deliver(control, (POINTER_INFO.INPUT_EVENT)Enum.Parse(typeof(POINTER_INFO.INPUT_EVENT), e));
+	}
+
+	static void Pick(string spec, int index)
+	{
+		EZInput.Pick((UIScrollList)Field(spec), index);
+	}
+
+	static UIPanelManager PanelManager()
+	{
+		return (UIPanelManager)UnityEngine.Object.FindObjectOfType(typeof(UIPanelManager));
+	}
+
+	static void Screen()
+	{
+		EngineHost.Output.WriteLine("scene: " + Application.loadedLevelName);
+		UIPanelManager pm = PanelManager();
+		EngineHost.Output.WriteLine("panel: " + (pm != null && pm.CurrentPanel != null ? pm.CurrentPanel.index.ToString() : "-"));
+		foreach (string s in EZInput.ShownTexts()) EngineHost.Output.WriteLine(s);
+	}
+}
