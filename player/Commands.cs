@@ -43,7 +43,7 @@ public static class Player
 		catch (Exception e)
 		{
 			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-			EngineHost.Output.WriteLine("error: " + line + ": " + e.Message);
+			EngineHost.Output.WriteLine("error: " + line + ": " + e.Message + (Environment.GetEnvironmentVariable("PLAYER_TRACE") != null ? "\n" + e.StackTrace : ""));
 			if (EngineHost.ThrowOnException) throw;
 		}
 	}
@@ -96,7 +96,10 @@ public static class Player
 	{
 		object control = Field(spec);
 		foreach (string e in events)
-			EZInput.Deliver(control, (POINTER_INFO.INPUT_EVENT)Enum.Parse(typeof(POINTER_INFO.INPUT_EVENT), e));
+		{
+			string[] p = e.Split(':');
+			EZInput.Deliver(control, (POINTER_INFO.INPUT_EVENT)Enum.Parse(typeof(POINTER_INFO.INPUT_EVENT), p[0]), p.Length > 1 ? float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) : 0f);
+		}
 	}
 
 	static void Pick(string spec, int index)

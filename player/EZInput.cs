@@ -5,9 +5,12 @@ using UnityEngine;
 
 static class EZInput
 {
-	public static void Deliver(object control, POINTER_INFO.INPUT_EVENT evt)
+	// dx: how far the finger moved across the screen (a swipe), in pixels.
+	public static void Deliver(object control, POINTER_INFO.INPUT_EVENT evt, float dx)
 	{
 		POINTER_INFO ptr = new POINTER_INFO(evt);
+		ptr.inputDelta = new Vector3(dx, 0f, 0f);
+		ptr.devicePos = ptr.inputDelta;
 		if (control is AutoSpriteControlBase) ((AutoSpriteControlBase)control).DeliverInput(ref ptr);
 		else if (control is UIScrollList) ((UIScrollList)control).DeliverInput(ref ptr);
 		else throw new System.Exception("not a control: " + control);

@@ -343,8 +343,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 1280; } }
-		public static int height { get { return 720; } }
+		public static int width { get { return 960; } }
+		public static int height { get { return 640; } }
 		public static float dpi { get { return 320f; } }
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
