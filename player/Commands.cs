@@ -39,6 +39,7 @@ public static class Player
 				case "quit": Quit(); break;
 				default: EngineHost.Output.WriteLine("unknown command: " + w[0]); break;
 			}
+			if (w[0] == "press" || w[0] == "tap" || w[0] == "pick" || w[0] == "panel") EngineHost.EndOfFrame();
 		}
 		catch (Exception e)
 		{

@@ -99,6 +99,7 @@ public static partial class Scenes
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
 				if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+				if (leftNull.Contains(t.Name + "." + f.Name)) continue;
 				Type ft = f.FieldType;
 				if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()))
 				{

@@ -18,7 +18,7 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
 			GameObject copy = CopyTree(srcGo, null, map);
 			foreach (KeyValuePair<Object, Object> kv in map)
-				if (kv.Key is Component) CopyFields((Component)kv.Key, (Component)kv.Value, map);
+				if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
 			copy.name = srcGo.name + "(Clone)";
 			if (position.HasValue) copy.transform.position = position.Value;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
@@ -94,6 +94,13 @@ namespace UnityEngine
 			{
 				IList n = (IList)Activator.CreateInstance(t);
 				foreach (object e in (IList)v) n.Add(CopyValue(e, map));
+				return n;
+			}
+			// a [Serializable] class of the game's own is serialized by value, as Unity does
+			if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
+			{
+				object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(n, CopyValue(f.GetValue(v), map));
 				return n;
 			}
 			return v;

@@ -624,6 +624,13 @@ namespace UnityEngine
 			ResumeRoutines(typeof(WaitForEndOfFrame));
 			for (int i = timedDestroy.Count - 1; i >= 0; i--)
 				if (timedDestroy[i].Key <= Time.scaledTime) { Object.Destroy(timedDestroy[i].Value); timedDestroy.RemoveAt(i); }
+			EndOfFrame();
+		}
+
+		// The end of a frame: destroys, then a requested scene load. The host calls it after the
+		// device's input too, which Unity handles within a frame.
+		public static void EndOfFrame()
+		{
 			while (pendingDestroy.Count > 0)
 			{
 				Object[] list = pendingDestroy.ToArray();
@@ -737,19 +744,20 @@ namespace UnityEngine
 		}
 
 		// ---- messages by name, most-derived declaration, any access ----
-		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static Dictionary<Type, Dictionary<string, MethodInfo>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		internal static MethodInfo FindMethod(Type t, string name)
 		{
-			string key = t.FullName + ":" + name;
+			Dictionary<string, MethodInfo> byName;
+			if (!methodCache.TryGetValue(t, out byName)) { byName = new Dictionary<string, MethodInfo>(); methodCache[t] = byName; }
 			MethodInfo mi;
-			if (methodCache.TryGetValue(key, out mi)) return mi;
+			if (byName.TryGetValue(name, out mi)) return mi;
 			for (Type x = t; x != null && x != typeof(MonoBehaviour); x = x.BaseType)
 			{
 				foreach (MethodInfo cand in x.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (cand.Name == name) { mi = cand; break; }
 				if (mi != null) break;
 			}
-			methodCache[key] = mi;
+			byName[name] = mi;
 			return mi;
 		}
 		static bool HasMethod(Type t, string name) { return FindMethod(t, name) != null; }

@@ -131,10 +131,17 @@ namespace UnityEngine
 				return s;
 			}
 		}
-		public bool isPlaying { get { return current != null; } }
-		public bool IsPlaying(string name) { return current == name; }
+		float started;
+		// a clip set to play once stops after its length (at its speed); others play until stopped
+		public bool isPlaying { get { return current != null && !Ended(); } }
+		public bool IsPlaying(string name) { return current == name && !Ended(); }
+		bool Ended()
+		{
+			AnimationState s = this[current];
+			return s.wrapMode == WrapMode.Once && (Time.time - started) * Mathf.Abs(s.speed) >= s.length;
+		}
 		public bool Play() { return Play(current ?? "default"); }
-		public bool Play(string name) { current = name; this[name].time = 0f; this[name].enabled = true; return true; }
+		public bool Play(string name) { current = name; started = Time.time; this[name].time = 0f; this[name].enabled = true; return true; }
 		public bool Play(string name, PlayMode mode) { return Play(name); }
 		public bool Play(PlayMode mode) { return Play(); }
 		public void CrossFade(string name) { Play(name); }

@@ -147,6 +147,8 @@ public class UIScrollList : MonoBehaviour
 	public Vector2 viewableArea;
 	public MonoBehaviour scriptWithMethodToInvoke;
 	public string methodToInvoke = "";
+	// As in EZGUI: items added or inserted are activated.
+	public bool activateWhenAdding = true;
 
 	List<IUIListObject> items = new List<IUIListObject>();
 	IUIListObject selectedItem;
@@ -223,6 +225,8 @@ public class UIScrollList : MonoBehaviour
 		Transform m = Mover;
 		if (item.transform.parent != m)
 			item.transform.parent = m;
+		if (activateWhenAdding && !item.gameObject.activeSelf)
+			item.gameObject.SetActive(true);
 		Reindex();
 	}
 
