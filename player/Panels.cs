@@ -194,15 +194,15 @@ public static partial class Scenes
 
 		CharacterMenuPanel(ui);
 
-		// 14: the real-money store: 5 listings, each with its press helper, and its own loader.
+		// 14: the real-money store: 4 listings (gold tiers, then the doubler at [3], which the code
+		// hides once bought; remove-ads has no row), each with its press helper, and its own loader.
 		GameObject p14 = Panel(ui, 14, "storeKitPanel", typeof(storeKitShopController));
 		storeKitShopController store = p14.GetComponent<storeKitShopController>();
 		store.goldPanel = Btn(p14, "goldPanel", typeof(EZScreenPlacement));
-		store.storeButtons = new storeKitShopItemListing[5];
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 4; i++)
 		{
 			storeKitShopItemListing l = W<storeKitShopItemListing>(p14, "storeListing" + (i + 1), typeof(UIButton));
-			l.productSKU = (storeKitMyController.produtSkus)i;
+			l.productSKU = (storeKitMyController.produtSkus)(i < 3 ? i : 4);
 			storeKitShopItemListingHelper h = W<storeKitShopItemListingHelper>(l.gameObject, "helper");
 			h.storeItemListCtr = l;
 			h.myStoreCtrl = store;

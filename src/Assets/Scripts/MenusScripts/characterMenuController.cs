@@ -1091,7 +1091,7 @@ public class characterMenuController : MonoBehaviour
 					}
 				}
 			}
-		}else{
+		}else if (endRoundMenuController.instance != null) {
 			endRoundMenuController.instance.characterOverviewRef.performSetup();
 		}
 
