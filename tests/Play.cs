@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Starts the game as `dotnet run --project player` does, with PlayerPrefs in memory, and types lines.
@@ -9,6 +10,7 @@ static class Play
 	public static void Start(params object[] prefs)
 	{
 		EngineHost.Reset();
+		ClearStaticEvents();
 		EngineHost.PrefsFile = null;
 		output = new StringWriter();
 		EngineHost.Output = output;
@@ -20,6 +22,18 @@ static class Play
 		}
 		Player.Start();
 		Type("wait 120");
+	}
+
+	// A fresh start has no subscribers left from the last test's (destroyed) objects.
+	public static void ClearStaticEvents()
+	{
+		const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+		foreach (System.Type t in typeof(gameController).Assembly.GetTypes())
+			foreach (EventInfo e in t.GetEvents(all))
+			{
+				FieldInfo f = t.GetField(e.Name, all);
+				if (f != null && !t.ContainsGenericParameters) f.SetValue(null, null);
+			}
 	}
 
 	// Runs typed lines; returns what the game printed meanwhile.
