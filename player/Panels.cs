@@ -169,6 +169,10 @@ public static partial class Scenes
 		more.itemType = itemListInfoButton.itemShopTypes.getMoreGold;
 		more.itemStashPrefab = ItemStashPrefab();
 		shop.ShopItemGetMoreGold = more;
+		// The buy prompt's widgets sit in its holder, which the code shows and hides.
+		shop.BuyPromptHolder = Child(p6, "BuyPromptHolder");
+		foreach (System.Reflection.FieldInfo f in typeof(itemShopController).GetFields())
+			if (f.Name.StartsWith("BuyPrompt_")) f.SetValue(shop, Placeholder(f.FieldType, f.Name, shop.BuyPromptHolder));
 
 		// 7: the buy prompt.
 		GameObject p7 = Panel(ui, 7, "buyPromptPanel", typeof(buyPromptController));
