@@ -7,7 +7,7 @@ public class GoldRuleTests
 {
 	static gameController NewGameController()
 	{
-		EngineHost.Reset();
+		Play.Reset();
 		EngineHost.Output = System.IO.TextWriter.Null;
 		new GameObject("EventManager").AddComponent<EventManager>();
 		return new GameObject("gameController").AddComponent<gameController>();

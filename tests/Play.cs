@@ -6,10 +6,18 @@ static class Play
 {
 	static StringWriter output;
 
-	public static void Start(params object[] prefs)
+	// A new process: a fresh engine, and no handlers left in EventManager's static events.
+	public static void Reset()
 	{
 		EngineHost.Reset();
 		EngineHost.PrefsFile = null;
+		foreach (System.Reflection.FieldInfo f in typeof(EventManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+	}
+
+	public static void Start(params object[] prefs)
+	{
+		Reset();
 		output = new StringWriter();
 		EngineHost.Output = output;
 		for (int i = 0; i < prefs.Length; i += 2)

@@ -114,7 +114,6 @@ public class ShopStashTests
 		roundController.forceConsistantPlatformWidths = false;
 		Play.Type("press endRoundMenuController.EventRetryGame\nwait 200");
 		Assert.True(roundController.forceConsistantPlatformWidths);
-		EventManager.instance.DispatchOnQuitToStartMenu(); // as quitting to the start menu does: the round lets go of the events
 	}
 
 	[Fact]

@@ -105,6 +105,5 @@ public class StartMenuTests
 	{
 		Play.Start("tutorialMode", 0);
 		Assert.Contains("scene: mainScene", Play.Type("press EzGUIMenuController.EventPlayGame\nwait 200\nscreen"));
-		EventManager.instance.DispatchOnQuitToStartMenu(); // the round lets go of the events, as on quitting to the start menu
 	}
 }
