@@ -7,14 +7,16 @@ static class Play
 {
 	static StringWriter output;
 
-	// A new process: a fresh engine, and no handlers left in EventManager's static events.
+	// A new process: a fresh engine, and no handlers left in the game's static events.
 	public static void Reset()
 	{
 		EngineHost.Reset();
 		ClearStaticEvents();
 		EngineHost.PrefsFile = null;
-		foreach (System.Reflection.FieldInfo f in typeof(EventManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-			if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+		// what a new process would read again from PlayerPrefs: saved items, skills, XP and perks
+		foreach (System.Collections.Hashtable h in new[] { gameController.unlockedSkillData, gameController.unlockedItemData, gameController.unlockedItemTimeData, gameController.newItemUnlockedData }) h.Clear();
+		playerXPController.playerCurrentXP = playerXPController.playerPreviousXP = 0;
+		foreach (playerXPController.playerPerkTypes p in System.Enum.GetValues(typeof(playerXPController.playerPerkTypes))) playerXPController.playerPerksArray[p] = 0;
 	}
 
 	public static void Start(params object[] prefs)
@@ -32,8 +34,7 @@ static class Play
 		Type("wait 120");
 	}
 
-	// A fresh start has no subscribers left from the last test's (destroyed) objects.
-	public static void ClearStaticEvents()
+	static void ClearStaticEvents()
 	{
 		const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		foreach (System.Type t in typeof(gameController).Assembly.GetTypes())
