@@ -41,6 +41,16 @@ public class CharacterTests
 	}
 
 	[Fact]
+	public void TheEndMenuListsTheRecentUnlocksAndTheUpcomingOnes()
+	{
+		Start();
+		string end = Play.Type("press EzGUIMenuController.EventPlayGame\nwait 1300\nscreen");
+		Assert.Contains("panel: 2", end);
+		Assert.Contains("labelTxt: Fistfull-o-Sticks", end);
+		Assert.Contains("labelTxt: REACH LEVEL", end);
+	}
+
+	[Fact]
 	public void ACompletedQuestPaysItsXpAndIsReplacedThenTheUnlockCycleLeadsToTheShop()
 	{
 		Start(Quests(8f));

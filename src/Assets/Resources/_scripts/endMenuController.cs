@@ -236,6 +236,7 @@ public class endRoundMenuController : MonoBehaviour {
 		
 		EventManager.OnEndRound+=OnEndRoundEndMenu;
 		scaleContentForIpad();
+		buildRecentItemUnlocks();
 		runBUttonOrigScale = RunBtn.transform.localScale;
 		backBtnStartPos = backBtn.transform.position;
 		panelScoresStartPos = groupPanelScores.transform.localPosition;
@@ -482,6 +483,7 @@ public class endRoundMenuController : MonoBehaviour {
 				itemsUnlockedList[j].hideItem(true);
 			}
 		}
+		updateUpcomingItemUnlocks();
 	
 	}
 	
