@@ -242,6 +242,11 @@ public static partial class Scenes
 		Child(madness, "F_MadnessImageTxt", typeof(UIButton));
 		Child(madness, "F_MadnessImageHead", typeof(UIButton));
 		t.touchAreaSkillActivate = Child(p, "touchAreaSkillActivate", typeof(UIButton), typeof(EZScreenPlacement)).GetComponent<UIButton>();
+		Wire(t.touchAreaSkillActivate, t, "EventTouchHitSkill");
+		t.touchArea = Btn(p, "touchArea");
+		Wire(t.touchArea, t, "EventTouchHit");
+		t.touchAreaPauseClear = Btn(p, "touchAreaPauseClear");
+		Wire(t.touchAreaPauseClear, t, "EventTouchHitResume");
 		t.AlternativeSkillPrompts = Child(p, "AlternativeSkillPrompts", typeof(UIButton));
 		return t;
 	}
@@ -252,7 +257,10 @@ public static partial class Scenes
 		GameObject p = Prefab(name, typeof(UIPanel));
 		UIPanel panel = p.GetComponent<UIPanel>();
 		panel.index = -1;
-		Set(Child(p, "scriptController", script).GetComponent(script), "parentPanelRef", panel);
+		Component c = Child(p, "scriptController", script).GetComponent(script);
+		Set(c, "parentPanelRef", panel);
+		if (c is tutorialSkillSelector) Wire(((tutorialSkillSelector)c).confirmBtn = Btn(p, "confirmBtn"), (MonoBehaviour)c, "EventSelectSKill");
+		if (c is tutorialGearInfoPrompts) Wire(((tutorialGearInfoPrompts)c).backgroundRef = Btn(p, "backgroundRef"), (MonoBehaviour)c, "EventCycleItem");
 		return panel;
 	}
 
