@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Starts the game as `dotnet run --project player` does, with PlayerPrefs in memory, and types lines.
@@ -6,13 +7,16 @@ static class Play
 {
 	static StringWriter output;
 
-	// A new process: a fresh engine, and no handlers left in EventManager's static events.
+	// A new process: a fresh engine, and no handlers left in the game's static events.
 	public static void Reset()
 	{
 		EngineHost.Reset();
+		ClearStaticEvents();
 		EngineHost.PrefsFile = null;
-		foreach (System.Reflection.FieldInfo f in typeof(EventManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-			if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+		// what a new process would read again from PlayerPrefs: saved items, skills, XP and perks
+		foreach (System.Collections.Hashtable h in new[] { gameController.unlockedSkillData, gameController.unlockedItemData, gameController.unlockedItemTimeData, gameController.newItemUnlockedData }) h.Clear();
+		playerXPController.playerCurrentXP = playerXPController.playerPreviousXP = 0;
+		foreach (playerXPController.playerPerkTypes p in System.Enum.GetValues(typeof(playerXPController.playerPerkTypes))) playerXPController.playerPerksArray[p] = 0;
 	}
 
 	public static void Start(params object[] prefs)
@@ -28,6 +32,17 @@ static class Play
 		}
 		Player.Start();
 		Type("wait 120");
+	}
+
+	static void ClearStaticEvents()
+	{
+		const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+		foreach (System.Type t in typeof(gameController).Assembly.GetTypes())
+			foreach (EventInfo e in t.GetEvents(all))
+			{
+				FieldInfo f = t.GetField(e.Name, all);
+				if (f != null && !t.ContainsGenericParameters) f.SetValue(null, null);
+			}
 	}
 
 	// Runs typed lines; returns what the game printed meanwhile.
