@@ -54,6 +54,7 @@ namespace GoogleMobileAds.Common
 			}
 			loaded = false;
 			showing = true;
+			Debug.Log("GoogleMobileAds stand-in: interstitial " + adUnitId + " shown");
 			listener.FireAdOpened();
 			StandInAdFrameRunner.Run(closeNextFrame(Time.frameCount));
 		}
@@ -81,6 +82,7 @@ namespace GoogleMobileAds.Common
 			while (Time.frameCount <= shownFrame);
 			if (destroyed || !showing) yield break;
 			showing = false;
+			Debug.Log("GoogleMobileAds stand-in: interstitial closed");
 			listener.FireAdClosing();
 			listener.FireAdClosed();
 		}

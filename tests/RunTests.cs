@@ -1,0 +1,140 @@
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	// A normal run, 300 frames in: the intro is over and the runner runs on the first platform.
+	static runnerController StartRun()
+	{
+		Random.seed = 1;
+		Play.Start("tutorialMode", 0, "playerGold", 0, "isInApAdsEnabled", 1);
+		Play.Type("press EzGUIMenuController.EventPlayGame\nwait 300");
+		return runnerController.instance;
+	}
+
+	[Fact]
+	public void ARunLeftAloneEndsWithTheAdThenTheLoseMenuAndMainMenuShowsItsDistanceAsBestRun()
+	{
+		StartRun();
+		MyGoogleMobileAdsDemoScript.hasRecentlyShownAd = false;
+		string end = Play.Type("wait 400\nscreen");
+		Assert.True(end.IndexOf("interstitial closed") < end.IndexOf("panel: 2"));
+		Assert.Contains("interstitial ca-app-pub-3940256099942544/1033173712 shown", end);
+		float best = PlayerPrefs.GetFloat("score_bestRunDistance");
+		Assert.True(best > 0f);
+		Assert.Equal(1, PlayerPrefs.GetInt("ongoingRunCount"));
+		string menu = Play.Type("press EzGUIMenuController.EventEndRoundMainMenu\nwait 200\nscreen");
+		Assert.Contains("scene: startMenuScene", menu);
+		Assert.Contains("BEST RUN: " + best, menu);
+	}
+
+	[Fact]
+	public void TheBackKeyAndThePauseMenuPauseAndResumeTheRun()
+	{
+		StartRun();
+		Assert.Contains("panel: 1", Play.Type("back\nscreen"));
+		float d = runnerController.distanceTravelled;
+		Play.Type("wait 60");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(d, runnerController.distanceTravelled);
+		Assert.Contains("panel: 0", Play.Type("back\nwait 30\nscreen"));
+		Assert.True(runnerController.distanceTravelled > d);
+		Assert.Contains("panel: 1", Play.Type("press EzGUIMenuController.EventPauseGame\nscreen"));
+		Assert.Contains("panel: 0", Play.Type("press UIMenuPauseController.EventResumeGame\nscreen"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void TheGetReadyCountdownRunsWhileTheGameIsPausedThenGoes()
+	{
+		StartRun();
+		string s = Play.Type("press skillController.showSkillSelectorMenu\npress skillController.EventCloseSkillSelector\nwait 30\nscreen");
+		Assert.Contains("frontTextSmall: GET READY", s);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("FrontTxtRef: GO!", Play.Type("wait 70\nscreen"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void RestartAndQuitFromThePauseMenuGoThroughTheQuitPrompt()
+	{
+		runnerController first = StartRun();
+		Assert.Contains("titleTxt: RESTART GAME", Play.Type("press EzGUIMenuController.EventPauseGame\npress EzGUIMenuController.EventRestartGame\nwait 1\nscreen"));
+		Assert.Contains("panel: 0", Play.Type("press quitMenuPrompt.EventQuitGame\nwait 5\nscreen"));
+		Assert.NotSame(first, runnerController.instance);
+		Assert.Equal(1f, Time.timeScale);
+		Play.Type("wait 60\npress EzGUIMenuController.EventPauseGame\npress EzGUIMenuController.EventQuitGame");
+		Assert.Contains("panel: 1", Play.Type("wait 1\npress quitMenuPrompt.EventCancel\nscreen"));
+		Assert.Contains("titleTxt: QUIT GAME", Play.Type("press EzGUIMenuController.EventQuitGame\nwait 1\nscreen"));
+		Assert.Contains("scene: startMenuScene", Play.Type("press quitMenuPrompt.EventQuitGame\nwait 200\nscreen"));
+	}
+
+	[Fact]
+	public void EachHazardTypeGetsItsOwnDeathResponse()
+	{
+		runnerController r = StartRun();
+		roundController round = roundController.instance;
+		int trips = roundController.roundRockTrips, cacti = roundController.roundCactusDestroyed, deaths = roundController.roundCactusDeaths;
+		r.hazardCollisionResponse(objectRecycleManager.GetRandomRockGreeble());
+		Assert.Equal(trips + 1, roundController.roundRockTrips);
+		hazardController mini = objectRecycleManager.GetRandomCactusGreeble();
+		mini.SetIsMiniature();
+		r.hazardCollisionResponse(mini);
+		Assert.Equal(cacti + 1, roundController.roundCactusDestroyed);
+		Assert.NotEqual(runnerController.behaviourTypes.dying, r.currentBehaviour);
+		r.hazardCollisionResponse(objectRecycleManager.GetRandomCactusGreeble());
+		Assert.Equal(runnerController.behaviourTypes.dying, r.currentBehaviour);
+		Assert.Equal(hazardController.hazardTypes.cactus, runnerController.deathByType);
+		Assert.Equal(deaths + 1, roundController.roundCactusDeaths);
+		r.currentBehaviour = runnerController.behaviourTypes.running;
+		round.modifyMadnessLevel(1f, false);
+		r.hazardCollisionResponse(objectRecycleManager.GetRandomCactusGreeble());
+		Assert.Equal(cacti + 2, roundController.roundCactusDestroyed);
+		Assert.Equal(runnerController.behaviourTypes.running, r.currentBehaviour);
+		r.hazardCollisionResponse(GameObject.Find("holeDeath").GetComponent<hazardController>());
+		Assert.Equal(runnerController.behaviourTypes.dying, r.currentBehaviour);
+		Assert.Equal(hazardController.hazardTypes.cliffFace, runnerController.deathByType);
+	}
+
+	[Fact]
+	public void MadnessModeStartsAtAFullMeterAndEndsWhenItEmptiesGivingXPAndACooldown()
+	{
+		StartRun();
+		roundController round = roundController.instance;
+		int survived = roundController.roundMadnessModesSurvived;
+		float xp = roundController.roundXPCollected;
+		round.modifyMadnessLevel(0.5f, false);
+		Assert.False(roundController.inMadnessMode);
+		round.modifyMadnessLevel(0.7f, false);
+		Assert.True(roundController.inMadnessMode);
+		Assert.Equal(1f, round.madnessLevel);
+		Assert.Contains("- MADNESS MODE -", Play.Type("wait 5\nscreen"));
+		round.modifyMadnessLevel(-2f, false);
+		Assert.False(roundController.inMadnessMode);
+		Assert.Equal(0f, round.madnessLevel);
+		Assert.Equal(survived + 1, roundController.roundMadnessModesSurvived);
+		Assert.Equal(xp + 1f, roundController.roundXPCollected);
+		Assert.True(roundController.inMadnessModeCooldown);
+	}
+
+	[Fact]
+	public void BestScoresOnlyRiseWhileLastRunAndTotalsFollowEachRun()
+	{
+		StartRun();
+		PlayerPrefs.SetFloat("score_bestRunDistance", 412f);
+		PlayerPrefs.SetFloat("ongoingRunDistance", 1000f);
+		PlayerPrefs.SetInt("score_bestRunPlayerJumps", 3);
+		roundController.roundPlayerJumps = 9;
+		runnerController.distanceTravelled = 100.7f;
+		gameController.instance.saveEndRoundAchievementData();
+		Assert.Equal(412f, PlayerPrefs.GetFloat("score_bestRunDistance"));
+		Assert.Equal(100f, PlayerPrefs.GetFloat("score_lastRunDistance"));
+		Assert.Equal(1100f, PlayerPrefs.GetFloat("ongoingRunDistance"));
+		Assert.Equal(9, PlayerPrefs.GetInt("score_bestRunPlayerJumps"));
+		runnerController.distanceTravelled = 500f;
+		roundController.roundPlayerJumps = 2;
+		gameController.instance.saveEndRoundAchievementData();
+		Assert.Equal(500f, PlayerPrefs.GetFloat("score_bestRunDistance"));
+		Assert.Equal(9, PlayerPrefs.GetInt("score_bestRunPlayerJumps"));
+	}
+}
