@@ -50,6 +50,7 @@ public static partial class Scenes
 		GameObject go = Prefab(name, type == itemController.itemTypes.gold || type == itemController.itemTypes.goldChest ? typeof(itemGoldController) : typeof(itemController));
 		go.GetComponent<itemController>().itemType = type;
 		Box(go, Vector3.one * 0.8f, true);
+		go.AddComponent<Rigidbody>().isKinematic = true;
 		return go;
 	}
 
@@ -130,7 +131,7 @@ public static partial class Scenes
 		t.ExplodePrefab = Prefab("TNTExplosion", typeof(SkillEffectExplosion), typeof(Rigidbody));
 		t.ExplodePrefab.rigidbody.isKinematic = true;
 		SphereCollider es = t.ExplodePrefab.AddComponent<SphereCollider>();
-		es.radius = 1f; es.isTrigger = true;
+		es.radius = 1f; es.isTrigger = true; es.center = new Vector3(0f, 0.7f, 0f);
 		t.ExplodePrefab.GetComponent<SkillEffectExplosion>().explosionChild = Child(t.ExplodePrefab, "explosion", typeof(Renderer));
 		t.skillUse2DEffectRef = Prefab("skillEffect2DTNT", typeof(skillEffect2DTNT), typeof(EZScreenPlacement)).GetComponent<skillEffect2DController>();
 		m.TNTBombPrefab = tnt;

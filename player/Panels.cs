@@ -11,7 +11,9 @@ public static partial class Scenes
 		"itemListInfoButton.itemIconInstance", "itemListInfoButton.itemIconLockedInstance", "itemListInfoButton.padlockImage",
 		"itemListInfoButton.whiteSqr", "itemListInfoButton.isConsumableAmountIcon", "itemListInfoButton.itemGroupIconHat",
 		"itemListInfoButton.itemGroupIconCharm", "itemListInfoButton.itemGroupIconParchment",
-		"itemQuePromptCycle.itemIconInstance", "endMenu_unlockedItem.iconInst", "endMenu_unlockedItem.buttonControl" };
+		"itemQuePromptCycle.itemIconInstance", "endMenu_unlockedItem.iconInst", "endMenu_unlockedItem.buttonControl",
+		"itemEffectChargeController.chargeControlInst", "hatController.fallOffHUDIconInst", "hatEmperorQingController.extraHUDIconInst",
+		"itemEffectVultureLife.extraHUDIconInst" };
 
 	// ---- small builders -------------------------------------------------------------------
 
@@ -132,7 +134,8 @@ public static partial class Scenes
 		{
 			GameObject go = Prefab("forceField", typeof(SkillEffectProtectedField), typeof(SphereCollider), typeof(Rigidbody));
 			go.GetComponent<SphereCollider>().isTrigger = true;
-			go.GetComponent<SphereCollider>().radius = 1.5f;
+			go.GetComponent<SphereCollider>().radius = 1.2f;
+			go.GetComponent<SphereCollider>().center = new Vector3(0f, 0.9f, 0f);
 			go.GetComponent<Rigidbody>().isKinematic = true;
 			go.GetComponent<Rigidbody>().useGravity = false;
 			return go;
@@ -357,6 +360,7 @@ public static partial class Scenes
 		s.skillSelectorPanel = sel.AddComponent<UIPanel>();
 		sel.SetActive(false);
 		s.skillItemsScroller = W<UIScrollList>(sel, "skillItemsScroller");
+		Wire(s.skillItemsScroller, s, "EventPressSkillButton");
 		s.skillBuyMadnessRanksRef = W<UIListItem>(sel, "skillBuyMadnessRanks");
 		foreach (skillBaseClass.skillTypes t in skillTypes)
 		{

@@ -9,6 +9,7 @@ static class Play
 	public static void Start(params object[] prefs)
 	{
 		EngineHost.Reset();
+		ClearEvents();
 		EngineHost.PrefsFile = null;
 		output = new StringWriter();
 		EngineHost.Output = output;
@@ -20,6 +21,13 @@ static class Play
 		}
 		Player.Start();
 		Type("wait 120");
+	}
+
+	// A started game leaves its handlers in EventManager's static events (the game clears them on quitting to the menu).
+	public static void ClearEvents()
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(EventManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+			if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 	}
 
 	// Runs typed lines; returns what the game printed meanwhile.
