@@ -120,4 +120,56 @@ public class SkillTests : System.IDisposable
 		Assert.Contains("frontTextSmall: GET READY", shown);
 		Assert.Contains("panel: 0", shown);
 	}
+
+	[Fact]
+	public void SkillCostsTiersAndMadnessStagePricesFollowLevelAndStage()
+	{
+		Fresh();
+		Play.Start("tutorialMode", 0, "playerGold", 100);
+		skillController sc = skillController.instance;
+		Assert.Equal(800, sc.collectSkillGoldCost(skillBaseClass.skillTypes.alchemy));
+		skillBaseClass alchemy = sc.collectSkill(skillBaseClass.skillTypes.alchemy);
+		int[] tiers = { 0, 0, 3, 3, 9, 5 };
+		for (int i = 0; i < tiers.Length; i += 2)
+		{
+			skillController.activeMadnessTier = tiers[i];
+			alchemy.setSkillToMadnessTier();
+			Assert.Equal(tiers[i + 1], (int)alchemy.currentTier);
+		}
+		skillController.activeMadnessTier = 1;
+		skillController.focusSkillMadnessTierReq = 3;
+		sc.EventPressRapidMadness();
+		Assert.Equal("[#330047]30", sc.selectorPromptGoldAmountTxt.Text);
+		Assert.Equal("[#330047]REQUIRES MADNESS STAGE 3", sc.selectorPromptTitleTxt.Text);
+		skillController.focusSkillMadnessTierReq = 0;
+		skillController.activeMadnessTier = 8;
+		sc.EventPressRapidMadness();
+		Assert.Equal("[#FF0000]1000", sc.selectorPromptGoldAmountTxt.Text);
+		Assert.Equal("[#330047]NOT ENOUGH GOLD!", sc.selectorPromptTitleTxt.Text);
+	}
+
+	[Fact]
+	public void CardRewardsFollowTheirWeightsAndOfferOnlyWhatTheRunAllows()
+	{
+		Fresh();
+		UnityEngine.Random.seed = 5;
+		Play.Start("tutorialMode", 0, "item_itemG", 4);
+		Play.Type("press EzGUIMenuController.EventPlayGame\nwait 330");
+		gameController.instance.changeActiveMenu(gameController.menuTypes.banditLootMenu);
+		banditLootMenuController loot = Play.Find<banditLootMenuController>();
+		System.Reflection.MethodInfo choose = typeof(banditLootMenuController).GetMethod("chooseReward", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		System.Reflection.FieldInfo chosen = typeof(banditLootMenuController).GetField("chosenReward", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		var counts = new System.Collections.Generic.Dictionary<banditLootMenuController.rewardTypes, int>();
+		for (int i = 0; i < 2000; i++)
+		{
+			if (i == 1000) roundController.inMadnessMode = true;
+			choose.Invoke(loot, null);
+			banditLootMenuController.rewardTypes t = ((banditLootMenuController.rewardData)chosen.GetValue(loot)).type;
+			if (i >= 1000 && t == banditLootMenuController.rewardTypes.instantMadness) Assert.Fail("instant madness while mad");
+			counts[t] = (counts.ContainsKey(t) ? counts[t] : 0) + 1;
+		}
+		Assert.False(counts.ContainsKey(banditLootMenuController.rewardTypes.consumable_LoveLetter));
+		Assert.True(counts[banditLootMenuController.rewardTypes.smallGold] > counts[banditLootMenuController.rewardTypes.largeGold]);
+		Assert.True(counts[banditLootMenuController.rewardTypes.consumable_GovenorsPardon] < counts[banditLootMenuController.rewardTypes.madnessTier] / 5);
+	}
 }
