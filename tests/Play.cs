@@ -11,7 +11,7 @@ static class Play
 	public static void Reset()
 	{
 		EngineHost.Reset();
-		ClearStaticEvents();
+		ClearEvents();
 		EngineHost.PrefsFile = null;
 		// what a new process would read again from PlayerPrefs: saved items, skills, XP and perks
 		foreach (System.Collections.Hashtable h in new[] { gameController.unlockedSkillData, gameController.unlockedItemData, gameController.unlockedItemTimeData, gameController.newItemUnlockedData }) h.Clear();
@@ -34,7 +34,8 @@ static class Play
 		Type("wait 120");
 	}
 
-	static void ClearStaticEvents()
+	// A started game leaves its handlers in the game's static events (the game clears them on quitting to the menu).
+	public static void ClearEvents()
 	{
 		const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		foreach (System.Type t in typeof(gameController).Assembly.GetTypes())
