@@ -8,8 +8,19 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+	// The project's layers beside the ground (8): the runner, the skills' bombs and fields, and the
+	// level's edges (cliff faces, the hole). Thrown bombs pass the runner; bombs and fields leave the edges be.
+	const int playerLayer = 9, skillLayer = 10, edgeLayer = 11;
+
+	static void LayerCollisionMatrix()
+	{
+		Physics.IgnoreLayerCollision(playerLayer, skillLayer);
+		Physics.IgnoreLayerCollision(skillLayer, edgeLayer);
+	}
+
 	static void MainCamera()
 	{
+		LayerCollisionMatrix();
 		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(Blur), typeof(cameraController));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(10f, 1.4f, 7f);
@@ -75,6 +86,7 @@ public static partial class Scenes
 		Box(start, new Vector3(2f, 10f, 1f), false).center = new Vector3(0f, -5f, -0.5f);
 		GameObject cliff = Child(start, "cliffFace", typeof(hazardLethalController));
 		cliff.GetComponent<hazardLethalController>().hazardType = hazardController.hazardTypes.cliffFace;
+		cliff.layer = edgeLayer;
 		Box(cliff, new Vector3(2f, 10f, 0.6f), true).center = new Vector3(0f, -5.3f, -1.25f);
 		m.sectionStartPrefab = start;
 		m.sectionMiddlePrefabs = new GameObject[objectRecycleManager.sectionMiddleAmount];
@@ -126,10 +138,12 @@ public static partial class Scenes
 			Set(m, "miniMap" + n + "Prefab", ButtonPrefab("miniMap" + n).gameObject);
 
 		GameObject tnt = Prefab("TNTBomb", typeof(skillEffectTNT), typeof(Rigidbody));
+		tnt.layer = skillLayer;
 		Box(tnt, Vector3.one * 0.3f, false);
 		skillEffectTNT t = tnt.GetComponent<skillEffectTNT>();
 		t.ExplodePrefab = Prefab("TNTExplosion", typeof(SkillEffectExplosion), typeof(Rigidbody));
 		t.ExplodePrefab.rigidbody.isKinematic = true;
+		t.ExplodePrefab.layer = skillLayer;
 		SphereCollider es = t.ExplodePrefab.AddComponent<SphereCollider>();
 		es.radius = 1f; es.isTrigger = true; es.center = new Vector3(0f, 0.7f, 0f);
 		t.ExplodePrefab.GetComponent<SkillEffectExplosion>().explosionChild = Child(t.ExplodePrefab, "explosion", typeof(Renderer));
@@ -200,6 +214,7 @@ public static partial class Scenes
 	static runnerController Runner()
 	{
 		GameObject go = Prefab("evdanor", typeof(runnerController), typeof(Rigidbody), typeof(Animation), typeof(AudioSource));
+		go.layer = playerLayer;
 		BoxCollider body = Box(go, new Vector3(0.6f, 1.6f, 0.3f), false);
 		body.center = new Vector3(0f, 0.8f, 0f);
 		body.material = new PhysicMaterial();
@@ -269,6 +284,7 @@ public static partial class Scenes
 	{
 		GameObject hole = Obj("holeDeath", null, typeof(hazardLethalController));
 		hole.GetComponent<hazardLethalController>().hazardType = hazardController.hazardTypes.holeDeath;
+		hole.layer = edgeLayer;
 		hole.transform.position = new Vector3(0f, -12f, 0f);
 		Box(hole, new Vector3(20f, 4f, 200f), true);
 		GameObject bg = Obj("background", null, typeof(backgroundController));

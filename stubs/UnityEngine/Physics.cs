@@ -177,7 +177,14 @@ namespace UnityEngine
 		static float G(Vector3 v, int k) { return k == 0 ? v.x : k == 1 ? v.y : v.z; }
 		static void S(ref Vector3 v, int k, float f) { if (k == 0) v.x = f; else if (k == 1) v.y = f; else v.z = f; }
 
-		internal static void Reset() { gravity = new Vector3(0f, -9.81f, 0f); touching.Clear(); }
+		static bool[,] ignoredLayers = new bool[32, 32];
+
+		internal static void Reset() { gravity = new Vector3(0f, -9.81f, 0f); touching.Clear(); ignoredLayers = new bool[32, 32]; }
+
+		// The project's layer collision matrix.
+		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore; }
+		static bool Ignored(Collider a, Collider b) { return ignoredLayers[a.gameObject.layer, b.gameObject.layer]; }
 
 		static List<Collider> LiveColliders()
 		{
@@ -232,7 +239,7 @@ namespace UnityEngine
 				Vector3 amin, amax; mine.Box(out amin, out amax);
 				foreach (Collider other in all)
 				{
-					if (other.isTrigger || owner[other] == b) continue;
+					if (other.isTrigger || owner[other] == b || Ignored(mine, other)) continue;
 					Vector3 bmin, bmax; other.Box(out bmin, out bmax);
 					if (!Overlap(amin, amax, bmin, bmax, -Skin)) continue;
 					float push = d > 0f ? G(bmin, axis) - G(amax, axis) : G(bmax, axis) - G(amin, axis);
@@ -259,7 +266,7 @@ namespace UnityEngine
 					Collider b = all[j];
 					Rigidbody ra = owner[a], rb = owner[b];
 					if (ra == null && rb == null) continue;
-					if (ra == rb) continue;
+					if (ra == rb || Ignored(a, b)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
 					if (!trigger && ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions))) continue;
