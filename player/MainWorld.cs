@@ -8,14 +8,15 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The project's layers beside the ground (8): the runner, the skills' bombs and fields, and the
-	// level's edges (cliff faces, the hole). Thrown bombs pass the runner; bombs and fields leave the edges be.
-	const int playerLayer = 9, skillLayer = 10, edgeLayer = 11;
+	// The project's layers beside the ground (8): the runner, thrown bombs, blasts and protecting
+	// fields, and the level's edges (cliff faces, the hole). Bombs pass the runner; blasts and fields
+	// leave the edges be.
+	const int playerLayer = 9, bombLayer = 10, blastLayer = 11, edgeLayer = 12;
 
 	static void LayerCollisionMatrix()
 	{
-		Physics.IgnoreLayerCollision(playerLayer, skillLayer);
-		Physics.IgnoreLayerCollision(skillLayer, edgeLayer);
+		Physics.IgnoreLayerCollision(playerLayer, bombLayer);
+		Physics.IgnoreLayerCollision(blastLayer, edgeLayer);
 	}
 
 	static void MainCamera()
@@ -138,12 +139,12 @@ public static partial class Scenes
 			Set(m, "miniMap" + n + "Prefab", ButtonPrefab("miniMap" + n).gameObject);
 
 		GameObject tnt = Prefab("TNTBomb", typeof(skillEffectTNT), typeof(Rigidbody));
-		tnt.layer = skillLayer;
+		tnt.layer = bombLayer;
 		Box(tnt, Vector3.one * 0.3f, false);
 		skillEffectTNT t = tnt.GetComponent<skillEffectTNT>();
 		t.ExplodePrefab = Prefab("TNTExplosion", typeof(SkillEffectExplosion), typeof(Rigidbody));
 		t.ExplodePrefab.rigidbody.isKinematic = true;
-		t.ExplodePrefab.layer = skillLayer;
+		t.ExplodePrefab.layer = blastLayer;
 		SphereCollider es = t.ExplodePrefab.AddComponent<SphereCollider>();
 		es.radius = 1f; es.isTrigger = true; es.center = new Vector3(0f, 0.7f, 0f);
 		t.ExplodePrefab.GetComponent<SkillEffectExplosion>().explosionChild = Child(t.ExplodePrefab, "explosion", typeof(Renderer));

@@ -138,7 +138,7 @@ public static partial class Scenes
 			go.GetComponent<SphereCollider>().center = new Vector3(0f, 0.9f, 0f);
 			go.GetComponent<Rigidbody>().isKinematic = true;
 			go.GetComponent<Rigidbody>().useGravity = false;
-			go.layer = skillLayer;
+			go.layer = blastLayer;
 			return go;
 		});
 	}
