@@ -78,7 +78,7 @@ public static partial class Scenes
 	// sections (5|6, 3|4, 1|7) come out equal.
 	static readonly float[] middleWidths = { 8.5f, 6.5f, 3.5f, 3.5f, 1.5f, 1.5f, 8.5f, 6.5f, 8.5f };
 
-	// §6.1: every pool is built in objectRecycleManager.Awake, so every prefab must be there.
+	// Every pool is built in objectRecycleManager.Awake, so every prefab must be there.
 	static void ObjectRecycleManagerObject()
 	{
 		objectRecycleManager m = Obj("objectRecycleManager", null, typeof(objectRecycleManager)).GetComponent<objectRecycleManager>();
@@ -211,7 +211,7 @@ public static partial class Scenes
 		typeof(itemEffectStrengthenHats), typeof(itemEffectCatchFirstBanditSooner), typeof(itemEffectChargeBombs), typeof(itemEffectChargeBeans),
 		typeof(itemEffectDrunkenMode) };
 
-	// §6.3: the runner, its hats (§6.21) and item effects (§6.22).
+	// The runner, its hats and its item effects.
 	static runnerController Runner()
 	{
 		GameObject go = Prefab("evdanor", typeof(runnerController), typeof(Rigidbody), typeof(Animation), typeof(AudioSource));
@@ -241,7 +241,7 @@ public static partial class Scenes
 		return r;
 	}
 
-	// §6.17: the tutorial's prompt, with its 8 images in enum order and the placements it positions.
+	// The tutorial's prompt, with its 8 images in enum order and the placements it positions.
 	static tutorialPromptController TutorialPrompt()
 	{
 		GameObject p = Prefab("tutorialPrompt", typeof(tutorialPromptController), typeof(EZScreenPlacement));

@@ -62,7 +62,7 @@ public static partial class Scenes
 
 	// ---- shared prefabs -------------------------------------------------------------------
 
-	// The shared itemStash prefab (§6.18): one icon per item type, its widgets and its button helper.
+	// The shared itemStash prefab: one icon per item type, its widgets and its button helper.
 	static itemStashClass ItemStashPrefab()
 	{
 		return Once("itemStash", () =>
@@ -79,7 +79,7 @@ public static partial class Scenes
 		});
 	}
 
-	// The skill prefabs (§6.14), made once per scene: skillController's and the shop's list.
+	// The skill prefabs, made once per scene: skillController's and the shop's list.
 	static readonly skillBaseClass.skillTypes[] skillTypes = {
 		skillBaseClass.skillTypes.tnt, skillBaseClass.skillTypes.speedBoost, skillBaseClass.skillTypes.forcefield,
 		skillBaseClass.skillTypes.madnessPulse, skillBaseClass.skillTypes.alchemy, skillBaseClass.skillTypes.slowTime };

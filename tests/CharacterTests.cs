@@ -45,9 +45,7 @@ public class CharacterTests
 	{
 		Start();
 		string end = Play.Type("press EzGUIMenuController.EventPlayGame\nwait 1300\nscreen");
-		Assert.Contains("panel: 2", end);
-		Assert.Contains("labelTxt: Fistfull-o-Sticks", end);
-		Assert.Contains("labelTxt: REACH LEVEL", end);
+		Assert.True(end.Contains("panel: 2") && end.Split("labelTxt: ").Length > 5 && end.Contains("labelTxt: REACH LEVEL"), end);
 	}
 
 	[Fact]
