@@ -28,6 +28,72 @@ public class RunTests
 		Assert.Contains("BEST RUN: " + best, menu);
 	}
 
+	static int Distance(string screen)
+	{
+		int at = screen.IndexOf("DistanceReadingTxt: ") + 20;
+		return int.Parse(screen.Substring(at, screen.IndexOf('\n', at) - at).Trim());
+	}
+
+	[Fact]
+	public void ARunStartsWithItsIntroAndAlertThenRunsOnThePlatformsWithTheDistanceAndSignsShown()
+	{
+		Random.seed = 1;
+		Play.Start("tutorialMode", 0);
+		string intro = Play.Type("press EzGUIMenuController.EventPlayGame\nwait 240\nscreen");
+		Assert.Contains("scene: mainScene", intro);
+		Assert.Contains("RUN EVDANOR RUN!", intro);
+		Assert.NotNull(Play.Find<introBanditController>());
+		float z = runnerController.instance.rigidbody.position.z;
+		string run = Play.Type("wait 120\nscreen");
+		Assert.True(runnerController.instance.rigidbody.position.z > z + 5f);
+		Assert.True(Distance(run) > Distance(intro));
+		Assert.Contains("bottomSmallTxt: YARDS", run);
+	}
+
+	[Fact]
+	public void AHeldTouchMakesTheGroundedRunnerJumpAndLandAndTheJumpIsCounted()
+	{
+		runnerController runner = StartRun();
+		int jumps = 0, lands = 0;
+		EventManager.OnPlayerJump += () => jumps++;
+		EventManager.OnPlayerLand += () => lands++;
+		float y = runner.rigidbody.position.y;
+		for (int i = 0; i < 10; i++) Play.Type("press EzGUIMenuController.EventTouchHitArea\nwait 1");
+		Play.Type("tap gameHUDController.UITouchHitArea RELEASE");
+		Assert.Equal(1, jumps);
+		Assert.True(runner.rigidbody.position.y > y + 0.5f);
+		Play.Type("wait 60");
+		Assert.Equal(1, lands);
+	}
+
+	[Fact]
+	public void PickupsAddGoldOrMoveTheMadnessMeterAndGoldLeftBehindIsMissed()
+	{
+		runnerController runner = StartRun();
+		roundController round = roundController.instance;
+		itemController gold = objectRecycleManager.GetGoldChestItem(), brain = objectRecycleManager.GetBrainItem(), missed = objectRecycleManager.GetGoldItem();
+		gold.transform.position = brain.transform.position = runner.rigidbody.position + Vector3.up;
+		missed.transform.position = runner.rigidbody.position - Vector3.forward * 6f;
+		int goldBefore = runnerController.playerActiveGold, missedBefore = roundController.roundGoldMissed;
+		float madness = round.madnessLevel;
+		Play.Type("wait 2");
+		Assert.Equal(goldBefore + roundController.goldChestCollectionAmount, runnerController.playerActiveGold);
+		Assert.True(round.madnessLevel > madness);
+		Assert.Equal(missedBefore + 1, roundController.roundGoldMissed);
+	}
+
+	[Fact]
+	public void ABullChargesTheRunnerAndKillsIt()
+	{
+		runnerController runner = StartRun();
+		bullController bull = objectRecycleManager.GetBull();
+		bull.setCharacterRef(runner);
+		bull.transform.position = runner.rigidbody.position + Vector3.forward * 10f;
+		Play.Type("wait 90");
+		Assert.Equal(runnerController.behaviourTypes.dying, runner.currentBehaviour);
+		Assert.Equal(hazardController.hazardTypes.bull, runnerController.deathByType);
+	}
+
 	[Fact]
 	public void TheBackKeyAndThePauseMenuPauseAndResumeTheRun()
 	{
