@@ -146,7 +146,7 @@ public static partial class Scenes
 		t.ExplodePrefab.rigidbody.isKinematic = true;
 		t.ExplodePrefab.layer = blastLayer;
 		SphereCollider es = t.ExplodePrefab.AddComponent<SphereCollider>();
-		es.radius = 1f; es.isTrigger = true; es.center = new Vector3(0f, 0.7f, 0f);
+		es.radius = 1f; es.isTrigger = true;
 		t.ExplodePrefab.GetComponent<SkillEffectExplosion>().explosionChild = Child(t.ExplodePrefab, "explosion", typeof(Renderer));
 		t.skillUse2DEffectRef = Prefab("skillEffect2DTNT", typeof(skillEffect2DTNT), typeof(EZScreenPlacement)).GetComponent<skillEffect2DController>();
 		m.TNTBombPrefab = tnt;
