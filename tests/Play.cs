@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -44,6 +45,23 @@ static class Play
 				FieldInfo f = t.GetField(e.Name, all);
 				if (f != null && !t.ContainsGenericParameters) f.SetValue(null, null);
 			}
+	}
+
+	// The game's plain static values as a new process has them, read when the tests load.
+	static Dictionary<FieldInfo, object> freshStatics = new Dictionary<FieldInfo, object>();
+
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void ReadFreshStatics()
+	{
+		foreach (System.Type t in typeof(gameController).Assembly.GetTypes())
+			if (!t.ContainsGenericParameters)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsInitOnly && !f.IsLiteral && (f.FieldType.IsValueType || f.FieldType == typeof(string))) freshStatics[f] = f.GetValue(null);
+	}
+
+	public static void RestoreFreshStatics()
+	{
+		foreach (KeyValuePair<FieldInfo, object> kv in freshStatics) kv.Key.SetValue(null, kv.Value);
 	}
 
 	// Runs typed lines; returns what the game printed meanwhile.
