@@ -30,7 +30,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
@@ -41,7 +40,6 @@ namespace UnityEngine
 			if (t <= 0f) { obj.destroyPending = true; EngineHost.pendingDestroy.Add(obj); }
 			else EngineHost.timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
 		}
-		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -193,13 +191,6 @@ namespace UnityEngine
 			foreach (GameObject go in EngineHost.AllObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in EngineHost.AllObjects()) if (go.tag == tag && go.activeInHierarchy) l.Add(go);
-			return l.ToArray();
-		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -310,7 +301,6 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		internal GameObject gameObjectRef2 { get { return gameObjectRef; } }
 		internal Transform parentRef;
 		internal List<Transform> children = new List<Transform>();
 		Vector3 localPos = Vector3.zero;
@@ -338,7 +328,6 @@ namespace UnityEngine
 				else if (!wasActive && isActive) EngineHost.Activate(gameObject);
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 		public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
 		public int childCount { get { return children.Count; } }
@@ -357,8 +346,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string n) { return Find(n); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
 		public Vector3 lossyScale
 		{
@@ -395,8 +382,6 @@ namespace UnityEngine
 			Vector3 v = Inverse(localRot) * (inParent - localPos);
 			return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Inverse(rotation) * d; }
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : rotation * t; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
@@ -425,24 +410,16 @@ namespace UnityEngine
 		public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public Matrix4x4 worldToLocalMatrix { get { return Matrix4x4.WorldToLocal(this); } }
-		public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.LocalToWorld(this); } }
 
 		internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 	}
 
-	// A transform's matrix, only as the scripts use it (MultiplyPoint/MultiplyVector).
+	// A transform's world-to-local matrix, only as the scripts use it.
 	public struct Matrix4x4
 	{
-		Transform t; bool inverse;
-		internal static Matrix4x4 WorldToLocal(Transform t) { Matrix4x4 m = new Matrix4x4(); m.t = t; m.inverse = true; return m; }
-		internal static Matrix4x4 LocalToWorld(Transform t) { Matrix4x4 m = new Matrix4x4(); m.t = t; return m; }
-		public Vector3 MultiplyPoint(Vector3 p) { return t == null ? p : inverse ? t.InverseTransformPoint(p) : t.TransformPoint(p); }
-		public Vector3 MultiplyPoint3x4(Vector3 p) { return MultiplyPoint(p); }
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			if (t == null) return v;
-			return MultiplyPoint(v) - MultiplyPoint(Vector3.zero);
-		}
+		Transform t;
+		internal static Matrix4x4 WorldToLocal(Transform t) { Matrix4x4 m = new Matrix4x4(); m.t = t; return m; }
+		public Vector3 MultiplyPoint(Vector3 p) { return t == null ? p : t.InverseTransformPoint(p); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -453,10 +430,6 @@ namespace UnityEngine
 		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 
 	public static class Time
 	{
@@ -468,10 +441,7 @@ namespace UnityEngine
 		public static float timeScale { get { return scale; } set { scale = Mathf.Max(0f, value); } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta * scale; } }
 		public static float time { get { return inFixed ? fixedTimeNow : scaledTime; } }
-		public static float fixedTime { get { return fixedTimeNow; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float unscaledDeltaTime { get { return frameDelta; } }
-		public static float timeSinceLevelLoad { get { return scaledTime - EngineHost.levelLoadTime; } }
 		public static int frameCount { get { return frames; } }
 		internal static void Reset() { scaledTime = fixedTimeNow = unscaledTime = 0f; scale = 1f; fixedDeltaTime = 0.02f; frames = 0; inFixed = false; }
 	}
@@ -484,12 +454,10 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Log(message); }
 		public static void LogError(object message) { Log(message); }
 		public static void LogError(object message, Object context) { Log(message); }
-		public static void LogException(Exception e) { Log(e.ToString()); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawRay(Vector3 a, Vector3 d) { }
 		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void Break() { }
 	}
 
 	public static class PlayerPrefs
@@ -497,7 +465,6 @@ namespace UnityEngine
 		internal static Dictionary<string, object> values = new Dictionary<string, object>();
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
@@ -518,17 +485,13 @@ namespace UnityEngine
 		internal bool doneFlag;
 		public bool isDone { get { return doneFlag; } }
 		public float progress { get { return doneFlag ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Application
 	{
 		public static string loadedLevelName { get { return EngineHost.sceneName; } }
-		public static bool isLoadingLevel { get { return EngineHost.pendingScene != null; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static NetworkReachability internetReachability { get { return EngineHost.reachability; } }
-		public static bool isEditor { get { return false; } }
-		public static int targetFrameRate = 60;
 		public static void LoadLevel(string name) { EngineHost.pendingScene = name; EngineHost.pendingOp = null; }
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -551,9 +514,7 @@ namespace UnityEngine
 		internal static string pendingScene;
 		internal static AsyncOperation pendingOp;
 		internal static bool quitRequested;
-		internal static float levelLoadTime;
 		public static bool QuitRequested { get { return quitRequested; } }
-		public static string SceneName { get { return sceneName; } }
 
 		static List<GameObject> objects = new List<GameObject>();
 		static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -569,7 +530,7 @@ namespace UnityEngine
 			PlayerPrefs.values.Clear();
 			Time.Reset();
 			Input.Reset();
-			sceneName = ""; pendingScene = null; pendingOp = null; quitRequested = false; levelLoadTime = 0f;
+			sceneName = ""; pendingScene = null; pendingOp = null; quitRequested = false;
 			Physics.Reset();
 		}
 
@@ -585,7 +546,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 			sceneName = name;
-			levelLoadTime = Time.scaledTime;
 			Output.WriteLine("[scene] " + name);
 			if (SceneBuilder != null) SceneBuilder(name);
 		}
@@ -663,13 +623,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour m in behaviours.ToArray())
 				if (m.started && Runs(m) && HasMethod(m.GetType(), message)) Call(m, message, null);
-		}
-
-		// Sends a message such as OnApplicationPause(true) to every live script.
-		public static void SendToAll(string message, object arg)
-		{
-			foreach (MonoBehaviour m in behaviours.ToArray())
-				if (Runs(m)) Call(m, message, new object[] { arg });
 		}
 
 		internal static void Activate(GameObject go)

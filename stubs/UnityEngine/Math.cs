@@ -447,7 +447,6 @@ namespace UnityEngine
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		// t is clamped to [0, 1].
@@ -571,11 +570,6 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t)
 		{
 			return a + (b - a) * Clamp01(t);
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 		}
 
 		// Deterministic 2D gradient noise, smooth, in [0, 1].

@@ -11,11 +11,7 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public static Camera main
 		{
@@ -56,7 +52,6 @@ namespace UnityEngine
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 	}
 
 	public class AudioClip : Object
@@ -68,9 +63,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public float time;
 		public float minDistance = 1f, maxDistance = 500f;
@@ -102,11 +95,9 @@ namespace UnityEngine
 		public string name;
 		public float speed = 1f;
 		public float time;
-		public float weight;
 		public float length = 1f;
 		public bool enabled;
 		public WrapMode wrapMode;
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 	}
 
 	public class AnimationClip : Object
@@ -121,7 +112,6 @@ namespace UnityEngine
 		string current;
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 		public AnimationState this[string name]
 		{
 			get
@@ -134,7 +124,6 @@ namespace UnityEngine
 		float started;
 		// a clip set to play once stops after its length (at its speed); others play until stopped
 		public bool isPlaying { get { return current != null && !Ended(); } }
-		public bool IsPlaying(string name) { return current == name && !Ended(); }
 		bool Ended()
 		{
 			AnimationState s = this[current];
@@ -149,22 +138,18 @@ namespace UnityEngine
 		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
 		public void Stop() { current = null; }
 		public void Stop(string name) { if (current == name) current = null; }
-		public void Rewind() { }
-		public void Sample() { }
 	}
 
 	public struct AnimatorStateInfo
 	{
 		internal int hash;
 		public int nameHash { get { return hash; } }
-		public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
 	}
 
 	public class Animator : Behaviour
 	{
 		int state;
 		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public float speed = 1f;
 		public static int StringToHash(string name)
 		{
@@ -177,9 +162,6 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { AnimatorStateInfo i = new AnimatorStateInfo(); i.hash = state; return i; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
-		public void SetTrigger(string name) { bools[name] = true; }
 	}
 
 	public class ParticleSystem : Component
@@ -194,12 +176,6 @@ namespace UnityEngine
 		bool playing;
 		int count;
 		public bool enableEmission = true;
-		public float emissionRate = 10f;
-		public float startSpeed = 1f;
-		public float startSize = 1f;
-		public float startLifetime = 1f;
-		public Color startColor = Color.white;
-		public float playbackSpeed = 1f;
 		public bool loop = true;
 		public bool isPlaying { get { return playing; } }
 		public int particleCount { get { return count; } }
@@ -219,8 +195,6 @@ namespace UnityEngine
 	{
 		public bool emit = true;
 		public bool enabled = true;
-		public float minEmission = 10f, maxEmission = 10f;
-		public float minSize = 1f, maxSize = 1f;
 		public Vector3 localVelocity, worldVelocity;
 		int count;
 		public int particleCount { get { return count; } }
@@ -249,14 +223,11 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
-		public Vector2 mainTextureScale = Vector2.one;
 		public Shader shader;
-		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Material() { }
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { if (propertyName == "_MainTex") mainTextureOffset = offset; }
-		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; colors[propertyName] = c; }
-		public Color GetColor(string propertyName) { Color c; return propertyName == "_Color" ? color : colors.TryGetValue(propertyName, out c) ? c : Color.white; }
+		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
 	}
 
 	public class Renderer : Component
@@ -264,20 +235,10 @@ namespace UnityEngine
 		Material mat;
 		public bool enabled = true;
 		public bool castShadows, receiveShadows;
-		public int sortingOrder;
-		public string sortingLayerName = "";
 		public Material material { get { if (mat == null) mat = new Material(); return mat; } set { mat = value; } }
 		public Material sharedMaterial { get { return material; } set { mat = value; } }
-		public Material[] materials { get { return new Material[] { material }; } set { if (value != null && value.Length > 0) mat = value[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
-	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class LineRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time = 1f; public float startWidth = 1f, endWidth = 1f; }
-	public class ParticleRenderer : Renderer { }
 
 	public class Mesh : Object
 	{
@@ -286,7 +247,6 @@ namespace UnityEngine
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
 		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 	}
 
@@ -300,45 +260,31 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1f;
 		public float range = 10f;
 	}
 
-	public class Font : Object { }
 
 	public class GUIElement : Behaviour { }
 	public class GUIText : GUIElement
 	{
 		public string text = "";
 		public Material material = new Material();
-		public Font font;
-		public int fontSize;
-		public Vector2 pixelOffset;
 	}
 
 	public static class GUI
 	{
 		public static Color color = Color.white;
 		public static bool Button(Rect position, string text) { return false; }
-		public static void Label(Rect position, string text) { }
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public static class Input
 	{
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> nextDown = new HashSet<KeyCode>();
 		public static Vector3 acceleration = Vector3.zero;
-		public static Vector3 mousePosition = Vector3.zero;
-		public static int touchCount { get { return 0; } }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 		// The host presses a key: it is down for the next frame only.
 		public static void PressKeyForNextFrame(KeyCode key) { nextDown.Add(key); }
 		internal static void BeginFrame() { down = nextDown; nextDown = new HashSet<KeyCode>(); }
@@ -346,15 +292,12 @@ namespace UnityEngine
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
 	public static class Screen
 	{
 		public static int width { get { return 960; } }
 		public static int height { get { return 640; } }
-		public static float dpi { get { return 320f; } }
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-		public static int sleepTimeout;
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
 
 	public struct LayerMask
 	{
@@ -32,14 +31,11 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public bool freezeRotation;
 		public bool detectCollisions = true;
 		public RigidbodyInterpolation interpolation;
-		public RigidbodyConstraints constraints;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
@@ -64,9 +60,6 @@ namespace UnityEngine
 			if (isKinematic) return;
 			angularVelocity += mode == ForceMode.Force ? torque * (Time.fixedDeltaTime / mass) : mode == ForceMode.Impulse ? torque / mass : mode == ForceMode.Acceleration ? torque * Time.fixedDeltaTime : torque;
 		}
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() { return false; }
 	}
 
 	public class Collider : Component
@@ -132,7 +125,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 	}
 
 	public struct Bounds
@@ -148,12 +140,10 @@ namespace UnityEngine
 	public class Collision
 	{
 		internal Collider other;
-		internal Vector3 relVel;
 		public GameObject gameObject { get { return other.gameObject; } }
 		public Collider collider { get { return other; } }
 		public Transform transform { get { return other.transform; } }
 		public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get { return relVel; } }
 	}
 
 	public struct RaycastHit
@@ -306,8 +296,6 @@ namespace UnityEngine
 			{
 				Collision c = new Collision();
 				c.other = other;
-				Rigidbody ra = self.attachedRigidbody, rb = other.attachedRigidbody;
-				c.relVel = (rb == null ? Vector3.zero : rb.velocity) - (ra == null ? Vector3.zero : ra.velocity);
 				arg = c;
 			}
 			List<GameObject> targets = new List<GameObject>();

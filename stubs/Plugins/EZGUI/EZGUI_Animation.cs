@@ -210,29 +210,6 @@ public abstract class EZAnimation
 		return c * t / d + b;
 	}
 
-	public static float quadraticIn(float t, float b, float c, float d)
-	{
-		if (d <= 0f) return b + c;
-		t /= d;
-		return c * t * t + b;
-	}
-
-	public static float quadraticOut(float t, float b, float c, float d)
-	{
-		if (d <= 0f) return b + c;
-		t /= d;
-		return -c * t * (t - 2f) + b;
-	}
-
-	public static float quadraticInOut(float t, float b, float c, float d)
-	{
-		if (d <= 0f) return b + c;
-		t /= d / 2f;
-		if (t < 1f) return c / 2f * t * t + b;
-		t -= 1f;
-		return -c / 2f * (t * (t - 2f) - 1f) + b;
-	}
-
 	public static float cubicIn(float t, float b, float c, float d)
 	{
 		if (d <= 0f) return b + c;
@@ -245,15 +222,6 @@ public abstract class EZAnimation
 		if (d <= 0f) return b + c;
 		t = t / d - 1f;
 		return c * (t * t * t + 1f) + b;
-	}
-
-	public static float cubicInOut(float t, float b, float c, float d)
-	{
-		if (d <= 0f) return b + c;
-		t /= d / 2f;
-		if (t < 1f) return c / 2f * t * t * t + b;
-		t -= 2f;
-		return c / 2f * (t * t * t + 2f) + b;
 	}
 
 	public static float cubicOutIn(float t, float b, float c, float d)
@@ -292,12 +260,6 @@ public abstract class EZAnimation
 		return c * (7.5625f * t * t + 0.984375f) + b;
 	}
 
-	public static float bounceIn(float t, float b, float c, float d)
-	{
-		if (d <= 0f) return b + c;
-		return c - bounceOut(d - t, 0f, c, d) + b;
-	}
-
 	public static float elasticOut(float t, float b, float c, float d)
 	{
 		if (d <= 0f) return b + c;
@@ -307,12 +269,6 @@ public abstract class EZAnimation
 		float p = d * 0.3f;
 		float s = p / 4f;
 		return c * Mathf.Pow(2f, -10f * t) * Mathf.Sin((t * d - s) * (2f * Mathf.PI) / p) + c + b;
-	}
-
-	public static float elasticIn(float t, float b, float c, float d)
-	{
-		if (d <= 0f) return b + c;
-		return c - elasticOut(d - t, 0f, c, d) + b;
 	}
 
 	// Overshoots and settles, like a spring.
@@ -423,16 +379,6 @@ public class EZAnimator : MonoBehaviour
 			a.End();
 	}
 
-	public void StopAnimations()
-	{
-		foreach (EZAnimation a in anims.ToArray())
-			a.Stop();
-	}
-
-	public bool IsAnimating(object obj)
-	{
-		return Of(obj).Count > 0;
-	}
 }
 
 // ---- Transform animations ----

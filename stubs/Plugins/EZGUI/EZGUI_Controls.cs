@@ -132,11 +132,6 @@ public class SpriteRoot : MonoBehaviour
 		m_manager = null;
 	}
 
-	public bool IsDeleted()
-	{
-		return m_deleted;
-	}
-
 	internal void SetManager(SpriteManager sm)
 	{
 		m_manager = sm;
@@ -276,11 +271,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 
 	[SerializeField]
 	protected int m_state;
-
-	public int StateNum
-	{
-		get { return m_state; }
-	}
 
 	public virtual void SetState(int s)
 	{
@@ -461,8 +451,4 @@ public class SpriteManager : MonoBehaviour
 		sprites.Remove(sprite);
 	}
 
-	public int SpriteCount
-	{
-		get { return sprites.Count; }
-	}
 }

@@ -136,10 +136,6 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
 		children.Remove(go);
 	}
 
-	public int ChildCount
-	{
-		get { return children.Count; }
-	}
 }
 
 public class UIScrollList : MonoBehaviour
@@ -271,13 +267,6 @@ public class UIScrollList : MonoBehaviour
 				item.transform.parent = null;
 		}
 		Reindex();
-	}
-
-	public void ClearList(bool destroy)
-	{
-		while (items.Count > 0)
-			RemoveItem(items.Count - 1, destroy);
-		scrollPos = 0f;
 	}
 
 	public IUIListObject SelectedItem

@@ -26,16 +26,6 @@ public class UIPanel : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	public void BringInImmediate()
-	{
-		BringIn();
-	}
-
-	public void DismissImmediate()
-	{
-		Dismiss();
-	}
-
 	// Transitions by name, e.g. "Bring In Forward", "Dismiss Back": done at once.
 	public void StartTransition(string transName)
 	{

@@ -70,11 +70,6 @@ public static class GoogleIABManager
 		if (billingSupportedEvent != null) billingSupportedEvent();
 	}
 
-	internal static void raiseBillingNotSupported(string error)
-	{
-		if (billingNotSupportedEvent != null) billingNotSupportedEvent(error);
-	}
-
 	internal static void raiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{
 		if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus);
@@ -116,8 +111,6 @@ public static class GoogleIAB
 	// Test-only switch: when true, purchaseProduct answers paid. Nothing in the game or host sets it.
 	public static bool testPays = false;
 
-	// Google Play's response codes used here
-	public const int responseUserCanceled = 1;
 	public const int responseBillingUnavailable = 3;
 	public const int responseError = 6;
 	public const int responseItemAlreadyOwned = 7;

@@ -15,8 +15,6 @@ public class GPGPlayerInfo
 {
 	public string playerId = string.Empty;
 	public string name = string.Empty;
-	public string avatarUrlHiRes = string.Empty;
-	public string avatarUrlIconRes = string.Empty;
 
 	public override string ToString()
 	{
@@ -30,7 +28,6 @@ public class GPGScore
 	public string playerId = string.Empty;
 	public string displayName = string.Empty;
 	public long value;
-	public string formattedScore = string.Empty;
 	public long rank;
 
 	public override string ToString()
@@ -43,7 +40,6 @@ public class GPGAchievementMetadata
 {
 	public string achievementId = string.Empty;
 	public string name = string.Empty;
-	public string achievementDescription = string.Empty;
 	// 0 unlocked, 1 revealed, 2 hidden
 	public int state = 1;
 	// 0 standard, 1 incremental
@@ -98,11 +94,6 @@ public static class GPGManager
 	internal static void raiseAuthenticationFailed(string error)
 	{
 		if (authenticationFailedEvent != null) authenticationFailedEvent(error);
-	}
-
-	internal static void raiseUserSignedOut()
-	{
-		if (userSignedOutEvent != null) userSignedOutEvent();
 	}
 
 	internal static void raiseUnlockAchievementSucceeded(string achievementId, bool newlyUnlocked)
@@ -169,15 +160,6 @@ public static class PlayGameServices
 		signedIn = true;
 		signedInPlayerId = playerId ?? string.Empty;
 		GPGManager.raiseAuthenticationSucceeded(signedInPlayerId);
-	}
-
-	// Test-only: sign out (raises userSignedOutEvent when signed in).
-	public static void testSignOut()
-	{
-		if (!signedIn) return;
-		signedIn = false;
-		signedInPlayerId = string.Empty;
-		GPGManager.raiseUserSignedOut();
 	}
 
 	// Test-only: signed out, nothing reported, no achievements known.
