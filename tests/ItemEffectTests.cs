@@ -37,6 +37,11 @@ public class ItemEffectTests : System.IDisposable
 		Assert.Equal(string.Empty, roundController.roundStartMessage);
 		Run("itemAI", "itemY", "itemAG");
 		Assert.Equal(-330f, roundController.instance.banditPreviousCatchDistance);
+		Run("itemP", "itemW", "itemAG");
+		Assert.Equal(-340f, roundController.instance.banditPreviousCatchDistance);
+		float speed = runnerController.instance.speed;
+		Play.Type("wait 30");
+		Assert.True(runnerController.instance.speed > speed + 0.5f);
 	}
 
 	[Fact]
@@ -60,6 +65,12 @@ public class ItemEffectTests : System.IDisposable
 		Assert.Contains("CONTINUE", shown);
 		Assert.Equal(roundController.deathResponseType.normal, roundController.deathResponse);
 		Assert.Equal(1, PlayerPrefs.GetInt("itemAmount_itemG"));
+		Run("itemH", "itemY", "itemAG");
+		Assert.Equal(roundController.deathResponseType.normal, roundController.deathResponse);
+		EventManager.instance.DispatchOnReportHazardDestroyed(hazardController.hazardTypes.vulture);
+		Assert.Equal(roundController.deathResponseType.lifeContinue, roundController.deathResponse);
+		Assert.Contains("CONTINUE", Play.Type("wait 300\nscreen"));
+		Assert.Equal(1, PlayerPrefs.GetInt("itemAmount_itemY"));
 	}
 
 	[Fact]
@@ -72,6 +83,8 @@ public class ItemEffectTests : System.IDisposable
 		Run("itemU", "itemW", "itemAG");
 		Play.Type("tap itemEffectChargeController.chargeControlInst PRESS\nwait 2");
 		Assert.True(runnerController.isInvincibleSecondary && Camera.main.GetComponent<Blur>().enabled);
+		Play.Type("wait 30");
+		Assert.True(dayNightController.instance.masterAtlasRef.GetColor("_MultColor").r < 0.5f);
 		Run("itemAK", "itemW", "itemAG");
 		Play.Type("tap itemEffectChargeController.chargeControlInst PRESS\nwait 5");
 		Assert.True(runnerController.instance.rigidbody.velocity.y > 0f);
@@ -98,6 +111,10 @@ public class ItemEffectTests : System.IDisposable
 		Assert.Equal(roundController.deathResponseType.lifeContinue, roundController.deathResponse);
 		Run("itemH", "itemW", "itemX");
 		Assert.True(roundController.disableVulturesAbility);
+		Run("itemH", "itemW", "itemAG");
+		float madness = roundController.instance.madnessLevel;
+		Play.Type("wait 60");
+		Assert.True(roundController.instance.madnessLevel - madness > 0.04f);
 	}
 
 	[Fact]
@@ -125,5 +142,37 @@ public class ItemEffectTests : System.IDisposable
 		float speed = runnerController.instance.speed;
 		Play.Type("press hatBungEyeSpecsController.EventTapFaster");
 		Assert.Equal(speed + 1.5f, runnerController.instance.speed, 2);
+		Run("itemH", "itemW", "itemAC");
+		EventManager.instance.DispatchOnCollectMadnessItem(-0.1f, Vector3.zero);
+		Assert.Equal(roundController.deathResponseType.lifeContinue, roundController.deathResponse);
+		EventManager.instance.DispatchOnCollectMadnessItem(0.1f, Vector3.zero);
+		Assert.Equal(roundController.deathResponseType.normal, roundController.deathResponse);
+	}
+
+	[Fact]
+	public void TheShotGlassShrinksACactusThatTheRunnerThenRunsThrough()
+	{
+		Run("itemH", "itemW", "itemAG");
+		hazardController cactus = objectRecycleManager.GetRandomCactusGreeble();
+		cactus.performSetup();
+		cactus.transform.position = runnerController.instance.rigidbody.position + Vector3.forward * 3f;
+		Random.seed = 1;
+		EventManager.instance.DispatchOnReportHazardCreated(hazardController.hazardTypes.cactus, cactus);
+		Play.Type("wait 30");
+		Assert.Equal(Vector3.one * 0.5f, cactus.transform.localScale);
+		Play.Type("wait 30");
+		Assert.False(cactus.gameObject.activeSelf);
+		Assert.Equal(runnerController.behaviourTypes.running, runnerController.instance.currentBehaviour);
+	}
+
+	[Fact]
+	public void TheSombreroHoversTheRunnerWhileTheTouchIsHeld()
+	{
+		Run("itemH", "itemW", "itemAD");
+		for (int i = 0; i < 50; i++) Play.Type("press EzGUIMenuController.EventTouchHitArea\nwait 1");
+		float y = runnerController.instance.rigidbody.position.y;
+		for (int i = 0; i < 20; i++) Play.Type("press EzGUIMenuController.EventTouchHitArea\nwait 1");
+		Assert.True(y > 3f);
+		Assert.Equal(y, runnerController.instance.rigidbody.position.y);
 	}
 }

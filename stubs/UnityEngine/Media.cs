@@ -225,9 +225,11 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		public Shader shader;
 		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; colors = new Dictionary<string, Color>(source.colors); }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { if (propertyName == "_MainTex") mainTextureOffset = offset; }
-		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
+		Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; colors[propertyName] = c; }
+		public Color GetColor(string propertyName) { Color c; colors.TryGetValue(propertyName, out c); return propertyName == "_Color" ? color : c; }
 	}
 
 	public class Renderer : Component
