@@ -130,6 +130,8 @@ public static partial class Scenes
 		m.coyotePrefab = Hazard("coyote", typeof(coyoteController), hazardController.hazardTypes.coyote, typeof(Rigidbody), typeof(AudioSource));
 		m.coyotePrefab.rigidbody.useGravity = false;
 		Box(m.coyotePrefab, new Vector3(0.6f, 0.8f, 1f), true).center = new Vector3(0f, 0.5f, 0f);
+		Animation coyoteAnim = m.coyotePrefab.GetComponent<coyoteController>().coyoteFBXRef = Child(m.coyotePrefab, "coyoteFBX", typeof(Animation)).animation;
+		foreach (string n in new string[] { "Attack", "Turning", "Jump" }) coyoteAnim[n].wrapMode = WrapMode.Once; // the model's one-shot clips
 		m.dyingBanditPrefab = Hazard("dyingBandit", typeof(dyingBanditController), hazardController.hazardTypes.dyingBandit, typeof(Animation));
 		m.dyingBanditWindmillPrefab = Prefab("windmill", typeof(dyingBandit_Windmill));
 		m.dyingBanditHangManPrefab = Prefab("hangMan", typeof(dyingBandit_HangMan));

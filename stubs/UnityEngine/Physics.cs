@@ -161,7 +161,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public const int DefaultRaycastLayers = -5;
-		static HashSet<long> touching = new HashSet<long>();
+		static HashSet<long> touching = new HashSet<long>(), blocked = new HashSet<long>();
 		static Dictionary<long, KeyValuePair<Collider, Collider>> pairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 		const float Skin = 0.0005f;
 		static float G(Vector3 v, int k) { return k == 0 ? v.x : k == 1 ? v.y : v.z; }
@@ -237,6 +237,7 @@ namespace UnityEngine
 					S(ref q, axis, G(q, axis) + push);
 					b.transform.position = q;
 					Vector3 v = b.velocity; S(ref v, axis, 0f); b.velocity = v;
+					blocked.Add(PairKey(mine, other));
 					mine.Box(out amin, out amax);
 				}
 			}
@@ -261,14 +262,16 @@ namespace UnityEngine
 					if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
 					if (!trigger && ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions))) continue;
 					Vector3 bmin, bmax; b.Box(out bmin, out bmax);
-					if (!Overlap(amin, amax, bmin, bmax, trigger ? 0f : 0.01f)) continue;
 					long key = PairKey(a, b);
+					// a body stopped against another this step touches it, though the other moved on
+					if (!Overlap(amin, amax, bmin, bmax, trigger ? 0f : 0.01f) && !blocked.Contains(key)) continue;
 					now.Add(key);
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
 					if (touching.Contains(key)) stay.Add(pair); else enter.Add(pair);
 				}
 			}
 			touching = now;
+			blocked.Clear();
 			foreach (KeyValuePair<Collider, Collider> p in enter) Send(p.Key, p.Value, true);
 			foreach (KeyValuePair<Collider, Collider> p in stay) Send(p.Key, p.Value, false);
 		}
