@@ -94,6 +94,57 @@ public class RunTests
 		Assert.Equal(hazardController.hazardTypes.bull, runnerController.deathByType);
 	}
 
+	// A pooled moving hazard set up dz ahead of the runner on its platform, as platformController sets them up.
+	static void Place(hazardController h, float dz, float dy)
+	{
+		runnerController r = runnerController.instance;
+		platformController p = roundController.instance.getCurrentPlatformFromPoint(r.rigidbody.position);
+		h.transform.position = new Vector3(0f, p.platformOrigin.y + dy, r.rigidbody.position.z + dz);
+		h.parentPlatformControl = p;
+		h.SendMessage("setCharacterRef", r);
+		if (h is coyoteController) ((coyoteController)h).setParentPlatformOriginWidth(p.platformOrigin, p.platformWidth);
+		if (h is hazardVultureController) ((hazardVultureController)h).setParentPlatformOrigin(p.platformOrigin);
+		h.performSetup();
+	}
+
+	[Theory]
+	[InlineData(hazardController.hazardTypes.boulder, false)]
+	[InlineData(hazardController.hazardTypes.coyote, false)]
+	[InlineData(hazardController.hazardTypes.boulder, true)]
+	[InlineData(hazardController.hazardTypes.coyote, true)]
+	public void ABoulderRollingFromBehindOrACoyoteWokenAheadKillsTheRunnerOrIsBashedInMadnessMode(hazardController.hazardTypes type, bool madness)
+	{
+		SkillTests.Fresh();
+		runnerController runner = StartRun();
+		int destroyed = roundController.roundBouldersDestroyed + roundController.roundCoyoteDestroyed;
+		if (type == hazardController.hazardTypes.boulder) Place(objectRecycleManager.GetBoulder(), -6f, 0.8f);
+		else Place(objectRecycleManager.GetCoyote(), 6f, 0f);
+		Play.Type("wait 3");
+		if (madness) roundController.instance.modifyMadnessLevel(1.2f, false);
+		Play.Type("wait 90");
+		Assert.Equal(madness ? destroyed + 1 : destroyed, roundController.roundBouldersDestroyed + roundController.roundCoyoteDestroyed);
+		Assert.Equal(madness ? runnerController.behaviourTypes.running : runnerController.behaviourTypes.dying, runner.currentBehaviour);
+		if (!madness) Assert.Equal(type, runnerController.deathByType);
+	}
+
+	[Fact]
+	public void AVultureHoversOverTheRunnerAndDiesWhenHeJumpsIntoIt()
+	{
+		SkillTests.Fresh();
+		StartRun();
+		int attacks = 0, vultures = roundController.roundVulturesDestroyed;
+		EventManager.OnSkillRenderedInactive += () => attacks++;
+		hazardVultureController vulture = objectRecycleManager.GetVulture();
+		Place(vulture, 3f, hazardVultureController.offsetYFlyPos);
+		Play.Type("wait 90");
+		Assert.Equal(hazardVultureController.vultureBehaviour.attacking, vulture.getCurrentBehaviour());
+		Assert.Equal(1, attacks);
+		for (int i = 0; i < 10; i++) Play.Type("press EzGUIMenuController.EventTouchHitArea\nwait 1");
+		Play.Type("tap gameHUDController.UITouchHitArea RELEASE\nwait 30");
+		Assert.Equal(hazardVultureController.vultureBehaviour.dying, vulture.getCurrentBehaviour());
+		Assert.Equal(vultures + 1, roundController.roundVulturesDestroyed);
+	}
+
 	[Fact]
 	public void TheBackKeyAndThePauseMenuPauseAndResumeTheRun()
 	{

@@ -122,6 +122,26 @@ public class SkillTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ADyingBanditReachedByTheRunnerOpensTheLootCards()
+	{
+		Fresh();
+		UnityEngine.Random.seed = 3;
+		Play.Start("tutorialMode", 0, "playerGold", 100);
+		Play.Type("press EzGUIMenuController.EventPlayGame\nwait 330");
+		int caught = roundController.roundBanditsCaught;
+		runnerController r = runnerController.instance;
+		dyingBanditController bandit = objectRecycleManager.GetDyingBandit();
+		bandit.parentPlatformControl = roundController.instance.getCurrentPlatformFromPoint(r.rigidbody.position);
+		bandit.performSetup();
+		bandit.transform.position = r.rigidbody.position + Vector3.forward * 3f;
+		string s = Play.Type("wait 60\nscreen");
+		Assert.Contains("panel: 15", s);
+		Assert.Contains("PICK A CARD - ANY CARD!", s);
+		Assert.Equal(caught + 1, roundController.roundBanditsCaught);
+		Assert.True(bandit.tomeStoneRef.activeSelf);
+	}
+
+	[Fact]
 	public void SkillCostsTiersAndMadnessStagePricesFollowLevelAndStage()
 	{
 		Fresh();
