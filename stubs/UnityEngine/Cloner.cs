@@ -96,8 +96,14 @@ namespace UnityEngine
 				foreach (object e in (IList)v) n.Add(CopyValue(e, map));
 				return n;
 			}
-			// a [Serializable] class of the game's own is serialized by value, as Unity does
-			if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
+			if (v is IDictionary)
+			{
+				IDictionary n = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in (IDictionary)v) n[e.Key] = CopyValue(e.Value, map);
+				return n;
+			}
+			// a [Serializable] class of the game's own (or the engine's, as an animation's clip states) is copied by value, as Unity does
+			if (t.IsClass && (t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(Object).Assembly) && t.Assembly != typeof(object).Assembly)
 			{
 				object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(n, CopyValue(f.GetValue(v), map));
