@@ -17,13 +17,13 @@ public static partial class Scenes
 
 	// ---- small builders -------------------------------------------------------------------
 
-	static T W<T>(GameObject parent, string name, params Type[] more) where T : Component
+	static T Widget<T>(GameObject parent, string name, params Type[] more) where T : Component
 	{
 		GameObject go = Child(parent, name, more);
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	static UIButton Btn(GameObject parent, string name, params Type[] more) { return W<UIButton>(parent, name, more); }
+	static UIButton Btn(GameObject parent, string name, params Type[] more) { return Widget<UIButton>(parent, name, more); }
 
 	// n buttons named prefix0..prefixN-1.
 	static List<UIButton> Btns(GameObject parent, string prefix, int n)
@@ -37,7 +37,7 @@ public static partial class Scenes
 	static UIButton TextBtn(GameObject parent, string name, params Type[] more)
 	{
 		UIButton b = Btn(parent, name, more);
-		b.spriteText = W<SpriteText>(b.gameObject, "text");
+		b.spriteText = Widget<SpriteText>(b.gameObject, "text");
 		return b;
 	}
 
@@ -72,7 +72,7 @@ public static partial class Scenes
 			foreach (itemStashClass.itemStashType t in Enum.GetValues(typeof(itemStashClass.itemStashType)))
 				s.itemIcons.Add(new itemStashClass.PrefabListImageItem { itemType = t, imageIcon = ButtonPrefab("icon_" + t) });
 			s.newItemIcon = Btn(go, "newItemIcon", typeof(UIPulseIconAnimator));
-			s.helperScript = W<itemButtonEventHelper>(go, "helperScript");
+			s.helperScript = Widget<itemButtonEventHelper>(go, "helperScript");
 			s.helperScript.buttonCtrl = s;
 			Wire(go.GetComponent<UIButton>(), s.helperScript, "EventPressItem");
 			return s;
@@ -100,7 +100,7 @@ public static partial class Scenes
 				s.type = skillTypes[i];
 				s.skillTierIcons = Btns(go, "skillTierIcon", 4).ToArray();
 				s.skillButton = Btn(go, "skillButton");
-				baseSkillButtonHelper bh = W<baseSkillButtonHelper>(s.skillButton.gameObject, "helper");
+				baseSkillButtonHelper bh = Widget<baseSkillButtonHelper>(s.skillButton.gameObject, "helper");
 				bh.controller = s;
 				Wire(s.skillButton, bh, "EventPressSkill");
 				GameObject fx = Prefab("skillEffect2D_" + skillTypes[i], effects[i], typeof(EZScreenPlacement));
@@ -153,7 +153,7 @@ public static partial class Scenes
 		itemShopController shop = p6.GetComponent<itemShopController>();
 		shop.itemStashPrefab = ItemStashPrefab();
 		shop.skillPrefabsList = SkillPrefabs();
-		shop.skillListScroller = W<UIScrollList>(p6, "skillListScroller");
+		shop.skillListScroller = Widget<UIScrollList>(p6, "skillListScroller");
 		Box(shop.skillListScroller.gameObject, new Vector3(320f, 190f, 0.1f), true);
 		Wire(shop.skillListScroller, shop, "EventPressItem");
 		GameObject row = Prefab("shopItem", typeof(itemListInfoButton), typeof(UIListItem));
@@ -162,14 +162,14 @@ public static partial class Scenes
 		foreach (skillBaseClass.skillTypes t in skillTypes)
 		{
 			shop.skillItemIcons.Add(new itemShopController.PrefabListSKillImageItem { skillType = t, imageIcon = ButtonPrefab("skillIcon_" + t) });
-			skillListInfoButton sk = W<skillListInfoButton>(p6, "skillRow_" + t, typeof(UIListItem));
+			skillListInfoButton sk = Widget<skillListInfoButton>(p6, "skillRow_" + t, typeof(UIListItem));
 			sk.skillType = t;
 			sk.itemType = itemListInfoButton.itemShopTypes.skills;
 			sk.padlockImage = Btn(sk.gameObject, "padlockImage");
 			sk.itemStashPrefab = ItemStashPrefab();
 			shop.itemPrefabList.Add(sk);
 		}
-		shopItemGetMoreGold more = W<shopItemGetMoreGold>(p6, "ShopItemGetMoreGold", typeof(UIListItem));
+		shopItemGetMoreGold more = Widget<shopItemGetMoreGold>(p6, "ShopItemGetMoreGold", typeof(UIListItem));
 		more.itemType = itemListInfoButton.itemShopTypes.getMoreGold;
 		more.itemStashPrefab = ItemStashPrefab();
 		shop.ShopItemGetMoreGold = more;
@@ -190,13 +190,13 @@ public static partial class Scenes
 		itemStashController stash = p8.GetComponent<itemStashController>();
 		stash.itemStashPrefab = ItemStashPrefab();
 		stash.itemStashSlotPrefab = ButtonPrefab("itemStashSlot");
-		stash.stashListScroller = W<UIScrollList>(Child(p8, "stashListHolder"), "stashListScroller");
-		stash.itemListContainer = W<UIListItemContainer>(p8, "itemListContainer");
-		stash.titleListContainer = W<UIListItemContainer>(p8, "titleListContainer");
+		stash.stashListScroller = Widget<UIScrollList>(Child(p8, "stashListHolder"), "stashListScroller");
+		stash.itemListContainer = Widget<UIListItemContainer>(p8, "itemListContainer");
+		stash.titleListContainer = Widget<UIListItemContainer>(p8, "titleListContainer");
 
 		// 9: the item queue, its script on a child (it closes its parent panel).
 		GameObject p9 = Panel(ui, 9, "itemQuePanel");
-		itemQuePromptCycle que = W<itemQuePromptCycle>(p9, "itemQuePromptCycle");
+		itemQuePromptCycle que = Widget<itemQuePromptCycle>(p9, "itemQuePromptCycle");
 		que.itemStashPrefab = ItemStashPrefab();
 		que.shopController = shop;
 
@@ -209,9 +209,9 @@ public static partial class Scenes
 		store.goldPanel = Btn(p14, "goldPanel", typeof(EZScreenPlacement));
 		for (int i = 0; i < 4; i++)
 		{
-			storeKitShopItemListing l = W<storeKitShopItemListing>(p14, "storeListing" + (i + 1), typeof(UIButton));
+			storeKitShopItemListing l = Widget<storeKitShopItemListing>(p14, "storeListing" + (i + 1), typeof(UIButton));
 			l.productSKU = (storeKitMyController.produtSkus)(i < 3 ? i : 4);
-			storeKitShopItemListingHelper h = W<storeKitShopItemListingHelper>(l.gameObject, "helper");
+			storeKitShopItemListingHelper h = Widget<storeKitShopItemListingHelper>(l.gameObject, "helper");
 			h.storeItemListCtr = l;
 			h.myStoreCtrl = store;
 			store.storeButtons[i] = l;
@@ -230,7 +230,7 @@ public static partial class Scenes
 		c.goldPanel = Btn(p, "goldPanel", typeof(EZScreenPlacement));
 		for (int i = 0; i < 3; i++)
 		{
-			c.questItems[i] = W<UIQuestHelper>(p, "questItem" + i, typeof(UIButton));
+			c.questItems[i] = Widget<UIQuestHelper>(p, "questItem" + i, typeof(UIButton));
 			c.questItems[i].questItemIndex = i;
 		}
 		c.perkSlotEffectIcons = Btns(p, "perkSlotEffectIcon", 6);
@@ -244,7 +244,7 @@ public static partial class Scenes
 		foreach (var g in groups)
 			for (int i = 0; i < 5; i++)
 			{
-				UIPerkSlotHelper s = W<UIPerkSlotHelper>(p, "perkSlot_" + g.Key + i);
+				UIPerkSlotHelper s = Widget<UIPerkSlotHelper>(p, "perkSlot_" + g.Key + i);
 				s.perkType = g.Key;
 				g.Value.Add(s);
 			}
@@ -270,12 +270,12 @@ public static partial class Scenes
 	{
 		GameObject p = Panel(ui, 12, "statsPanel", typeof(statsMenuController));
 		statsMenuController s = p.GetComponent<statsMenuController>();
-		s.scroller = W<UIScrollList>(p, "scroller");
+		s.scroller = Widget<UIScrollList>(p, "scroller");
 		s.scoreLabelPrefab = Prefab("scoreLabel", typeof(SpriteText)).GetComponent<SpriteText>();
 		s.scoreReadingPrefab = Prefab("scoreReading", typeof(SpriteText)).GetComponent<SpriteText>();
 		s.groupPanelPrefab = ButtonPrefab("groupPanel");
 		s.groupPanelTitlePrefab = ButtonPrefab("groupPanelTitle");
-		s.groupPanelTitlePrefab.spriteText = W<SpriteText>(s.groupPanelTitlePrefab.gameObject, "text");
+		s.groupPanelTitlePrefab.spriteText = Widget<SpriteText>(s.groupPanelTitlePrefab.gameObject, "text");
 		Child(s.groupPanelTitlePrefab.gameObject, "controlDrop_text", typeof(SpriteText));
 	}
 
@@ -306,14 +306,14 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++)
 		{
 			UIButton card = Btn(p15, "card" + i);
-			banditCardHelperScript h = W<banditCardHelperScript>(card.gameObject, "scriptHelper");
+			banditCardHelperScript h = Widget<banditCardHelperScript>(card.gameObject, "scriptHelper");
 			h.menuCtrl = loot;
 			h.arrayIndex = i;
 			Wire(card, h, "EventPressCard");
 			loot.cardList.Add(card);
 			loot.chosenCardHouses.Add(new banditLootMenuController.cardHouseIcons { topCorner = Btn(p15, "houseTop" + i), bottomCorner = Btn(p15, "houseBottom" + i) });
 		}
-		loot.pianoGuy = W<mySpriteFrameAnimator>(p15, "pianoGuy");
+		loot.pianoGuy = Widget<mySpriteFrameAnimator>(p15, "pianoGuy");
 		loot.pianoGuy.imageElements = Btns(loot.pianoGuy.gameObject, "frame", 4);
 	}
 
@@ -332,10 +332,10 @@ public static partial class Scenes
 		foreach (hazardController.hazardTypes t in deathTypes)
 			e.deathItemIcons.Add(new endRoundMenuController.PrefabDeathImage { deathType = t, imageIcon = Btn(p, "deathIcon_" + t) });
 		e.characterMenuPanelRef = ui.GetComponent<UIPanelManager>().GetPanel(13);
-		UICharacterOverviewController o = W<UICharacterOverviewController>(p, "characterOverview");
+		UICharacterOverviewController o = Widget<UICharacterOverviewController>(p, "characterOverview");
 		for (int i = 0; i < 3; i++)
 		{
-			o.questItems[i] = W<UIQuestOverviewHelper>(o.gameObject, "questItem" + i, typeof(UIButton));
+			o.questItems[i] = Widget<UIQuestOverviewHelper>(o.gameObject, "questItem" + i, typeof(UIButton));
 			o.questItems[i].questItemIndex = i;
 		}
 		o.xpBarStepPrefab = XpBarStepPrefab();
@@ -349,8 +349,8 @@ public static partial class Scenes
 		go.AddComponent<UIButton>();
 		Box(go, new Vector3(40f, 40f, 0.1f), true);
 		u.itemStashPrefab = ItemStashPrefab();
-		u.labelTxt = W<SpriteText>(go, "labelTxt");
-		W<endMenu_unlockedItemHelper>(go, "helper").ctrl = u;
+		u.labelTxt = Widget<SpriteText>(go, "labelTxt");
+		Widget<endMenu_unlockedItemHelper>(go, "helper").ctrl = u;
 		return u;
 	}
 
@@ -364,18 +364,18 @@ public static partial class Scenes
 		GameObject sel = Child(go, "skillSelectorPanel");
 		s.skillSelectorPanel = sel.AddComponent<UIPanel>();
 		sel.SetActive(false);
-		s.skillItemsScroller = W<UIScrollList>(sel, "skillItemsScroller");
+		s.skillItemsScroller = Widget<UIScrollList>(sel, "skillItemsScroller");
 		Wire(s.skillItemsScroller, s, "EventPressSkillButton");
-		s.skillBuyMadnessRanksRef = W<UIListItem>(sel, "skillBuyMadnessRanks");
+		s.skillBuyMadnessRanksRef = Widget<UIListItem>(sel, "skillBuyMadnessRanks");
 		foreach (skillBaseClass.skillTypes t in skillTypes)
 		{
-			skillShopButton b = W<skillShopButton>(sel, "skillShopButton_" + t, typeof(UIListItem));
+			skillShopButton b = Widget<skillShopButton>(sel, "skillShopButton_" + t, typeof(UIListItem));
 			b.skillType = t;
 			b.skillCtrl = s;
 			b.skillTierImages = Btns(b.gameObject, "skillTierImage", 4).ToArray();
 			b.selectionIndicator = Btns(b.gameObject, "selectionIndicator", 4).ToArray();
-			W<shopSkillButtonHelper>(b.gameObject, "shopHelper").controller = b;
-			W<baseSkillShopButtonHelper>(b.gameObject, "baseShopHelper").controller = b;
+			Widget<shopSkillButtonHelper>(b.gameObject, "shopHelper").controller = b;
+			Widget<baseSkillShopButtonHelper>(b.gameObject, "baseShopHelper").controller = b;
 			s.skillButtonPrefabList.Add(b);
 		}
 		if (hudPanel != null)
