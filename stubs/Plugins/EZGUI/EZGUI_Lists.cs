@@ -23,103 +23,50 @@ public interface IUIListObject
 
 public class UIListItem : AutoSpriteControlBase, IUIListObject
 {
-	int m_index;
-	UIScrollList m_list;
-	bool m_selected;
-
-	public int Index
-	{
-		get { return m_index; }
-		set { m_index = value; }
-	}
-
-	public UIScrollList List
-	{
-		get { return m_list; }
-		set { m_list = value; }
-	}
-
-	public bool selected
-	{
-		get { return m_selected; }
-		set { m_selected = value; }
-	}
+	public int Index { get; set; }
+	public UIScrollList List { get; set; }
+	public bool selected { get; set; }
 
 	protected override void OnControlInput(ref POINTER_INFO ptr)
 	{
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && m_list != null)
-			m_list.DidClick(this);
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && List != null)
+			List.DidClick(this);
 	}
 
 	protected override void OnInputDelivered(ref POINTER_INFO ptr)
 	{
-		if (m_list != null)
-			m_list.ForwardInput(ref ptr);
+		if (List != null)
+			List.ForwardInput(ref ptr);
 	}
 }
 
 public class UIListButton : UIButton, IUIListObject
 {
-	int m_index;
-	UIScrollList m_list;
-	bool m_selected;
-
-	public int Index
-	{
-		get { return m_index; }
-		set { m_index = value; }
-	}
-
-	public UIScrollList List
-	{
-		get { return m_list; }
-		set { m_list = value; }
-	}
-
-	public bool selected
-	{
-		get { return m_selected; }
-		set { m_selected = value; }
-	}
+	public int Index { get; set; }
+	public UIScrollList List { get; set; }
+	public bool selected { get; set; }
 
 	protected override void OnControlInput(ref POINTER_INFO ptr)
 	{
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && m_list != null)
-			m_list.DidClick(this);
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && List != null)
+			List.DidClick(this);
 	}
 
 	protected override void OnInputDelivered(ref POINTER_INFO ptr)
 	{
-		if (m_list != null)
-			m_list.ForwardInput(ref ptr);
+		if (List != null)
+			List.ForwardInput(ref ptr);
 	}
 }
 
 // A group of objects that goes into a list as one item.
 public class UIListItemContainer : MonoBehaviour, IUIListObject
 {
-	int m_index;
-	UIScrollList m_list;
-	bool m_selected;
 	List<GameObject> children = new List<GameObject>();
 
-	public int Index
-	{
-		get { return m_index; }
-		set { m_index = value; }
-	}
-
-	public UIScrollList List
-	{
-		get { return m_list; }
-		set { m_list = value; }
-	}
-
-	public bool selected
-	{
-		get { return m_selected; }
-		set { m_selected = value; }
-	}
+	public int Index { get; set; }
+	public UIScrollList List { get; set; }
+	public bool selected { get; set; }
 
 	// Parents the object under this container and keeps it as one of its children.
 	public void MakeChild(GameObject go)
