@@ -67,6 +67,7 @@ public static partial class Scenes
 		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(menuCameraController));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 1f, -6f);
+		cam.GetComponent<AudioSource>().clip = new AudioClip { name = "menuMusic" }; // the menu music: a blank placeholder clip
 		Transform ui = PanelManager();
 		StartMenuPanel(ui);
 		GameObject itemQue = SharedPanels(ui);

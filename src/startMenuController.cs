@@ -106,7 +106,11 @@ public class startMenuController : MonoBehaviour
     
     void HandleOnAndroidSystemBack()
     {
-        if(this.gameObject.activeInHierarchy)
+        if(this.characterMenuPanelRef.gameObject.activeSelf)
+        {
+            characterMenuController.instance.EventCloseMenu();
+        }
+        else if(this.gameObject.activeInHierarchy)
         {
             Application.Quit();
         }

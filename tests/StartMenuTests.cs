@@ -53,9 +53,12 @@ public class StartMenuTests
 	public void OptionsSaveAndApplySoundMusicTutorialModeAndResetWarnings()
 	{
 		Play.Start("tutorialMode", 0, "sound", 1f, "music", 1f, "disableAutoSkillSelectPrompt", 1, "showGameGuideMenuHintIcon", 1);
+		Assert.True(Play.Find<menuCameraController>().audio.isPlaying);
 		Play.Type("panel 5\nwait 30\npress optionsMenuController.EventToggleMusic");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("music"));
 		Assert.False(Play.Find<menuCameraController>().audio.isPlaying);
+		Play.Type("press optionsMenuController.EventToggleMusic");
+		Assert.True(Play.Find<menuCameraController>().audio.isPlaying);
 		Play.Type("press optionsMenuController.EventToggleSound\npress optionsMenuController.EventToggleTutorialMode\npress optionsMenuController.EventResetWarnings");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("sound"));
 		Assert.Equal(0f, AudioListener.volume);
@@ -95,6 +98,8 @@ public class StartMenuTests
 	{
 		Play.Start("tutorialMode", 0);
 		Assert.Contains("panel: 0", Play.Type("panel 5\nwait 30\nback\nwait 30\nscreen"));
+		Play.Type("tap characterSelectController.ButtonLaunchCharacterScreenRef\nwait 30\nback\nwait 30");
+		Assert.False(Menu().characterMenuPanelRef.gameObject.activeSelf);
 		Assert.False(EngineHost.QuitRequested);
 		Play.Type("back");
 		Assert.True(EngineHost.QuitRequested);
