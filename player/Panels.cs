@@ -84,6 +84,14 @@ public static partial class Scenes
 		skillBaseClass.skillTypes.tnt, skillBaseClass.skillTypes.speedBoost, skillBaseClass.skillTypes.forcefield,
 		skillBaseClass.skillTypes.madnessPulse, skillBaseClass.skillTypes.alchemy, skillBaseClass.skillTypes.slowTime };
 
+	// Each skill's meter (an inspector value), as its class spends its charge: GRAVITY WARP per jump
+	// landed and the forcefield per rock destroyed (usingRate 0) by event; the speed boost over its
+	// usingRate time; TNT, the madness pulse ("active instant recharge skill") and alchemy on the press.
+	static readonly skillBaseClass.skillActivationType[] meterTypes = {
+		skillBaseClass.skillActivationType.setToZero, skillBaseClass.skillActivationType.chargeDown,
+		skillBaseClass.skillActivationType.chargeDownByEvent, skillBaseClass.skillActivationType.setToZero,
+		skillBaseClass.skillActivationType.setToZero, skillBaseClass.skillActivationType.chargeDownByEvent };
+
 	static List<skillBaseClass> SkillPrefabs()
 	{
 		return Once("skills", () =>
@@ -98,6 +106,7 @@ public static partial class Scenes
 				GameObject go = Prefab("skill_" + skillTypes[i], classes[i]);
 				skillBaseClass s = (skillBaseClass)go.GetComponent(classes[i]);
 				s.type = skillTypes[i];
+				s.usingMeterType = meterTypes[i];
 				s.skillTierIcons = Btns(go, "skillTierIcon", 4).ToArray();
 				s.skillButton = Btn(go, "skillButton");
 				baseSkillButtonHelper bh = Widget<baseSkillButtonHelper>(s.skillButton.gameObject, "helper");

@@ -21,9 +21,12 @@ public class SkillTests : System.IDisposable
 	}
 
 	// A normal run past its intro, then a madness mode entered and left (the game's own madness calls).
-	static string RunToSkillSelector(params object[] prefs)
+	static string RunToSkillSelector(params object[] prefs) { return RunToSkillSelectorFromStage(0, prefs); }
+
+	static string RunToSkillSelectorFromStage(int madnessStage, params object[] prefs)
 	{
 		Fresh();
+		skillController.activeMadnessTier = madnessStage;
 		Play.Start(prefs);
 		Play.Type("press EzGUIMenuController.EventPlayGame\nwait 330");
 		roundController.instance.modifyMadnessLevel(1f);
@@ -98,8 +101,33 @@ public class SkillTests : System.IDisposable
 			if (s is TNTSkillClass) Assert.NotNull(Play.Find<skillEffectTNT>());
 			if (s is SpeedBoostSkillClass || s is ForcefieldSkillClass || s is MadnessPulseSkillClass) Assert.True(runnerController.isInvincible);
 			if (s is slowTimeSkillClass) Assert.True(Time.timeScale < 1f);
+			if (s is TNTSkillClass || s is MadnessPulseSkillClass || s is AlchemySkillClass) Assert.Equal(skillBaseClass.skillState.recharging, s.currentState);
 		}
 		Assert.Equal(6, used);
+	}
+
+	// A short jump, typed; returns when the runner has landed.
+	static void Hop()
+	{
+		Play.Type("press EzGUIMenuController.EventTouchHitArea\nwait 1\ntap gameHUDController.UITouchHitArea RELEASE\nwait 5");
+		for (int i = 0; i < 100 && runnerController.instance.currentBehaviour == runnerController.behaviourTypes.jumping; i++) Play.Type("wait 5");
+	}
+
+	[Fact]
+	public void GravityWarpChosenAfterMadnessLastsItsJumpsThenRecharges()
+	{
+		RunToSkillSelectorFromStage(2, "tutorialMode", 0, "skill_slowTime", 1);
+		string shown = Play.Type("pick skillController.skillItemsScroller 1\nwait 30\nscreen");
+		Assert.Contains("ACTIVATE SKILL", shown);
+		Assert.Contains("Active: 2 Jumps", shown);
+		Play.Type("press skillController.confirmSkillSelection\nwait 80\ntap slowTimeSkillClass.skillButton\nwait 1");
+		skillBaseClass warp = skillController.instance.skillInstList.Find(s => s is slowTimeSkillClass);
+		Assert.True(Time.timeScale < 1f);
+		Hop();
+		Assert.Equal(skillBaseClass.skillState.isUsing, warp.currentState);
+		Hop();
+		Assert.Equal(skillBaseClass.skillState.recharging, warp.currentState);
+		Assert.Equal(runnerController.behaviourTypes.running, runnerController.instance.currentBehaviour);
 	}
 
 	[Fact]
