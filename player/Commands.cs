@@ -67,28 +67,41 @@ public static class Player
 		return live[index];
 	}
 
+	// Taps the button of the scene wired to Script.Method (the i-th shown one), as a finger does:
+	// PRESS, then the event it invokes at. A method that no button calls is refused.
 	static void Press(string spec)
 	{
-		string method;
-		object target = Target(spec, out method);
-		MethodInfo mi = null;
-		for (Type t = target.GetType(); t != null && mi == null; t = t.BaseType)
-			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (m.Name == method) { mi = m; break; }
-		if (mi == null) throw new Exception("no method " + spec);
-		object[] args = new object[mi.GetParameters().Length];
-		object r = mi.Invoke(target, args);
-		if (r is System.Collections.IEnumerator) ((MonoBehaviour)target).StartCoroutine((System.Collections.IEnumerator)r);
+		int dot = spec.LastIndexOf('.'), index = 0, br = spec.IndexOf('[');
+		string script = spec.Substring(0, br >= 0 ? br : dot), method = spec.Substring(dot + 1);
+		if (br >= 0) index = int.Parse(spec.Substring(br + 1, spec.IndexOf(']') - br - 1));
+		Type t = game.GetType(script);
+		List<AutoSpriteControlBase> wired = new List<AutoSpriteControlBase>(), shown = new List<AutoSpriteControlBase>();
+		foreach (GameObject go in EngineHost.AllObjects())
+			foreach (AutoSpriteControlBase c in go.GetComponents<AutoSpriteControlBase>())
+				if (t != null && c.methodToInvoke == method && t.IsInstanceOfType(c.scriptWithMethodToInvoke) && go.transform.root.name != "Prefabs")
+				{
+					wired.Add(c);
+					if (go.activeInHierarchy && !c.IsHidden()) shown.Add(c);
+				}
+		if (wired.Count == 0) { EngineHost.Output.WriteLine("refused: no button is wired to " + spec); return; }
+		if (index >= shown.Count) { EngineHost.Output.WriteLine("no answer: the button for " + spec + " is not shown"); return; }
+		AutoSpriteControlBase b = shown[index];
+		if (!b.controlIsEnabled) EngineHost.Output.WriteLine("no answer: the button for " + spec + " is disabled");
+		EZInput.Deliver(b, POINTER_INFO.INPUT_EVENT.PRESS, 0f);
+		if (b.whenToInvoke != POINTER_INFO.INPUT_EVENT.PRESS) EZInput.Deliver(b, b.whenToInvoke, 0f);
 	}
 
+	// "Script.field" or "Script.field[k]" (the k-th control of a list field).
 	static object Field(string spec)
 	{
+		int k = -1;
+		if (spec.EndsWith("]")) { int br = spec.LastIndexOf('['); k = int.Parse(spec.Substring(br + 1, spec.Length - br - 2)); spec = spec.Substring(0, br); }
 		string name;
 		object target = Target(spec, out name);
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
 		{
 			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(target);
+			if (f != null) return k < 0 ? f.GetValue(target) : ((System.Collections.IList)f.GetValue(target))[k];
 		}
 		throw new Exception("no field " + spec);
 	}

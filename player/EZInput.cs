@@ -11,6 +11,8 @@ static class EZInput
 		POINTER_INFO ptr = new POINTER_INFO(evt);
 		ptr.inputDelta = new Vector3(dx, 0f, 0f);
 		ptr.devicePos = ptr.inputDelta;
+		if (control is GameObject || (control is Component && !(control is AutoSpriteControlBase) && !(control is UIScrollList)))
+			control = (control is GameObject ? (GameObject)control : ((Component)control).gameObject).GetComponent<AutoSpriteControlBase>();
 		if (control is AutoSpriteControlBase) ((AutoSpriteControlBase)control).DeliverInput(ref ptr);
 		else if (control is UIScrollList) ((UIScrollList)control).DeliverInput(ref ptr);
 		else throw new System.Exception("not a control: " + control);

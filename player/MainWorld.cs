@@ -261,11 +261,8 @@ public static partial class Scenes
 		Child(madness, "F_MadnessImageTxt", typeof(UIButton));
 		Child(madness, "F_MadnessImageHead", typeof(UIButton));
 		t.touchAreaSkillActivate = Child(p, "touchAreaSkillActivate", typeof(UIButton), typeof(EZScreenPlacement)).GetComponent<UIButton>();
-		Wire(t.touchAreaSkillActivate, t, "EventTouchHitSkill");
 		t.touchArea = Btn(p, "touchArea");
-		Wire(t.touchArea, t, "EventTouchHit");
 		t.touchAreaPauseClear = Btn(p, "touchAreaPauseClear");
-		Wire(t.touchAreaPauseClear, t, "EventTouchHitResume");
 		t.AlternativeSkillPrompts = Child(p, "AlternativeSkillPrompts", typeof(UIButton));
 		return t;
 	}
@@ -278,8 +275,8 @@ public static partial class Scenes
 		panel.index = -1;
 		Component c = Child(p, "scriptController", script).GetComponent(script);
 		Set(c, "parentPanelRef", panel);
-		if (c is tutorialSkillSelector) Wire(((tutorialSkillSelector)c).confirmBtn = Btn(p, "confirmBtn"), (MonoBehaviour)c, "EventSelectSKill");
-		if (c is tutorialGearInfoPrompts) Wire(((tutorialGearInfoPrompts)c).backgroundRef = Btn(p, "backgroundRef"), (MonoBehaviour)c, "EventCycleItem");
+		if (c is tutorialSkillSelector) ((tutorialSkillSelector)c).confirmBtn = Btn(p, "confirmBtn");
+		if (c is tutorialGearInfoPrompts) ((tutorialGearInfoPrompts)c).backgroundRef = Btn(p, "backgroundRef");
 		return panel;
 	}
 

@@ -41,10 +41,6 @@ public static partial class Scenes
 		return b;
 	}
 
-	// The method EZGUI calls when the control (or an item of the list) is tapped.
-	static void Wire(AutoSpriteControlBase c, MonoBehaviour script, string method) { c.scriptWithMethodToInvoke = script; c.methodToInvoke = method; }
-	static void Wire(UIScrollList l, MonoBehaviour script, string method) { l.scriptWithMethodToInvoke = script; l.methodToInvoke = method; }
-
 	static UIButton ButtonPrefab(string name, params Type[] more)
 	{
 		GameObject go = Prefab(name, more);
@@ -74,7 +70,6 @@ public static partial class Scenes
 			s.newItemIcon = Btn(go, "newItemIcon", typeof(UIPulseIconAnimator));
 			s.helperScript = Widget<itemButtonEventHelper>(go, "helperScript");
 			s.helperScript.buttonCtrl = s;
-			Wire(go.GetComponent<UIButton>(), s.helperScript, "EventPressItem");
 			return s;
 		});
 	}
@@ -111,7 +106,6 @@ public static partial class Scenes
 				s.skillButton = Btn(go, "skillButton");
 				baseSkillButtonHelper bh = Widget<baseSkillButtonHelper>(s.skillButton.gameObject, "helper");
 				bh.controller = s;
-				Wire(s.skillButton, bh, "EventPressSkill");
 				GameObject fx = Prefab("skillEffect2D_" + skillTypes[i], effects[i], typeof(EZScreenPlacement));
 				s.skillUse2DEffectRef = (skillEffect2DController)fx.GetComponent(effects[i]);
 				if (s.skillUse2DEffectRef is skillEffect2DTimeWarp) ((skillEffect2DTimeWarp)s.skillUse2DEffectRef).imageElements = Btns(fx, "frame", 4);
@@ -164,7 +158,6 @@ public static partial class Scenes
 		shop.skillPrefabsList = SkillPrefabs();
 		shop.skillListScroller = Widget<UIScrollList>(p6, "skillListScroller");
 		Box(shop.skillListScroller.gameObject, new Vector3(320f, 190f, 0.1f), true);
-		Wire(shop.skillListScroller, shop, "EventPressItem");
 		GameObject row = Prefab("shopItem", typeof(itemListInfoButton), typeof(UIListItem));
 		row.GetComponent<itemListInfoButton>().itemStashPrefab = ItemStashPrefab();
 		shop.shopItemPrefabRef = row.GetComponent<itemListInfoButton>();
@@ -311,14 +304,12 @@ public static partial class Scenes
 		loot.itemStashPrefab = ItemStashPrefab();
 		loot.tapContinueHitArea = Btn(p15, "tapContinueHitArea");
 		Box(loot.tapContinueHitArea.gameObject, new Vector3(480f, 320f, 0.1f), true);
-		Wire(loot.tapContinueHitArea, loot, "EventTapHitArea");
 		for (int i = 0; i < 4; i++)
 		{
 			UIButton card = Btn(p15, "card" + i);
 			banditCardHelperScript h = Widget<banditCardHelperScript>(card.gameObject, "scriptHelper");
 			h.menuCtrl = loot;
 			h.arrayIndex = i;
-			Wire(card, h, "EventPressCard");
 			loot.cardList.Add(card);
 			loot.chosenCardHouses.Add(new banditLootMenuController.cardHouseIcons { topCorner = Btn(p15, "houseTop" + i), bottomCorner = Btn(p15, "houseBottom" + i) });
 		}
@@ -374,7 +365,6 @@ public static partial class Scenes
 		s.skillSelectorPanel = sel.AddComponent<UIPanel>();
 		sel.SetActive(false);
 		s.skillItemsScroller = Widget<UIScrollList>(sel, "skillItemsScroller");
-		Wire(s.skillItemsScroller, s, "EventPressSkillButton");
 		s.skillBuyMadnessRanksRef = Widget<UIListItem>(sel, "skillBuyMadnessRanks");
 		foreach (skillBaseClass.skillTypes t in skillTypes)
 		{

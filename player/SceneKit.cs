@@ -82,7 +82,7 @@ public static partial class Scenes
 		foreach (Transform ch in go.transform) AllComponents(ch.gameObject, into);
 	}
 
-	// Fills what is still null in the scene's scripts and in the prefabs' scripts.
+	// Fills what is still null in the scene's scripts and in the prefabs' scripts, then wires their buttons.
 	static void FillReferences()
 	{
 		List<Component> scene = new List<Component>();
@@ -91,6 +91,7 @@ public static partial class Scenes
 		if (prefabs != null) AllComponents(prefabs.gameObject, all);
 		foreach (Component c in all)
 			if (IsProjectScript(c.GetType())) Fill(c, scene);
+		WireButtons(all, scene);
 	}
 
 	static void Fill(Component owner, List<Component> scene)

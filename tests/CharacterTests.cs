@@ -69,10 +69,10 @@ public class CharacterTests
 	public void PerksAreSpentResetForGoldOrOpenTheStoreAndQuestsAreSkippedForGold()
 	{
 		Start(Quests(9f));
-		Play.Type("press startMenuController.EventLuanchCharacterMenu\nwait 60\ntap UIPerkSlotHelper[10].SlotIconSpendButtonRef\nwait 30");
+		Play.Type("tap characterSelectController.ButtonLaunchCharacterScreenRef\nwait 60\ntap UIPerkSlotHelper[10].SlotIconSpendButtonRef\nwait 30");
 		Assert.Contains("currentPointsAvailableTxt: 1", Play.Type("press characterMenuController.EventConfirmSelection\nwait 30\nscreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("jump"));
-		Play.Type("press UIQuestHelper.EventSkipQuest\nwait 30\npress characterMenuController.EventConfirmSelection\nwait 30");
+		Play.Type("tap characterMenuController.questItems[0]\nwait 30\npress characterMenuController.EventConfirmSelection\nwait 30");
 		Assert.Equal(10f, PlayerPrefs.GetFloat("playerCurrentXP"));
 		Assert.Equal(1400, PlayerPrefs.GetInt("playerGold"));
 		Assert.NotEqual("tallyRunDistance", PlayerPrefs.GetString("quest0_type"));

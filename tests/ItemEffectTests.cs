@@ -96,7 +96,7 @@ public class ItemEffectTests : System.IDisposable
 		Run("itemH", "itemAF", "itemAG");
 		Assert.Equal(Vector3.one * 2f, runnerController.instance.evdanorHeadBoneMesh.transform.localScale);
 		int gold = runnerController.playerActiveGold;
-		Play.Type("press itemEffectBigHeadEvdanor.EventTapGold\npress itemEffectBigHeadEvdanor.EventTapGold");
+		Play.Type("tap itemEffectBigHeadEvdanor.TapGoldButton\ntap itemEffectBigHeadEvdanor.TapGoldButton");
 		Assert.Equal(gold + 1, runnerController.playerActiveGold);
 	}
 
@@ -140,7 +140,7 @@ public class ItemEffectTests : System.IDisposable
 		Assert.Equal(gold + 50, runnerController.playerActiveGold);
 		Run("itemH", "itemW", "itemAA");
 		float speed = runnerController.instance.speed;
-		Play.Type("press hatBungEyeSpecsController.EventTapFaster");
+		Play.Type("tap hatBungEyeSpecsController.TapFasterButton");
 		Assert.Equal(speed + 1.5f, runnerController.instance.speed, 2);
 		Run("itemH", "itemW", "itemAC");
 		EventManager.instance.DispatchOnCollectMadnessItem(-0.1f, Vector3.zero);

@@ -23,7 +23,7 @@ public class RunTests
 		float best = PlayerPrefs.GetFloat("score_bestRunDistance");
 		Assert.True(best > 0f);
 		Assert.Equal(1, PlayerPrefs.GetInt("ongoingRunCount"));
-		string menu = Play.Type("press EzGUIMenuController.EventEndRoundMainMenu\nwait 200\nscreen");
+		string menu = Play.Type("press endRoundMenuController.EventEndRoundMainMenu\nwait 200\nscreen");
 		Assert.Contains("scene: startMenuScene", menu);
 		Assert.Contains("BEST RUN: " + best, menu);
 	}
@@ -156,7 +156,7 @@ public class RunTests
 		Assert.Equal(d, runnerController.distanceTravelled);
 		Assert.Contains("panel: 0", Play.Type("back\nwait 30\nscreen"));
 		Assert.True(runnerController.distanceTravelled > d);
-		Assert.Contains("panel: 1", Play.Type("press EzGUIMenuController.EventPauseGame\nscreen"));
+		Assert.Contains("panel: 1", Play.Type("tap gameHUDController.uiPauseButton\nscreen"));
 		Assert.Contains("panel: 0", Play.Type("press UIMenuPauseController.EventResumeGame\nscreen"));
 		Assert.Equal(1f, Time.timeScale);
 	}
@@ -165,7 +165,8 @@ public class RunTests
 	public void TheGetReadyCountdownRunsWhileTheGameIsPausedThenGoes()
 	{
 		StartRun();
-		string s = Play.Type("press skillController.showSkillSelectorMenu\npress skillController.EventCloseSkillSelector\nwait 30\nscreen");
+		skillController.instance.showSkillSelectorMenu();
+		string s = Play.Type("press skillController.EventCloseSkillSelector\nwait 30\nscreen");
 		Assert.Contains("frontTextSmall: GET READY", s);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("FrontTxtRef: GO!", Play.Type("wait 70\nscreen"));

@@ -96,6 +96,12 @@ public class SkillTests : System.IDisposable
 		foreach (skillBaseClass s in skillController.instance.skillInstList)
 		{
 			skillController.instance.activateSpecificSkill(s.type);
+			if (s is AlchemySkillClass)
+			{
+				Play.Type("tap AlchemySkillClass.UIPotionIconRef");
+				Assert.Equal(1f, ((AlchemySkillClass)s).UIPotionIconRef.GetComponent<UIButton>().color.a);
+				Assert.Equal(0.5f, ((AlchemySkillClass)s).UIBrainIconRef.GetComponent<UIButton>().color.a);
+			}
 			Play.Type("tap " + s.GetType().Name + ".skillButton\nwait 3");
 			Assert.NotEqual(skillBaseClass.skillState.active, s.currentState);
 			if (s is TNTSkillClass) Assert.NotNull(Play.Find<skillEffectTNT>());
@@ -142,6 +148,7 @@ public class SkillTests : System.IDisposable
 		gameController.instance.changeActiveMenu(gameController.menuTypes.banditLootMenu);
 		Assert.Contains("PICK A CARD - ANY CARD!", Play.Type("wait 120\nscreen"));
 		Play.Type("press banditCardHelperScript.EventPressCard\nwait 120");
+		Assert.Contains("no answer", Play.Type("press banditCardHelperScript[1].EventPressCard"));
 		Assert.True(runnerController.playerActiveGold > 100 || skillController.activeMadnessTier == 1 || roundController.inMadnessMode);
 		Assert.Contains("- BONUS CARD -", Play.Type("press banditLootMenuController.EventTapHitArea\nwait 120\nscreen"));
 		string shown = Play.Type("press banditCardHelperScript[1].EventPressCard\nwait 120\npress banditLootMenuController.EventTapHitArea\nwait 30\nscreen");

@@ -52,7 +52,7 @@ public class StartMenuTests
 	[Fact]
 	public void OptionsSaveAndApplySoundMusicTutorialModeAndResetWarnings()
 	{
-		Play.Start("tutorialMode", 0, "sound", 1f, "music", 1f, "disableAutoSkillSelectPrompt", 1, "showGameGuideMenuHintIcon", 1);
+		Play.Start("tutorialMode", 0, "sound", 1f, "music", 1f, "disableAutoSkillSelectPrompt", 1, "showGameGuideMenuHintIcon", 1, "isInApAdsEnabled", 1);
 		Assert.True(Play.Find<menuCameraController>().audio.isPlaying);
 		Play.Type("panel 5\nwait 30\npress optionsMenuController.EventToggleMusic");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("music"));
@@ -78,7 +78,7 @@ public class StartMenuTests
 		Assert.Contains("OpenURL: http://www.lorrotro.com.au", urls);
 		Assert.Contains("OpenURL: http://www.teldario.com\n", urls);
 		Assert.Contains("OpenURL: http://www.teldario.com/game/maddash/tutorial/", urls);
-		Assert.Contains("panel: 0", Play.Type("back\nwait 30\nscreen"));
+		Assert.Contains("panel: 0", Play.Type("tap aboutMenuController.backBtn\nwait 30\nscreen"));
 	}
 
 	[Fact]

@@ -27,6 +27,9 @@ public class StoreSocialTests
 		string buy = Play.Type("press storeKitShopItemListingHelper[2].EventPressStoreItem\nwait 5\nscreen");
 		Assert.Contains("purchase of mdiap03 failed", buy);
 		Assert.Contains("loaderInfoTxt: Product purchase failed!", buy);
+		string unwired = Play.Type("press storeKitMyController.DispatchOnPurchaseSuccess\npress storeKitMyController.runItemPurchasedUpdate\npress gameController.activateGoldDoubler\npress gameController.setInApAdsDisabled");
+		Assert.Equal(4, unwired.Split("refused: no button is wired to").Length - 1);
+		Assert.Equal(1, PlayerPrefs.GetInt("isInApAdsEnabled") * PlayerPrefs.GetInt("goldCoinsDoubler"));
 		Assert.Contains("panel: 0", Play.Type("press storeKitShopController.EventLoaderBtnPress\npress storeKitShopController.EventCloseShop\nwait 30\nscreen"));
 		Assert.Equal(500, runnerController.playerActiveGold);
 	}
@@ -108,13 +111,16 @@ public class StoreSocialTests
 		Run();
 		Assert.Contains("SCORE POST FAILED!", Play.Type("press endRoundMenuController.EventPostToFaceBook\nscreen"));
 		Assert.Contains("LOG-IN FAILED!", Play.Type("press mySocialNetworkingController.EventClosePrompt\npress endRoundMenuController.EventPostToTwitter\nscreen"));
+		Assert.Contains("no answer", Play.Type("press mySocialNetworkingController.EventClosePrompt\npress endRoundMenuController.EventPostToFaceBook"));
+		// the end menu enables the buttons again when it comes back (here from the stash)
+		const string reopen = "press endRoundMenuController.EventShowStash\nwait 30\npress itemStashController.EventCloseStash\nwait 30\n";
 		EngineHost.reachability = NetworkReachability.NotReachable;
-		try { Assert.Contains("NO INTERNET CONNECTION!", Play.Type("press mySocialNetworkingController.EventClosePrompt\npress endRoundMenuController.EventPostToFaceBook\nscreen")); }
+		try { Assert.Contains("NO INTERNET CONNECTION!", Play.Type(reopen + "press endRoundMenuController.EventPostToFaceBook\nscreen")); }
 		finally { EngineHost.reachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
 		FacebookCombo.testSucceeds = TwitterCombo.testSucceeds = true;
 		try
 		{
-			Play.Type("press endRoundMenuController.EventPostToFaceBook\nwait 2");
+			Play.Type("press mySocialNetworkingController.EventClosePrompt\n" + reopen + "press endRoundMenuController.EventPostToFaceBook\nwait 2");
 			Assert.Equal(750, PlayerPrefs.GetInt("playerGold"));
 			Assert.True(PlayerPrefs.GetFloat("faceBookHighScore") > 0);
 			Play.Type("press endRoundMenuController.EventPostToFaceBook\nwait 2\npress endRoundMenuController.EventPostToTwitter\nwait 2");
