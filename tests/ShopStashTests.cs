@@ -96,7 +96,7 @@ public class ShopStashTests
 		string screen = Play.Type(PressItem(itemStashClass.itemStashType.itemF) + "\nscreen");
 		Assert.Contains("detailsItemNameTxt: BLUE BELLY CAP", screen);
 		Assert.Contains("Stickiness: 85%", screen);
-		Play.Type("press itemStashController.EventEquipItem\n" + PressItem(itemStashClass.itemStashType.itemAJ) + "\npress itemStashController.EventUnEquipItem");
+		Play.Type("press itemStashController.EventEquipItem\n" + PressItem(itemStashClass.itemStashType.itemAJ) + "\npress itemStashController.EventEquipItem\nwait 5\npress itemStashController.EventUnEquipItem");
 		Play.Type("press itemStashController.EventCloseStash\nwait 30");
 		Assert.Equal("itemF", PlayerPrefs.GetString("activeHat"));
 		Assert.False(PlayerPrefs.HasKey("activeCharm"));
