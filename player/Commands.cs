@@ -49,21 +49,28 @@ public static class Player
 		}
 	}
 
-	// "Script.member" or "Script[i].member": the first (or i-th) active instance of Script.
-	static object Target(string spec, out string member)
+	// "Script.member" or "Script[i].member": the script's type (null if none), i and member.
+	static Type Spec(string spec, out int index, out string member)
 	{
 		int dot = spec.LastIndexOf('.');
 		string script = spec.Substring(0, dot);
 		member = spec.Substring(dot + 1);
-		int index = 0;
+		index = 0;
 		int br = script.IndexOf('[');
 		if (br >= 0) { index = int.Parse(script.Substring(br + 1, script.IndexOf(']') - br - 1)); script = script.Substring(0, br); }
-		Type t = game.GetType(script) ?? typeof(UIButton).Assembly.GetType(script);
-		if (t == null) throw new Exception("no script " + script);
+		return game.GetType(script) ?? typeof(UIButton).Assembly.GetType(script);
+	}
+
+	// The first (or i-th) active instance of Script.
+	static object Target(string spec, out string member)
+	{
+		int index;
+		Type t = Spec(spec, out index, out member);
+		if (t == null) throw new Exception("no script " + spec);
 		UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(t);
 		List<UnityEngine.Object> live = new List<UnityEngine.Object>();
 		foreach (UnityEngine.Object o in found) if (((Behaviour)o).enabled) live.Add(o);
-		if (index >= live.Count) throw new Exception("no active " + script + "[" + index + "]");
+		if (index >= live.Count) throw new Exception("no active " + t.Name + "[" + index + "]");
 		return live[index];
 	}
 
@@ -71,10 +78,9 @@ public static class Player
 	// PRESS, then the event it invokes at. A method that no button calls is refused.
 	static void Press(string spec)
 	{
-		int dot = spec.LastIndexOf('.'), index = 0, br = spec.IndexOf('[');
-		string script = spec.Substring(0, br >= 0 ? br : dot), method = spec.Substring(dot + 1);
-		if (br >= 0) index = int.Parse(spec.Substring(br + 1, spec.IndexOf(']') - br - 1));
-		Type t = game.GetType(script);
+		int index;
+		string method;
+		Type t = Spec(spec, out index, out method);
 		List<AutoSpriteControlBase> wired = new List<AutoSpriteControlBase>(), shown = new List<AutoSpriteControlBase>();
 		foreach (GameObject go in EngineHost.AllObjects())
 			foreach (AutoSpriteControlBase c in go.GetComponents<AutoSpriteControlBase>())

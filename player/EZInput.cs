@@ -11,8 +11,9 @@ static class EZInput
 		POINTER_INFO ptr = new POINTER_INFO(evt);
 		ptr.inputDelta = new Vector3(dx, 0f, 0f);
 		ptr.devicePos = ptr.inputDelta;
-		if (control is GameObject || (control is Component && !(control is AutoSpriteControlBase) && !(control is UIScrollList)))
-			control = (control is GameObject ? (GameObject)control : ((Component)control).gameObject).GetComponent<AutoSpriteControlBase>();
+		// a GameObject or a script stands for the control on its object
+		if (control is GameObject) control = ((GameObject)control).GetComponent<AutoSpriteControlBase>();
+		else if (control is Component && !(control is AutoSpriteControlBase || control is UIScrollList)) control = ((Component)control).GetComponent<AutoSpriteControlBase>();
 		if (control is AutoSpriteControlBase) ((AutoSpriteControlBase)control).DeliverInput(ref ptr);
 		else if (control is UIScrollList) ((UIScrollList)control).DeliverInput(ref ptr);
 		else throw new System.Exception("not a control: " + control);

@@ -55,12 +55,14 @@ public static partial class Scenes
 		return b;
 	}
 
-	static void Set(object target, string field, object value)
+	static void Set(object target, string field, object value) { FieldOf(target, field).SetValue(target, value); }
+
+	static FieldInfo FieldOf(object target, string field)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
 		{
 			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
+			if (f != null) return f;
 		}
 		throw new Exception("no field " + target.GetType().Name + "." + field);
 	}

@@ -116,14 +116,7 @@ public static partial class Scenes
 		List<Component> list = new List<Component>();
 		object v = owner;
 		if (field != null && field.StartsWith("+")) v = Btn(owner.gameObject, field.Substring(1));
-		else if (field != null)
-		{
-			FieldInfo f = null;
-			for (Type t = owner.GetType(); t != null && f == null; t = t.BaseType)
-				f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f == null) throw new Exception("wiring: no field " + owner.GetType().Name + "." + field);
-			v = f.GetValue(owner);
-		}
+		else if (field != null) v = FieldOf(owner, field).GetValue(owner);
 		foreach (object o in v is IList ? (IList)v : new object[] { v })
 		{
 			GameObject go = o is GameObject ? (GameObject)o : ((Component)o).gameObject;
