@@ -69,7 +69,10 @@ public class CharacterTests
 	public void PerksAreSpentResetForGoldOrOpenTheStoreAndQuestsAreSkippedForGold()
 	{
 		Start(Quests(9f));
-		Play.Type("tap characterSelectController.ButtonLaunchCharacterScreenRef\nwait 60\ntap UIPerkSlotHelper[10].SlotIconSpendButtonRef\nwait 30");
+		Play.Type("tap characterSelectController.ButtonLaunchCharacterScreenRef\nwait 60\ntap UIPerkSlotHelper[10].SlotIconSpendButtonRef\nwait 30\npress characterMenuController.EventCancelSelection\nwait 30");
+		Assert.Contains("no answer", Play.Type("press characterMenuController.EventCancelSelection"));
+		Assert.Equal(0, PlayerPrefs.GetInt("jump"));
+		Play.Type("tap UIPerkSlotHelper[10].SlotIconSpendButtonRef\nwait 30");
 		Assert.Contains("currentPointsAvailableTxt: 1", Play.Type("press characterMenuController.EventConfirmSelection\nwait 30\nscreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("jump"));
 		Play.Type("tap characterMenuController.questItems[0]\nwait 30\npress characterMenuController.EventConfirmSelection\nwait 30");

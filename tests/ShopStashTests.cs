@@ -111,6 +111,8 @@ public class ShopStashTests
 		Assert.Contains("scene: mainScene\npanel: 8", Play.Type("screen"));
 		Play.Type(PressItem(itemStashClass.itemStashType.itemF) + "\npress itemStashController.EventEquipItem\npress itemStashController.EventCloseStash\nwait 30");
 		Assert.Contains("text: Blue Belly Cap", Play.Type("screen"));
+		Assert.Contains("detailsItemNameTxt: BLUE BELLY CAP", Play.Type("press endRoundMenuController.showActiveHat\nwait 60\nscreen"));
+		Play.Type("press itemStashController.EventCloseStash\nwait 30");
 		roundController.forceConsistantPlatformWidths = false;
 		Play.Type("press endRoundMenuController.EventRetryGame\nwait 200");
 		Assert.True(roundController.forceConsistantPlatformWidths);

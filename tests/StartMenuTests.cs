@@ -16,6 +16,8 @@ public class StartMenuTests
 		string screen = Play.Type("press startMenuController.showActiveHat\nwait 60\nscreen");
 		Assert.Contains("panel: 8", screen);
 		Assert.Contains("detailsItemNameTxt: THE \"OLD FAITHFUL\"", screen);
+		ShopStashTests.Fresh("tutorialMode", 0, "activeCharm", "itemO", "item_itemO", 4);
+		Assert.Contains("detailsItemNameTxt: GOLDEN HORSE SHOE", Play.Type("press startMenuController.showActiveCharm\nwait 60\nscreen"));
 	}
 
 	[Fact]
@@ -89,8 +91,14 @@ public class StartMenuTests
 		Assert.Contains("LABEL_1: TOTAL RUNS\nSCORE_1: 7\nLABEL_2: BEST DISTANCE\nSCORE_2: 321", screen);
 		Assert.Contains("LABEL_3: DEATHS BY CACTUS\nSCORE_3: 4", screen);
 		Assert.Contains("controlDrop_text: MISCELLANEOUS", screen);
-		Assert.False(Play.Find<statsMenuController>().leaderboardsButton.controlIsEnabled);
-		Assert.False(Play.Find<statsMenuController>().achievementsButton.controlIsEnabled);
+		Assert.Contains("no answer", Play.Type("press statsMenuController.LuanchLeaderBoards\npress statsMenuController.LaunchAchievements"));
+		try
+		{
+			PlayGameServices.testSignIn();
+			Play.Type("press statsMenuController.LuanchLeaderBoards\npress statsMenuController.LaunchAchievements");
+			Assert.Equal(new[] { "showLeaderboards", "showAchievements" }, PlayGameServices.reported);
+		}
+		finally { PlayGameServices.testReset(); }
 	}
 
 	[Fact]

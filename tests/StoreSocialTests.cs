@@ -81,6 +81,9 @@ public class StoreSocialTests
 		Start();
 		Assert.Contains("Tired of the ads", Run());
 		Assert.True(MyGoogleMobileAdsDemoScript.hasRecentlyShownAd);
+		string store = Play.Type("press endRoundMenuController.EventRemoveAds\nwait 60\nscreen");
+		Assert.Contains("panel: 14", store);
+		Assert.Contains("purchase of mdiap04 failed", store);
 		Start("isInApAdsEnabled", 0);
 		Assert.DoesNotContain("Tired of the ads", Run());
 		Assert.False(MyGoogleMobileAdsDemoScript.hasRecentlyShownAd);
