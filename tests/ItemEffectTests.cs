@@ -78,6 +78,7 @@ public class ItemEffectTests : System.IDisposable
 	{
 		Run("itemAJ", "itemW", "itemAG");
 		Assert.Contains("CHARGE AVAILABLE", Play.Type("screen"));
+		Assert.Equal(1f, Play.Find<itemEffectChargeController>().chargeControlInst.color.a);
 		Play.Type("tap itemEffectChargeController.chargeControlInst PRESS\nwait 2");
 		Assert.NotNull(Play.Find<skillEffectTNT>());
 		Run("itemU", "itemW", "itemAG");

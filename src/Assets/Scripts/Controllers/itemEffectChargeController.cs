@@ -160,11 +160,11 @@ public class itemEffectChargeController : itemEffectController
 		sliderRef.SetColor(new Color(1,1,1,0));
 
 
-		FadeSpriteAlpha.Do( chargeControlInst, EZAnimation.ANIM_MODE.From,
+		FadeSpriteAlpha.Do( chargeControlInst, EZAnimation.ANIM_MODE.To,
 		                   Color.white, EZAnimation.linear,
 		                   0.4f, 1.2f, null, null );
 
-		FadeSpriteAlpha.Do( sliderRef, EZAnimation.ANIM_MODE.From,
+		FadeSpriteAlpha.Do( sliderRef, EZAnimation.ANIM_MODE.To,
 		                   Color.white, EZAnimation.linear,
 		                   0.4f, 1.2f, null, null );
 	}
