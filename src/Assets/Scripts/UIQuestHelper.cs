@@ -42,7 +42,7 @@ public class UIQuestHelper : MonoBehaviour {
 	}
 	
 	private void MyInputDel(ref POINTER_INFO ptr) {
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS) {
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 			EventSkipQuest();
 		}
 	}
