@@ -146,6 +146,6 @@ public class UITextScroller : MonoBehaviour {
 		prevTextDisplay = textSubject.Text;
 		//Don't start scrolling until text is overflowing
 		string temp = stripColorTags();
-		scrollingEnable = textSubject.GetWidth(temp.Substring(0, temp.Length-2)+"...") > maxWidth-widthTweak;
+		scrollingEnable = textSubject.GetWidth(temp.Substring(0, Mathf.Max(0, temp.Length-2))+"...") > maxWidth-widthTweak;
 	}
 }
