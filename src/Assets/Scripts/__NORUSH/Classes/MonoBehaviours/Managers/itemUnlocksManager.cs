@@ -205,7 +205,10 @@ public class itemUnlocksManager : MonoBehaviour
 				case itemStashClass.unlockConditionTypes.runItemsCollected : 
 	
 					int highScoreItemsCollected = gameController.getRunItemsCollectedHighScore();
-					event_obj.OnCollectMadnessItemPerRun(highScoreItemsCollected, Vector3.zero);
+					if(highScoreItemsCollected >= event_obj.targetGoal)
+					{
+						event_obj.checkConditionsOutsider();
+					}
 	
 					break;
 				case itemStashClass.unlockConditionTypes.runRockTrips : 
