@@ -83,9 +83,14 @@ public class RunTests
 	}
 
 	[Fact]
-	public void ABullChargesTheRunnerAndKillsIt()
+	public void ABullLeftBehindIsFreedAndOneAheadChargesTheRunnerAndKillsIt()
 	{
 		runnerController runner = StartRun();
+		bullController left = objectRecycleManager.GetBull();
+		left.setCharacterRef(runner);
+		left.transform.position = runner.rigidbody.position - Vector3.forward * 30f;
+		Play.Type("wait 125");
+		Assert.False(left.gameObject.activeInHierarchy);
 		bullController bull = objectRecycleManager.GetBull();
 		bull.setCharacterRef(runner);
 		bull.transform.position = runner.rigidbody.position + Vector3.forward * 10f;

@@ -113,13 +113,16 @@ public class bullController : hazardController {
 			if(positionInScreen.x < - 0.1f){
 				//stop the sound
 				audio.volume -= Time.deltaTime;
-				currentBehaviour = bullBehaviour.standBy;
+				if(currentBehaviour != bullBehaviour.dying)
+					currentBehaviour = bullBehaviour.standBy;
 			}
 			if(positionInScreen.x < - 0.4f){
 				UI_miniMapDisplay.Hide(true);
 				dustCloud.emit = false;
-				beginDeathTime = Time.time;
-				currentBehaviour = bullBehaviour.dying;
+				if(currentBehaviour != bullBehaviour.dying){
+					beginDeathTime = Time.time;
+					currentBehaviour = bullBehaviour.dying;
+				}
 			}else if(currentBehaviour == bullBehaviour.charge || currentBehaviour == bullBehaviour.standBy) {
 				UI_miniMapDisplay.Hide(false);
 				miniMapCtrl.UpdateMiniMapPointDisplay(UI_miniMapDisplay,transform.position);
