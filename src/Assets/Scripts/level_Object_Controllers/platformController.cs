@@ -1064,6 +1064,8 @@ public class platformController : MonoBehaviour
 
 		platformArrayIndex = -1;
 
+		activeBull = null;
+
 		if (activeDisplayPropsList != null && activeDisplayPropsList.Count > 0) {
 			for (int i = 0; i < activeDisplayPropsList.Count; i++) {
 				if (activeDisplayPropsList [i] != null && activeDisplayPropsList [i].gameObject.activeInHierarchy) {
