@@ -77,20 +77,19 @@ public class timeWarpTrail : MonoBehaviour {
 		
 		for(int i = 0; i < points.Count; i++)
 		{
-			if (i>0)
+			if (i>1)
 			{
 				// make the edge look ok at corners
 				
-				Vector3 mainDirection = points[i-1] - points[i];				
-				Quaternion rotation90 = Quaternion.AngleAxis(90, Vector3.up);
+				Vector3 mainDirection = points[i] - points[i-1];
+				Quaternion rotation90 = Quaternion.AngleAxis(90, Vector3.left);
 				Vector3 newDir = rotation90 * mainDirection;
 				newDir.Normalize();
 				
-				Vector3 top = newDir * (heightTop);
-				Vector3 bottom = newDir * (-heightBottom);
+				Vector3 top = newDir * (heightTop-heightBottom);
 				
-				newVertices[i*2]   = worldToLocal.MultiplyPoint(points[i] + bottom); // bottom
-				newVertices[i*2+1] = worldToLocal.MultiplyPoint(points[i] + top); // top
+				newVertices[i*2]   = worldToLocal.MultiplyPoint(points[i] + Vector3.up*(heightBottom)); // bottom
+				newVertices[i*2+1] = worldToLocal.MultiplyPoint(points[i] + top + Vector3.up*(heightBottom)); // top
 			}
 			else
 			{
