@@ -287,6 +287,8 @@ public class skillBaseClass : MonoBehaviour {
 
 		if(skillTierBasedOnMadness > skillController.maxMadnessTier)
 			skillTierBasedOnMadness = skillController.maxMadnessTier;
+		else if(skillTierBasedOnMadness < 0)
+			skillTierBasedOnMadness = 0;
 		
 		this.currentTier = (skillBaseClass.skillTiers)(skillTierBasedOnMadness);
 	}
