@@ -17,6 +17,7 @@ public class MyGoogleMobileAdsDemoScript : MonoBehaviour
 	public string interstitialAdUnitId = "ca-app-pub-3940256099942544/1033173712";
 
 	private InterstitialAd interstitial;
+	private bool interstitialLoadFailed = false;
 	private triggerLocation activeTriggerLocation;
 	private MyGoogleMobileAdsDemoHandler purchaseHandler = new MyGoogleMobileAdsDemoHandler();
 
@@ -52,6 +53,7 @@ public class MyGoogleMobileAdsDemoScript : MonoBehaviour
 		{
 			interstitial.Destroy();
 		}
+		interstitialLoadFailed = false;
 		interstitial = new InterstitialAd(interstitialAdUnitId);
 		interstitial.AdClosed += HandleInterstitialClosed;
 		interstitial.AdFailedToLoad += HandleInterstitialFailedToLoad;
@@ -68,7 +70,7 @@ public class MyGoogleMobileAdsDemoScript : MonoBehaviour
 		}
 		if (interstitial == null || !interstitial.IsLoaded())
 		{
-			if (interstitial == null)
+			if (interstitial == null || interstitialLoadFailed)
 			{
 				RequestInterstitial();
 			}
@@ -109,5 +111,9 @@ public class MyGoogleMobileAdsDemoScript : MonoBehaviour
 	private void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		Debug.Log("MyGoogleMobileAdsDemoScript: interstitial failed to load: " + args.Message);
+		if (sender == interstitial)
+		{
+			interstitialLoadFailed = true;
+		}
 	}
 }
