@@ -37,6 +37,7 @@ public class ShopStashTests
 		Assert.Equal(itemListInfoButton.itemShopTypes.getMoreGold, Row(n - 1).itemType);
 		Assert.True(Row(RowOf(itemStashClass.itemStashType.itemAB)).isLocked);
 		Assert.False(Row(0).itemNewlyUnlockedIcon.IsHidden());
+		Assert.Contains("SPEED SURGE - SKILL RAPID UNLOCK", Play.Type("press itemShopController.EventCloseShop\nwait 60\npanel 6\nwait 300\nscreen"));
 	}
 
 	[Fact]

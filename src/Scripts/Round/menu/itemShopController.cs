@@ -773,6 +773,7 @@ public class itemShopController : MonoBehaviour
 										if(item.transform.parent == null || item.transform.parent.name != "Mover") { 
 											skillListScroller.InsertItem (item, itemCounter);
 										}
+										item.transform.gameObject.SetActive (true);
 										itemCounter += 1;
 								} else {
 										// need to check listItem is new chile under the scroller so that it doesn't remove from the parent hierarchy everytime.
