@@ -63,6 +63,7 @@ public class CharacterTests
 		Assert.Contains("ITEM UNLOCKED - NOW AVAILABLE", unlocked);
 		Assert.Equal(1, PlayerPrefs.GetInt("item_itemB"));
 		Assert.Contains("panel: 6", Play.Type("press itemQuePromptCycle.EventShowShopStash\nwait 30\nscreen"));
+		Assert.DoesNotContain("ITEM UNLOCKED", Play.Type("press itemShopController.EventCloseShop\nwait 120\nscreen"));
 	}
 
 	[Fact]

@@ -489,6 +489,17 @@ public class itemQuePromptCycle : MonoBehaviour
 
         }
 
+        itemUnlocksManager.instance.showingPromptCycle = false;
+        itemUnlocksManager.instance.resetQueItems();
+        unlockDisplayIndex = -1;
+        giftDisplayIndex = -1;
+        skillDisplayIndex = -1;
+        activeDisplaySkill = -1;
+        activeDisplayUnlockItem = -1;
+        activeDisplayGiftItem = -1;
+
+        resetItemQues();
+
         transform.parent.gameObject.SetActive(false);
     }
 
