@@ -322,9 +322,9 @@ public class tutorialPlatformManager : MonoBehaviour
 		// Calculate the total width of a section
 		for (int i = 0; i < sections.Count; i++)
 		{
-			if (storingSectionData[i] != null)
+			if (storingSectionData[sections[i]] != null)
 			{
-				sectionController sections_section = (sectionController)storingSectionData[i].transform.GetComponent(typeof(sectionController));
+				sectionController sections_section = (sectionController)storingSectionData[sections[i]].transform.GetComponent(typeof(sectionController));
 				tempWidth += sections_section.width;
 			}
 		}
