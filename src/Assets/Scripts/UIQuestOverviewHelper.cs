@@ -13,7 +13,7 @@ public class UIQuestOverviewHelper : MonoBehaviour {
 	}
 	
 	private void MyInputDel(ref POINTER_INFO ptr) {
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS) {
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 				characterMenuController.launchCharacterWithQuestFocusIndex = questItemIndex;
 				//launch character menu
 				endRoundMenuController.instance.EventLuanchCharacterMenu();

@@ -61,7 +61,7 @@ public class UIPerkSlotHelper : MonoBehaviour {
 	}
 
 	private void MyInputDel(ref POINTER_INFO ptr) {
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP || ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS) {
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 			if (SlotIconSpendButtonRef.gameObject.activeSelf) {
 				//send spend message
 				characterMenuController.instance.processSpendPoint(perkType);
