@@ -22,7 +22,6 @@ public static partial class Scenes
 		return go;
 	}
 
-	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 
 	// A prefab: kept under an inactive holder, so that only its copies wake.
 	static GameObject Prefab(string name, params Type[] scripts)

@@ -15,7 +15,7 @@ public static partial class Scenes
 	static void WireStartMenu(Transform ui)
 	{
 		startMenuController menu = ui.GetComponentsInChildren<startMenuController>(true)[0];
-		menu.characterMenuPanelRef = ((UIPanelManager)ui.GetComponent<UIPanelManager>()).GetPanel(13);
+		menu.characterMenuPanelRef = ui.GetComponent<UIPanelManager>().GetPanel(13);
 	}
 
 	static void Menu3DEvdanor(bool onStartMenu)

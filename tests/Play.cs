@@ -67,13 +67,13 @@ static class Play
 	// Runs typed lines; returns what the game printed meanwhile.
 	public static string Type(string lines)
 	{
-		StringBuilderStart();
+		MarkOutput();
 		foreach (string line in lines.Split('\n')) Player.Execute(line);
 		return output.ToString().Substring(mark);
 	}
 
 	static int mark;
-	static void StringBuilderStart() { mark = output.ToString().Length; }
+	static void MarkOutput() { mark = output.ToString().Length; }
 
 	public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		internal bool destroyPending;
 		string objName = "";
 		public virtual string name { get { return objName; } set { objName = value; } }
 		public HideFlags hideFlags;
@@ -37,7 +36,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t)
 		{
 			if (IsNull(obj)) return;
-			if (t <= 0f) { obj.destroyPending = true; EngineHost.pendingDestroy.Add(obj); }
+			if (t <= 0f) { EngineHost.pendingDestroy.Add(obj); }
 			else EngineHost.timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
 		}
 		public static void DontDestroyOnLoad(Object target)
@@ -75,7 +74,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
 		internal bool keepOnLoad;
-		internal int serial;
 		public string tag = "Untagged";
 		public int layer;
 		Transform tr;
@@ -275,7 +273,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		internal int serial;
 		internal List<Coroutine> coroutines = new List<Coroutine>();
 		public bool useGUILayout = true;
 
@@ -521,7 +518,6 @@ namespace UnityEngine
 		static List<Coroutine> routines = new List<Coroutine>();
 		internal static List<Object> pendingDestroy = new List<Object>();
 		internal static List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
-		static int serialCounter;
 
 		public static void Reset()
 		{
@@ -534,7 +530,7 @@ namespace UnityEngine
 			Physics.Reset();
 		}
 
-		internal static void Register(GameObject go) { go.serial = ++serialCounter; objects.Add(go); }
+		internal static void Register(GameObject go) { objects.Add(go); }
 		public static IEnumerable<GameObject> AllObjects()
 		{
 			foreach (GameObject go in objects.ToArray()) if (!go.destroyed) yield return go;
@@ -639,7 +635,6 @@ namespace UnityEngine
 			if (!m.awoken)
 			{
 				m.awoken = true;
-				m.serial = ++serialCounter;
 				behaviours.Add(m);
 				Call(m, "Awake", null);
 			}

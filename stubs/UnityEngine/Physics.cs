@@ -162,7 +162,6 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public const int DefaultRaycastLayers = -5;
 		static HashSet<long> touching = new HashSet<long>(), blocked = new HashSet<long>();
-		static Dictionary<long, KeyValuePair<Collider, Collider>> pairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 		const float Skin = 0.0005f;
 		static float G(Vector3 v, int k) { return k == 0 ? v.x : k == 1 ? v.y : v.z; }
 		static void S(ref Vector3 v, int k, float f) { if (k == 0) v.x = f; else if (k == 1) v.y = f; else v.z = f; }

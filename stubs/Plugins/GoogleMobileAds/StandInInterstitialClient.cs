@@ -17,8 +17,6 @@ namespace GoogleMobileAds.Common
 		private bool loaded;
 		private bool showing;
 		private bool destroyed;
-		private IInAppPurchaseListener purchaseListener;
-		private string androidPublicKey;
 
 		public StandInInterstitialClient(IAdListener listener)
 		{
@@ -68,8 +66,6 @@ namespace GoogleMobileAds.Common
 
 		public void SetInAppPurchaseParams(IInAppPurchaseListener listener, string androidPublicKey)
 		{
-			this.purchaseListener = listener;
-			this.androidPublicKey = androidPublicKey;
 		}
 
 		private IEnumerator closeNextFrame(int shownFrame)

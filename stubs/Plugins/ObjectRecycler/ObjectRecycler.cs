@@ -18,8 +18,7 @@ public class ObjectRecycler
 		objects = new List<GameObject>(count > 0 ? count : 1);
 		for (int i = 0; i < count; i++)
 		{
-			GameObject go = makeCopy();
-			go.SetActive(false);
+			makeCopy().SetActive(false);
 		}
 	}
 
