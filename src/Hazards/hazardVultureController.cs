@@ -210,7 +210,7 @@ public class hazardVultureController : hazardController {
 		if(base.gameObject.activeInHierarchy){
 			// Behaviour
 			if(currentBehaviour!=vultureBehaviour.dying){
-				((Transform)transform).GetComponent<SphereCollider>().center = colliderCentre.position - transform.position;
+				transform.GetComponent<SphereCollider>().center = colliderCentre.position - transform.position;
 
 				UI_miniMapDisplay.Hide(false);
 				

@@ -31,7 +31,7 @@ public class hatIndianHeadDressController : hatController {
 			
 			if(hit.activeInHierarchy){
 				
-				hazardVultureController vultureCtrl = (hazardVultureController)hit.GetComponent<hazardVultureController>();
+				hazardVultureController vultureCtrl = hit.GetComponent<hazardVultureController>();
 				
 				if(vultureCtrl != null && vultureCtrl.getCurrentBehaviour() == hazardVultureController.vultureBehaviour.attacking){
 						

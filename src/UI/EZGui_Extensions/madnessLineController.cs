@@ -12,13 +12,13 @@ public class madnessLineController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		ScreenPlacer = ((Transform)transform).GetComponent<EZScreenPlacement>();
+		ScreenPlacer = transform.GetComponent<EZScreenPlacement>();
 		
 		// Set Screenplacement Cam
 		Camera ScreenCamera = GameObject.FindWithTag("EzGUICamera").camera;
 		ScreenPlacer.SetCamera(ScreenCamera);
         
-        spriteElement = ((Transform)transform).GetComponent<UIButton>();
+        spriteElement = transform.GetComponent<UIButton>();
 		
 		spriteManagerRef.AddSprite(spriteElement);
 		spriteElement.Hide(true);

@@ -302,7 +302,7 @@ public class GameCenterController : MonoBehaviour
 			// 5k Run  (CgkIzujy-KQBEAIQEA)
 			{
 				#region completion percent
-				float percentComplete = ( ((float)(ongoingRunDistance)/5000.0f) * 100.0f );
+				float percentComplete = ( (ongoingRunDistance/5000.0f) * 100.0f );
 				percentComplete = percentComplete > 100.0f ? 100.0f : percentComplete;
 				
 				GPGAchievementMetadata achievementDistRun1 = GameCenterController.GetAcheivementMetaDataByID( "CgkIzujy-KQBEAIQEA" );
@@ -317,7 +317,7 @@ public class GameCenterController : MonoBehaviour
 			// 10k Run  (CgkIzujy-KQBEAIQEQ)
 			{
 				#region completion percent
-				float percentComplete = ( ((float)(ongoingRunDistance)/10000.0f) * 100.0f );
+				float percentComplete = ( (ongoingRunDistance/10000.0f) * 100.0f );
 				percentComplete = percentComplete > 100.0f ? 100.0f : percentComplete;
 				
 				GPGAchievementMetadata achievementDistRun2 = GameCenterController.GetAcheivementMetaDataByID( "CgkIzujy-KQBEAIQEQ" );

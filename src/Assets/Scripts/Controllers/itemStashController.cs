@@ -455,7 +455,7 @@ public class itemStashController : MonoBehaviour
                 item.transform.name = "itemStashButton_" + itemTypeStr;
                 item.itemDisplayIndex = i;
                 itemInstanceList.Add(item);
-				itemStashClass.itemData data = (itemStashClass.itemData)sortedItems[i];
+				itemStashClass.itemData data = sortedItems[i];
                 item.itemType = sortedItems[i].type;
                 item.itemGroupType = sortedItems[i].groupType;
                 item.activeItemData = data;
@@ -468,7 +468,7 @@ public class itemStashController : MonoBehaviour
             {
                 item = itemInstanceList[counter];
                 item.itemDisplayIndex = i;
-                itemStashClass.itemData data = (itemStashClass.itemData)sortedItems[i];
+                itemStashClass.itemData data = sortedItems[i];
                 item.itemType = sortedItems[i].type;
                 item.itemGroupType = sortedItems[i].groupType;
                 item.activeItemData = data;
@@ -669,7 +669,7 @@ public class itemStashController : MonoBehaviour
                 item.transform.name = "itemStashButton_" + itemTypeStr;
                 itemInstanceList.Add(item);
                 item.itemDisplayIndex = i;
-                itemStashClass.itemData data = (itemStashClass.itemData)sortedItems[i];
+                itemStashClass.itemData data = sortedItems[i];
                 item.itemType = sortedItems[i].type;
                 item.itemGroupType = sortedItems[i].groupType;
                 item.activeItemData = data;
@@ -681,7 +681,7 @@ public class itemStashController : MonoBehaviour
             {
                 item = itemInstanceList[counter];
                 item.itemDisplayIndex = i;
-                itemStashClass.itemData data = (itemStashClass.itemData)sortedItems[i];
+                itemStashClass.itemData data = sortedItems[i];
                 item.itemType = sortedItems[i].type;
                 item.itemGroupType = sortedItems[i].groupType;
                 item.activeItemData = data;

@@ -122,7 +122,7 @@ public class characterMenuController : MonoBehaviour
 
 	void Awake() {
 		instance = this;
-		screenEffectPlacer = levelUpEffectHolder.transform.GetComponent<EZScreenPlacement>() as EZScreenPlacement;
+		screenEffectPlacer = levelUpEffectHolder.transform.GetComponent<EZScreenPlacement>();
 		Camera cam = GameObject.FindWithTag("EzGUICamera").camera;
 		screenEffectPlacer.SetCamera(cam);
 		goldPanel.transform.GetComponent<EZScreenPlacement>().SetCamera(cam);
@@ -206,7 +206,7 @@ public class characterMenuController : MonoBehaviour
 				questItems[i].updateTextElements(questText[0], questText[1], questData.rewardValue.ToString());
 				UIButton catIcon = questData.getQuestCategoryIcon();
 				questItems[i].setIcon(catIcon);
-				float questPercentage = (float)(questData.prevRoundProgress);
+				float questPercentage = questData.prevRoundProgress;
 				questItems[i].updateMeterElement(questPercentage);
 				questItems[i].questItemIndex = i;
 				int questSkipCost = questManager.instance.calculateGoldSkipCost(questData.rewardValue);
@@ -493,7 +493,7 @@ public class characterMenuController : MonoBehaviour
 	void completeBringInQuestBar(EZAnimation anim) { 
 		GameObject questItem = (GameObject)anim.GetSubject();
 		
-		UIQuestHelper questBar = questItem.transform.GetComponent<UIQuestHelper>() as UIQuestHelper;
+		UIQuestHelper questBar = questItem.transform.GetComponent<UIQuestHelper>();
 		questBar.SkipCostPanelRef.transform.localScale = new Vector3(0,0,1f);
 		
 		questBar.hideSkipCost(false);
@@ -671,7 +671,7 @@ public class characterMenuController : MonoBehaviour
 				
 				xpBarStepObjects[curDash].SetActive(true);
 
-				SpriteText dashTxt = xpBarStepObjects[curDash].transform.GetChild(0).GetComponent<SpriteText>() as SpriteText;
+				SpriteText dashTxt = xpBarStepObjects[curDash].transform.GetChild(0).GetComponent<SpriteText>();
 				dashTxt.gameObject.SetActive(true);
 
 				float newImageX = -xpBarRef.width / 2 + (xpBarRef.width * progressBarPCTAdj(i));

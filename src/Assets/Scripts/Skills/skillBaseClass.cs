@@ -810,8 +810,7 @@ public class skillBaseClass : MonoBehaviour {
 	// Called when character is created.
 	protected virtual void OnCharacterCreatedSkill(GameObject obj)
 	{
-		runnerController go = (runnerController)obj.GetComponent<runnerController>() as runnerController;
-		this.runnerCtrl = go;
+		this.runnerCtrl = obj.GetComponent<runnerController>();
 	}
 	
 	// Called when the skill mode is being exited.

@@ -477,7 +477,7 @@ public class runnerController : MonoBehaviour {
 		GameObject audioObj = new GameObject("active madness Looping audio");
 		audioObj.transform.parent = transform;
 		audioObj.transform.localPosition = Vector3.zero;
-		AudioSource audioSource = audioObj.AddComponent<AudioSource>() as AudioSource;
+		AudioSource audioSource = audioObj.AddComponent<AudioSource>();
 		audioSource.minDistance = 0.0f;
 		audioSource.maxDistance = 50.0f;
 		audioSource.rolloffMode = AudioRolloffMode.Linear;
@@ -1377,7 +1377,7 @@ public class runnerController : MonoBehaviour {
 		// A GameObject with an AudioSource that plays a clip and destroys itself when finished
 		GameObject audioObj = new GameObject("One shot audio");
 		audioObj.transform.position = Pos;
-		AudioSource audioSource = audioObj.AddComponent<AudioSource>() as AudioSource;
+		AudioSource audioSource = audioObj.AddComponent<AudioSource>();
 		audioSource.minDistance = 10.0f;
 		audioSource.maxDistance = 20.0f;
 		audioSource.rolloffMode = AudioRolloffMode.Linear;

@@ -218,7 +218,7 @@ public class banditLootMenuController : MonoBehaviour
             cardList[count].Hide(false);
             cardList[count].controlIsEnabled = false;
 
-            banditCardHelperScript helper = (banditCardHelperScript)cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
+            banditCardHelperScript helper = cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
 
             float angle = ((angleSpread * count - angleSpread * (cardList.Count - 1f) / 2f) * Mathf.Deg2Rad);
             cardList[count].transform.localPosition = origin;
@@ -242,7 +242,7 @@ public class banditLootMenuController : MonoBehaviour
         }
 
         pianoGuy.StartANimation();
-        AnimatePosition.Do(textHolder.gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, Vector3.zero, EZAnimation.spring, 0.6f, 0.2f, null, stageAComplete);
+        AnimatePosition.Do(textHolder.gameObject, EZAnimation.ANIM_MODE.To, Vector3.zero, EZAnimation.spring, 0.6f, 0.2f, null, stageAComplete);
     }
 
     private void stageAComplete(EZAnimation anim)
@@ -369,7 +369,7 @@ public class banditLootMenuController : MonoBehaviour
 
         infoChosenText.Text = entryPrefixLine + chosenReward.personaDescriptions[UnityEngine.Random.Range(0, chosenReward.personaDescriptions.Count)];
 
-        banditCardHelperScript helper = (banditCardHelperScript)cardList[index].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
+        banditCardHelperScript helper = cardList[index].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
         helper.hasBeenPicked = true;
 
 		chosenCardIndex = index;
@@ -397,7 +397,7 @@ public class banditLootMenuController : MonoBehaviour
         bool rtnVal = false;
         for (int count = 0; count < chosenCardHouses.Count; count++)
         {
-            banditCardHelperScript helper = (banditCardHelperScript)cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
+            banditCardHelperScript helper = cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
             if (!helper.hasBeenPicked)
             {
                 rtnVal = true;
@@ -416,21 +416,21 @@ public class banditLootMenuController : MonoBehaviour
 			if(count != chosenCardIndex)
 			{
 				Vector3 target2 = new Vector3(cardList[count].transform.position.x, cardList[count].transform.position.y + possYBottomScreen, cardList[count].transform.position.z);
-				AnimatePosition.Do(cardList[count].gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, target2, EZAnimation.linear, 0.4f, 0f, null, null);
+				AnimatePosition.Do(cardList[count].gameObject, EZAnimation.ANIM_MODE.To, target2, EZAnimation.linear, 0.4f, 0f, null, null);
 			}
 			else
 			{
-				AnimatePosition.Do(cardList[count].gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, chosenCardPosition, EZAnimation.sinusOut, 0.3f, 0.2f, null, null);
-				AnimateRotation.Do(cardList[count].gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, Vector3.zero, EZAnimation.sinusOut, 0.3f, 0.2f, null, revielRewardCard);
+				AnimatePosition.Do(cardList[count].gameObject, EZAnimation.ANIM_MODE.To, chosenCardPosition, EZAnimation.sinusOut, 0.3f, 0.2f, null, null);
+				AnimateRotation.Do(cardList[count].gameObject, EZAnimation.ANIM_MODE.To, Vector3.zero, EZAnimation.sinusOut, 0.3f, 0.2f, null, revielRewardCard);
 			}
 		}
 
         Vector3 target = new Vector3(textHolder.transform.position.x, possYBottomScreen, textHolder.transform.position.z);
-        AnimatePosition.Do(textHolder.gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, target, EZAnimation.linear, 0.3f, 0f, null, null);
+        AnimatePosition.Do(textHolder.gameObject, EZAnimation.ANIM_MODE.To, target, EZAnimation.linear, 0.3f, 0f, null, null);
 
         textChosenHolder.transform.localScale = Vector3.one * 0.4f;
         hideObject(textChosenHolder.gameObject, false);
-        AnimateScale.Do(textChosenHolder.gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, Vector3.one, EZAnimation.spring, 0.8f, 0.2f, null, null);
+        AnimateScale.Do(textChosenHolder.gameObject, EZAnimation.ANIM_MODE.To, Vector3.one, EZAnimation.spring, 0.8f, 0.2f, null, null);
 	}
 
     private void revielRewardCard(EZAnimation anim)
@@ -512,7 +512,7 @@ public class banditLootMenuController : MonoBehaviour
                 reEquipEvdanorHat(runnerController.activeHatItem);
                 break;
         }
-        AnimateScale.Do(chosenCard.gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, Vector3.one, EZAnimation.spring, 0.4f, 0f, null, null);
+        AnimateScale.Do(chosenCard.gameObject, EZAnimation.ANIM_MODE.To, Vector3.one, EZAnimation.spring, 0.4f, 0f, null, null);
 
         disableHitArea(false);
 
@@ -596,21 +596,21 @@ public class banditLootMenuController : MonoBehaviour
         {
             cardList[count].controlIsEnabled = false;
             
-            banditCardHelperScript helper = (banditCardHelperScript)cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
+            banditCardHelperScript helper = cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
             if (count != chosenCardIndex && !helper.hasBeenPicked)
             {
-                AnimatePosition.Do(cardList[count].gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, helper.targetPosition, EZAnimation.sinusOut, 0.4f, 0.1f, null, null);
+                AnimatePosition.Do(cardList[count].gameObject, EZAnimation.ANIM_MODE.To, helper.targetPosition, EZAnimation.sinusOut, 0.4f, 0.1f, null, null);
             }
         }
 
-        AnimatePosition.Do(textHolder.gameObject, (EZAnimation.ANIM_MODE)EZAnimation.ANIM_MODE.To, Vector3.zero, EZAnimation.spring, 0.6f, 0.2f, null, stageNewPickComplete);
+        AnimatePosition.Do(textHolder.gameObject, EZAnimation.ANIM_MODE.To, Vector3.zero, EZAnimation.spring, 0.6f, 0.2f, null, stageNewPickComplete);
     }
 
     private void stageNewPickComplete(EZAnimation anim)
     {
         for (int count = 0; count < cardList.Count; count++)
         {
-            banditCardHelperScript helper = (banditCardHelperScript)cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
+            banditCardHelperScript helper = cardList[count].transform.FindChild("scriptHelper").GetComponent<banditCardHelperScript>();
             if (count != chosenCardIndex && !helper.hasBeenPicked)
             {
                 cardList[count].controlIsEnabled = true;
