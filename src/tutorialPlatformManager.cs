@@ -199,7 +199,7 @@ public class tutorialPlatformManager : MonoBehaviour
     {
         List<platformController> addPlatforms = roundController.instance.getActivePlatforms();
         float DistanceFromstart = (tutorialStageManager.instance != null ? tutorialStageManager.instance.getCurrentStageDistance() : 0);
-        int addIndex = 4;
+        int minPlatformWidth = 4;
 
         float nextPosition = DistanceFromstart;
         float yPosValue = 0f;
@@ -220,7 +220,7 @@ public class tutorialPlatformManager : MonoBehaviour
 
                 if (checkReachedEnd(dataArrayIndex))
                 {
-                    platformInstance.createPlatform(new Vector2(nextPosition, yPosValue), addIndex);
+                    platformInstance.createPlatform(new Vector2(nextPosition, yPosValue), minPlatformWidth);
                 }
                 else
                 {
@@ -233,7 +233,7 @@ public class tutorialPlatformManager : MonoBehaviour
             {
                 if (checkReachedEnd(dataArrayIndex))
                 {
-                    addPlatforms[i].createPlatform(new Vector2(nextPosition, yPosValue), addIndex);
+                    addPlatforms[i].createPlatform(new Vector2(nextPosition, yPosValue), minPlatformWidth);
                 }
                 else
                 {

@@ -143,7 +143,7 @@ public class itemQuePromptCycle : MonoBehaviour
 
         gameController.instance.PlayOneShotAtPoint(Audio_showQueItem, Camera.main.transform.position, 1f);
 
-        string puchaseInprogress = "Skill is now available for use";
+        string skillAvailableMsg = "Skill is now available for use";
         titleTxt.Text = "SKILL UNLOCKED - NOW AVAILABLE";
         itemShopBtn.Hide(true);
         itemStashBtn.Hide(true);
@@ -185,7 +185,7 @@ public class itemQuePromptCycle : MonoBehaviour
         
         itemNameTxt.Text = "[#330047]" + skill.skilldetails.skillName[0].ToUpper();
         itemDescriptionTxt.Text = "[#F2A1FB]" + skill.skilldetails.description[0];
-        itemEffectTxt.Text = "[#330047]" + puchaseInprogress;
+        itemEffectTxt.Text = "[#330047]" + skillAvailableMsg;
 
         EZAnimator.instance.Stop(titleTxt);
         EZAnimator.instance.Stop(itemNewIcon.gameObject);

@@ -218,10 +218,10 @@ public class cameraController : menuCameraController {
 		
 		// Work out the velocity as though no frame are skipped
 		Vector3 vel = new Vector3(target.velocity.x * Time.deltaTime, target.velocity.y * Time.deltaTime, target.velocity.z * Time.deltaTime);
-		Vector3 hardTrans = new Vector3(lastFramePosSoft.x + vel.x, lastFramePosSoft.y + vel.y, lastFramePosSoft.z + vel.z);
-		Vector3 softTrans = new Vector3(lastFramePosHard.x + vel.x, lastFramePosHard.y + vel.y, lastFramePosHard.z + vel.z);
-		lastFramePosSoft = hardTrans;
-		lastFramePosHard = softTrans;
+		Vector3 softTrans = new Vector3(lastFramePosSoft.x + vel.x, lastFramePosSoft.y + vel.y, lastFramePosSoft.z + vel.z);
+		Vector3 hardTrans = new Vector3(lastFramePosHard.x + vel.x, lastFramePosHard.y + vel.y, lastFramePosHard.z + vel.z);
+		lastFramePosSoft = softTrans;
+		lastFramePosHard = hardTrans;
 		
 		// If the player is playing, add update with the physics positions
 		if(!(runUpdate == false || Time.timeScale == 0.0f || runnerController.instance.currentBehaviour == runnerController.behaviourTypes.lifeContinue)){
@@ -231,8 +231,8 @@ public class cameraController : menuCameraController {
 					
 					// Lerp only the y position, we don't want to accidentally pull the player off the track
 					float targetZposition = transform.position.z;
-					float lerpingY = Mathf.Lerp(transform.position.y, (hardTrans.y + cameraOffset.y), Time.deltaTime * 1.5f);
-					Vector3 camPos = new Vector3(cameraOffset.x, lerpingY, hardTrans.z + cameraOffset.z);
+					float lerpingY = Mathf.Lerp(transform.position.y, (softTrans.y + cameraOffset.y), Time.deltaTime * 1.5f);
+					Vector3 camPos = new Vector3(cameraOffset.x, lerpingY, softTrans.z + cameraOffset.z);
 					
 					//**********
 					// Manage shake cam

@@ -425,8 +425,8 @@ public class gameController : MonoBehaviour
 		{
 			PlayerPrefs.DeleteKey("activeParchment");
 		} else {
-			string activeCharmString = System.Enum.GetName(typeof (itemStashClass.itemStashType), runnerController.activeParchmentItem);
-			PlayerPrefs.SetString("activeParchment", activeCharmString);
+			string activeParchmentString = System.Enum.GetName(typeof (itemStashClass.itemStashType), runnerController.activeParchmentItem);
+			PlayerPrefs.SetString("activeParchment", activeParchmentString);
 		}
 		
 	}

@@ -25,7 +25,7 @@ public class perkController : MonoBehaviour {
 
 	public static float getPerkMadnessRate() {
 
-		float[] levelCoinChance = {
+		float[] levelMadnessRates = {
 			0.1f,
 			0.088f,
 			0.076f,
@@ -36,12 +36,12 @@ public class perkController : MonoBehaviour {
 
 		int cLevel = 	roundController.isTutorial ? 0 : playerXPController.playerPerksArray[playerXPController.playerPerkTypes.madness];
 
-		return levelCoinChance[cLevel];
+		return levelMadnessRates[cLevel];
 	}
 
 	public static float getPerkHatStrength() {
 
-		float[] levelCoinSpacings = {
+		float[] levelHatStrengths = {
 			0.5f,
 			0.45f,
 			0.4f,
@@ -52,7 +52,7 @@ public class perkController : MonoBehaviour {
 
 		int cLevel =  roundController.isTutorial ? 0 : playerXPController.playerPerksArray[playerXPController.playerPerkTypes.hatStrength];
 		
-		return levelCoinSpacings[cLevel];
+		return levelHatStrengths[cLevel];
 	}
 
 	public static float getPerkJumpDuration() {

@@ -179,13 +179,13 @@ public class endRoundMenuController : MonoBehaviour {
 		
 	
 	//death messages for each hazard type
-	List<String> MESSAGEtoServer_1st = new List<String>(2)
+	List<String> cactusDeathMessages = new List<String>(2)
 	{
 		"Species: Pricklius, Genus: Lethalosa", 
 		"Look! Grandma's pin cushion has got a moustache",
 	};
 	
-	List<String> MESSAGEtoServer_2nd = new List<String>(5)
+	List<String> cliffDeathMessages = new List<String>(5)
 	{
 		"The Good, the Bad and the Splattered",
 		"For a few dollars more... they could have built a bridge",
@@ -194,35 +194,35 @@ public class endRoundMenuController : MonoBehaviour {
 		"Free as a bird...till you hit the bottom",
 	};
 	
-	List<String> MESSAGEtoServer_3rd = new List<String>(2)
+	List<String> bullDeathMessages = new List<String>(2)
 	{
 		"Don't confuse a bull with a steer, molto stupido!",
 		"Remember keep a spare heifer around in case you meet an angry bull",
 	};
 	
-	List<String> MESSAGEtoServer_rolling = new List<String>(2)
+	List<String> boulderDeathMessages = new List<String>(2)
 	{
 		"Playing with big heavy round toys can be dangerous",
 		"The Good, the Bad and the Flat",
 	};
 	
-	List<String> MESSAGEtoServer_howl = new List<String>(2)
+	List<String> coyoteDeathMessages = new List<String>(2)
 	{
 		"Remember you can dance with wolves, not coyotes",
 		"Do not feed the wildlife (your self)",
 	};
 	
-	List<String> MESSAGEtoServer_dead = new List<String>(1)
+	List<String> poisonDeathMessages = new List<String>(1)
 	{
 		"Once upon a time in the west, you got sick and died!",
 	};
 	
-	msgLookUpTable.Add("cactus",MESSAGEtoServer_1st);
-	msgLookUpTable.Add("cliffFace",MESSAGEtoServer_2nd);
-	msgLookUpTable.Add("bull",MESSAGEtoServer_3rd);
-	msgLookUpTable.Add("boulder",MESSAGEtoServer_rolling);
-	msgLookUpTable.Add("coyote",MESSAGEtoServer_howl);
-	msgLookUpTable.Add("poison",MESSAGEtoServer_dead);
+	msgLookUpTable.Add("cactus",cactusDeathMessages);
+	msgLookUpTable.Add("cliffFace",cliffDeathMessages);
+	msgLookUpTable.Add("bull",bullDeathMessages);
+	msgLookUpTable.Add("boulder",boulderDeathMessages);
+	msgLookUpTable.Add("coyote",coyoteDeathMessages);
+	msgLookUpTable.Add("poison",poisonDeathMessages);
 		
 	}
 	

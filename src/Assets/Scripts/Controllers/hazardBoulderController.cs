@@ -396,9 +396,9 @@ public class hazardBoulderController : hazardController {
 	}
 	
 	private void OnUnPauseRoundBoulder() {
-		float isSoundUpdated = PlayerPrefs.HasKey("sound") ? PlayerPrefs.GetFloat("sound") : 1.0f;
+		float soundSetting = PlayerPrefs.HasKey("sound") ? PlayerPrefs.GetFloat("sound") : 1.0f;
 		
-		if (isSoundUpdated > 0.0f && currentBehviour == boulderBehaviour.rolling) {
+		if (soundSetting > 0.0f && currentBehviour == boulderBehaviour.rolling) {
 			this.audio.Play();
 		}
 		else {

@@ -68,11 +68,11 @@ public class itemEffectBigHeadEvdanor : itemEffectController
 				this.TapGoldButton.gameObject.SetActive(true);
 			}
 
-			Vector3 foot = runnerCtrl.evdanorHeadBone.transform.position + (runnerCtrl.evdanorHeadBone.transform.right * - 0.5f);
-			Vector3 asdf = Camera.main.WorldToScreenPoint(foot);
+			Vector3 headPos = runnerCtrl.evdanorHeadBone.transform.position + (runnerCtrl.evdanorHeadBone.transform.right * - 0.5f);
+			Vector3 screenPos = Camera.main.WorldToScreenPoint(headPos);
 
 			if(screenPlacer != null)
-				screenPlacer.PositionOnScreen((int)asdf.x,(int)asdf.y, 40);
+				screenPlacer.PositionOnScreen((int)screenPos.x,(int)screenPos.y, 40);
 		}
 		else if(this.TapGoldButton.gameObject.activeSelf == true)
 		{

@@ -185,7 +185,7 @@ public class menu3DEvdanorController : MonoBehaviour {
 		
 		if (theAnimator.GetCurrentAnimatorStateInfo(0).nameHash != levelUp)
 		{
-			theAnimator.Play("Base Layer.LevelUp");
+			theAnimator.Play(levelUp);
 		}
 	}
 	

@@ -68,11 +68,11 @@ public class optionsMenuController : MonoBehaviour {
 	private void setupMenuAnimations(){
 		
 		EZAnimator.instance.Stop(backBtn.gameObject);
-		Vector3 s = backBtnStartPos;
-		Vector3 t = backBtnStartPos + Vector3.right * arrowOffScreen;
+		Vector3 onScreenPos = backBtnStartPos;
+		Vector3 offScreenPos = backBtnStartPos + Vector3.right * arrowOffScreen;
 		
-		backBtn.transform.position = t;
-		AnimatePosition.Do(backBtn.gameObject, EZAnimation.ANIM_MODE.FromTo, t, s, 
+		backBtn.transform.position = offScreenPos;
+		AnimatePosition.Do(backBtn.gameObject, EZAnimation.ANIM_MODE.FromTo, offScreenPos, onScreenPos, 
 			                                            EZAnimation.spring, 0.5f, 0f);
 		
 		if(gameController.showGameGuideMenuHintIcon){

@@ -95,35 +95,35 @@ public class TNTSkillClass : skillBaseClass {
 	public override void useSkill () {	// run on press down
 		
 		if (dynamiteCount > 0) {
-			skillEffectTNT tmp0 = objectRecycleManager.GetTNT();
-			tmp0.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
-			tmp0.rigidbody.velocity = new Vector3(0,4f,9f+runnerCtrl.rigidbody.velocity.z);
-			tmp0.rigidbody.AddTorque(Random.onUnitSphere*10);
+			skillEffectTNT bomb = objectRecycleManager.GetTNT();
+			bomb.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
+			bomb.rigidbody.velocity = new Vector3(0,4f,9f+runnerCtrl.rigidbody.velocity.z);
+			bomb.rigidbody.AddTorque(Random.onUnitSphere*10);
 
 
 		}
 		if (dynamiteCount > 1) {
-			skillEffectTNT tmp1 = objectRecycleManager.GetTNT();
-			tmp1.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
-			tmp1.rigidbody.velocity = new Vector3(0,7f,11f+runnerCtrl.rigidbody.velocity.z);
-			tmp1.rigidbody.AddTorque(Random.onUnitSphere*10);
+			skillEffectTNT bomb = objectRecycleManager.GetTNT();
+			bomb.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
+			bomb.rigidbody.velocity = new Vector3(0,7f,11f+runnerCtrl.rigidbody.velocity.z);
+			bomb.rigidbody.AddTorque(Random.onUnitSphere*10);
 
 
 		}
 		if (dynamiteCount > 2) {
-			skillEffectTNT tmp2 = objectRecycleManager.GetTNT();
-			tmp2.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
-			tmp2.rigidbody.velocity = new Vector3(0,10f,13f+runnerCtrl.rigidbody.velocity.z);
-			tmp2.rigidbody.AddTorque(Random.onUnitSphere*10);
+			skillEffectTNT bomb = objectRecycleManager.GetTNT();
+			bomb.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
+			bomb.rigidbody.velocity = new Vector3(0,10f,13f+runnerCtrl.rigidbody.velocity.z);
+			bomb.rigidbody.AddTorque(Random.onUnitSphere*10);
 
 
 
 		}
 		if (dynamiteCount > 3) {
-			skillEffectTNT tmp3 = objectRecycleManager.GetTNT();
-			tmp3.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
-			tmp3.rigidbody.velocity = new Vector3(0,9f,-4+runnerCtrl.rigidbody.velocity.z);
-			tmp3.rigidbody.AddTorque(Random.onUnitSphere*10);
+			skillEffectTNT bomb = objectRecycleManager.GetTNT();
+			bomb.gameObject.transform.position = runnerCtrl.rigidbody.position + Vector3.up;
+			bomb.rigidbody.velocity = new Vector3(0,9f,-4+runnerCtrl.rigidbody.velocity.z);
+			bomb.rigidbody.AddTorque(Random.onUnitSphere*10);
 
 		}
 		

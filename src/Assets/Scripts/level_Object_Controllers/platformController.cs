@@ -420,13 +420,13 @@ public class platformController : MonoBehaviour
 	{
 		float offsetFromEdge = 3f;
 
-		float relVulPositionX = platformOrigin.x + offsetFromEdge + Random.Range(0f, platformWidth - offsetFromEdge * 2);
+		float relCoyotePositionX = platformOrigin.x + offsetFromEdge + Random.Range(0f, platformWidth - offsetFromEdge * 2);
 
 		coyoteController coyote = objectRecycleManager.GetCoyote ();
 
-		Vector3 vulSetupPosition = new Vector3 (0f, platformOrigin.y, relVulPositionX);
+		Vector3 coyoteSetupPosition = new Vector3 (0f, platformOrigin.y, relCoyotePositionX);
 
-		coyote.transform.position = vulSetupPosition;
+		coyote.transform.position = coyoteSetupPosition;
 
 		runnerController mCharacter = roundCtrl.GetCharacter ();
 

@@ -286,14 +286,14 @@ public class roundController : MonoBehaviour {
 			}
 		}
 		if(runnerController.activeParchmentItem != itemStashClass.itemStashType.none) {
-			itemStashClass.itemData charmData = itemStashController.collectItemData(runnerController.activeParchmentItem);
-			if(charmData.itemEffect == itemStashClass.activeItemEffectTypes.startWithMadness) {
+			itemStashClass.itemData parchmentData = itemStashController.collectItemData(runnerController.activeParchmentItem);
+			if(parchmentData.itemEffect == itemStashClass.activeItemEffectTypes.startWithMadness) {
 				roundStartMessage = string.Empty;
 			}
 		}
 		if(runnerController.activeHatItem != itemStashClass.itemStashType.none) {
-			itemStashClass.itemData charmData = itemStashController.collectItemData(runnerController.activeHatItem);
-			if(charmData.itemEffect == itemStashClass.activeItemEffectTypes.startWithMadness) {
+			itemStashClass.itemData hatData = itemStashController.collectItemData(runnerController.activeHatItem);
+			if(hatData.itemEffect == itemStashClass.activeItemEffectTypes.startWithMadness) {
 				roundStartMessage = string.Empty;
 			}
 		}

@@ -157,13 +157,13 @@ public class coyoteController : hazardController
 		{
 			return;
 		}
-		Vector3 vector = Camera.main.WorldToViewportPoint(base.transform.position);
-		if (roundController.inMadnessMode && vector.x < -0.05f && currentBehaviour != coyoteController.coyoteBehaviour.dying)
+		Vector3 viewportPos = Camera.main.WorldToViewportPoint(base.transform.position);
+		if (roundController.inMadnessMode && viewportPos.x < -0.05f && currentBehaviour != coyoteController.coyoteBehaviour.dying)
 		{
 			dieSilently();
 		}
-		float num = character.rigidbody.position.z - 3f;
-		float z = ((!(base.transform.position.z < num)) ? base.transform.position.z : num);
+		float miniMapMinZ = character.rigidbody.position.z - 3f;
+		float z = ((!(base.transform.position.z < miniMapMinZ)) ? base.transform.position.z : miniMapMinZ);
 		if (currentBehaviour != coyoteController.coyoteBehaviour.dying)
 		{
 			if (UI_miniMapDisplay.IsHidden())
@@ -177,13 +177,13 @@ public class coyoteController : hazardController
 			UI_miniMapDisplay.Hide(true);
 		}
 		dustCloud.transform.position = new Vector3(base.rigidbody.position.x, base.rigidbody.position.y, base.rigidbody.position.z);
-		if (currentBehaviour != coyoteController.coyoteBehaviour.dying && vector.x < -0.1f)
+		if (currentBehaviour != coyoteController.coyoteBehaviour.dying && viewportPos.x < -0.1f)
 		{
 			platformController currentPlatformFromPoint = roundController.instance.getCurrentPlatformFromPoint(character.rigidbody.position);
 			if (currentPlatformFromPoint != null)
 			{
-				Vector3 vector2 = Camera.main.WorldToViewportPoint(new Vector3(0f, currentPlatformFromPoint.platformOrigin.y, currentPlatformFromPoint.platformOrigin.x));
-				Vector3 position = Camera.main.ViewportToWorldPoint(new Vector3(0.005f, vector2.y, Camera.main.transform.position.x));
+				Vector3 platformViewportPos = Camera.main.WorldToViewportPoint(new Vector3(0f, currentPlatformFromPoint.platformOrigin.y, currentPlatformFromPoint.platformOrigin.x));
+				Vector3 position = Camera.main.ViewportToWorldPoint(new Vector3(0.005f, platformViewportPos.y, Camera.main.transform.position.x));
 				activePlatformOrigin = currentPlatformFromPoint.platformOrigin;
 				activePlatformWidth = currentPlatformFromPoint.platformWidth;
 				base.rigidbody.position = new Vector3(0f, currentPlatformFromPoint.platformOrigin.y, position.z);
@@ -246,8 +246,8 @@ public class coyoteController : hazardController
 		{
 			return;
 		}
-		float num = character.transform.position.z - (base.rigidbody.position.z - beginChargeDistance);
-		if (!(num >= 0f))
+		float distancePastChargeStart = character.transform.position.z - (base.rigidbody.position.z - beginChargeDistance);
+		if (!(distancePastChargeStart >= 0f))
 		{
 			return;
 		}
@@ -307,9 +307,9 @@ public class coyoteController : hazardController
 		}
 		if (!roundController.inMadnessMode && character.currentBehaviour != runnerController.behaviourTypes.dying)
 		{
-			float num = 3f;
-			float num2 = character.rigidbody.position.z - base.rigidbody.position.z;
-			if (num2 <= num)
+			float scareDistance = 3f;
+			float distanceToCharacter = character.rigidbody.position.z - base.rigidbody.position.z;
+			if (distanceToCharacter <= scareDistance)
 			{
 				runSpeed = character.rigidbody.velocity.z;
 				scareEvdanor();
@@ -324,8 +324,8 @@ public class coyoteController : hazardController
 			runSpeed *= 0.98f;
 		}
 		base.rigidbody.velocity = new Vector3(0f, 0f, runSpeed);
-		float z = Mathf.Lerp(base.rigidbody.position.y, activePlatformOrigin.y, Time.fixedDeltaTime * 10f);
-		base.rigidbody.position = new Vector3(base.rigidbody.position.x, z, base.rigidbody.position.z);
+		float y = Mathf.Lerp(base.rigidbody.position.y, activePlatformOrigin.y, Time.fixedDeltaTime * 10f);
+		base.rigidbody.position = new Vector3(base.rigidbody.position.x, y, base.rigidbody.position.z);
 		base.rigidbody.MoveRotation(Quaternion.LookRotation(Vector3.forward));
 		coyoteFBXRef["Running"].speed = runSpeed * 0.15f;
 		checkToJump();
@@ -336,12 +336,12 @@ public class coyoteController : hazardController
 		if (character.currentBehaviour == runnerController.behaviourTypes.running)
 		{
 			scareTime += Time.fixedDeltaTime;
-			float num = (0f - scareSpeedAdj) / scareTimeMax * scareTime + scareSpeedAdj;
-			if (num < 0f)
+			float speedChange = (0f - scareSpeedAdj) / scareTimeMax * scareTime + scareSpeedAdj;
+			if (speedChange < 0f)
 			{
-				num = 0f;
+				speedChange = 0f;
 			}
-			character.modifySpeed(num * Time.fixedDeltaTime);
+			character.modifySpeed(speedChange * Time.fixedDeltaTime);
 		}
 	}
 
@@ -406,14 +406,14 @@ public class coyoteController : hazardController
 	{
 		Vector3 normalized = (contactPointB - contactPointA).normalized;
 		float magnitude = (contactPointB - contactPointA).magnitude;
-		float num = magnitude / runSpeed;
-		coyoteFBXRef["Jump"].speed = coyoteFBXRef["Jump"].length / num;
+		float jumpDuration = magnitude / runSpeed;
+		coyoteFBXRef["Jump"].speed = coyoteFBXRef["Jump"].length / jumpDuration;
 		jumpMoveDelta = contactPointA + normalized * timeJumpDelta * runSpeed;
 		timeJumpDelta += Time.fixedDeltaTime;
-		float num2 = performJumpYOffset();
-		base.rigidbody.position = new Vector3(base.rigidbody.position.x, jumpMoveDelta.y + num2, jumpMoveDelta.z);
-		float num3 = Vector3.Distance(contactPointB, base.rigidbody.position);
-		if (!(num3 <= 0.05f) && !(base.rigidbody.position.z >= contactPointB.z))
+		float yOffset = performJumpYOffset();
+		base.rigidbody.position = new Vector3(base.rigidbody.position.x, jumpMoveDelta.y + yOffset, jumpMoveDelta.z);
+		float distanceToLanding = Vector3.Distance(contactPointB, base.rigidbody.position);
+		if (!(distanceToLanding <= 0.05f) && !(base.rigidbody.position.z >= contactPointB.z))
 		{
 			return;
 		}
@@ -422,41 +422,41 @@ public class coyoteController : hazardController
 
 	private float performJumpYOffset()
 	{
-		float num = 0f;
-		float f = Vector3.Angle(contactPointB - contactPointA, Vector3.forward);
-		float num2 = Mathf.Abs(Mathf.Sin(f * ((float)Math.PI / 180f))) * 2f;
+		float yOffset = 0f;
+		float angle = Vector3.Angle(contactPointB - contactPointA, Vector3.forward);
+		float arcHeight = Mathf.Abs(Mathf.Sin(angle * Mathf.Deg2Rad)) * 2f;
 		if (contactPointA.y < contactPointB.y)
 		{
 			if (jumpMoveDelta.z < edgeB.z)
 			{
-				float num3 = edgeB.z - contactPointA.z;
-				float num4 = jumpMoveDelta.z - contactPointA.z;
-				float num5 = num4 / num3;
-				num = num2 * num5;
+				float span = edgeB.z - contactPointA.z;
+				float progress = jumpMoveDelta.z - contactPointA.z;
+				float progressPct = progress / span;
+				yOffset = arcHeight * progressPct;
 			}
 			else
 			{
-				float num6 = edgeB.z - contactPointB.z;
-				float num7 = jumpMoveDelta.z - contactPointB.z;
-				float num8 = num7 / num6;
-				num = num2 * num8;
+				float span = edgeB.z - contactPointB.z;
+				float progress = jumpMoveDelta.z - contactPointB.z;
+				float progressPct = progress / span;
+				yOffset = arcHeight * progressPct;
 			}
 		}
 		else if (jumpMoveDelta.z < edgeA.z)
 		{
-			float num9 = edgeA.z - contactPointA.z;
-			float num10 = jumpMoveDelta.z - contactPointA.z;
-			float num11 = num10 / num9;
-			num = num2 * num11;
+			float span = edgeA.z - contactPointA.z;
+			float progress = jumpMoveDelta.z - contactPointA.z;
+			float progressPct = progress / span;
+			yOffset = arcHeight * progressPct;
 		}
 		else
 		{
-			float num12 = edgeA.z - contactPointB.z;
-			float num13 = jumpMoveDelta.z - contactPointB.z;
-			float num14 = num13 / num12;
-			num = num2 * num14;
+			float span = edgeA.z - contactPointB.z;
+			float progress = jumpMoveDelta.z - contactPointB.z;
+			float progressPct = progress / span;
+			yOffset = arcHeight * progressPct;
 		}
-		return num;
+		return yOffset;
 	}
 
 	private void jumpToRun()
@@ -476,8 +476,8 @@ public class coyoteController : hazardController
 		{
 			removeFromCameraOffset();
 		}
-		float num = Time.time - beginDeathTime;
-		if (num >= dyingDuration)
+		float timeDying = Time.time - beginDeathTime;
+		if (timeDying >= dyingDuration)
 		{
 			DestroyObject();
 		}
@@ -499,34 +499,34 @@ public class coyoteController : hazardController
 		{
 			return;
 		}
-		hazardController component = go.GetComponent<hazardController>();
-		if (component != null && component.hazardType != hazardController.hazardTypes.rock)
+		hazardController hazard = go.GetComponent<hazardController>();
+		if (hazard != null && hazard.hazardType != hazardController.hazardTypes.rock)
 		{
-			if (component.hazardType != hazardController.hazardTypes.coyote && base.gameObject.activeInHierarchy)
+			if (hazard.hazardType != hazardController.hazardTypes.coyote && base.gameObject.activeInHierarchy)
 			{
 				destroyed(true);
 			}
-			if (component.hazardType == hazardController.hazardTypes.brainBag && component.gameObject.activeInHierarchy)
+			if (hazard.hazardType == hazardController.hazardTypes.brainBag && hazard.gameObject.activeInHierarchy)
 			{
-				component.destroyed();
+				hazard.destroyed();
 			}
 		}
-		itemController component2 = go.GetComponent<itemController>();
-		if (component2 != null)
+		itemController item = go.GetComponent<itemController>();
+		if (item != null)
 		{
-			component2.DestroyItem();
+			item.DestroyItem();
 		}
 		if (currentBehaviour == coyoteController.coyoteBehaviour.standBy)
 		{
 			return;
 		}
-		runnerController component3 = go.GetComponent<runnerController>();
-		if (!(component3 != null) || component3.currentBehaviour == runnerController.behaviourTypes.dying)
+		runnerController runner = go.GetComponent<runnerController>();
+		if (!(runner != null) || runner.currentBehaviour == runnerController.behaviourTypes.dying)
 		{
 			return;
 		}
 		activated = true;
-		component3.hazardCollisionResponse(this);
+		runner.hazardCollisionResponse(this);
 		if (currentBehaviour != coyoteController.coyoteBehaviour.dying)
 		{
 			character.PlayMyClipAtPoint(Audio_CoyoteAttack, character.rigidbody.position, 1f);
@@ -596,10 +596,10 @@ public class coyoteController : hazardController
 
 	private void removeFromCameraOffset()
 	{
-		float num = cameraOffsetRemoveZStep * Time.fixedDeltaTime;
-		if (offsetAddedToCamera < num)
+		float step = cameraOffsetRemoveZStep * Time.fixedDeltaTime;
+		if (offsetAddedToCamera < step)
 		{
-			num = offsetAddedToCamera;
+			step = offsetAddedToCamera;
 		}
 		if (offsetAddedToCamera < 0f)
 		{
@@ -609,18 +609,18 @@ public class coyoteController : hazardController
 		{
 			if ((bool)character)
 			{
-				character.camCtrl.modifyCameraOffset(new Vector3(0f, 0f, num));
+				character.camCtrl.modifyCameraOffset(new Vector3(0f, 0f, step));
 			}
 		}
-		offsetAddedToCamera -= num;
+		offsetAddedToCamera -= step;
 	}
 
 	private void addToCameraOffset()
 	{
-		float num = cameraOffsetZStep * Time.fixedDeltaTime;
-		if (offsetAddedToCamera + num > cameraOffsetZToAdd)
+		float step = cameraOffsetZStep * Time.fixedDeltaTime;
+		if (offsetAddedToCamera + step > cameraOffsetZToAdd)
 		{
-			num = cameraOffsetZToAdd - offsetAddedToCamera;
+			step = cameraOffsetZToAdd - offsetAddedToCamera;
 		}
 		if (offsetAddedToCamera > cameraOffsetZToAdd)
 		{
@@ -628,9 +628,9 @@ public class coyoteController : hazardController
 		}
 		if (offsetAddedToCamera < cameraOffsetZToAdd && (bool)character)
 		{
-			character.camCtrl.modifyCameraOffset(new Vector3(0f, 0f, 0f - num));
+			character.camCtrl.modifyCameraOffset(new Vector3(0f, 0f, 0f - step));
 		}
-		offsetAddedToCamera += num;
+		offsetAddedToCamera += step;
 	}
 
 	private void OnCharacterCreatedCoyote(GameObject character)
@@ -643,8 +643,8 @@ public class coyoteController : hazardController
 
 	private void OnUnPauseRoundCoyote()
 	{
-		float num = ((!PlayerPrefs.HasKey("sound")) ? 1f : PlayerPrefs.GetFloat("sound"));
-		if (num > 0f)
+		float soundSetting = ((!PlayerPrefs.HasKey("sound")) ? 1f : PlayerPrefs.GetFloat("sound"));
+		if (soundSetting > 0f)
 		{
 			if (currentBehaviour == coyoteController.coyoteBehaviour.chargeRight || currentBehaviour == coyoteController.coyoteBehaviour.chargeLeft)
 			{
